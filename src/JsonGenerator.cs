@@ -23,6 +23,11 @@ public class JsonGenerator : Manager<JsonGenerator>
         return result;
     }
 
+    public Hashtable GenJsonRPC(string method, Hashtable ps)
+    {
+        return GenJsonRPC(method, ps, null, null);
+    }
+
     public Hashtable GenOnlyUserMetaParamsJson(string method)
     {
         return Manager<JsonGenerator>.Instance.GenJsonRPC(

@@ -1,0 +1,52 @@
+// The Unity player's part: builds the boot scene's objects as the scene file holds them, sets their
+// Inspector fields, and runs frames.
+using System;
+using System.Linq;
+using UnityEngine;
+using com.drarivel.medialist;
+
+public static class Boot
+{
+    /// <summary>Script execution order: Dao opens the database before the managers that read it.</summary>
+    static int Order(Type t) { return t == typeof(Dao) ? 0 : t == typeof(LoginHttpComp) ? 2 : 1; }
+
+    /// <summary>Builds the boot scene; every object wakes once the whole scene is there.</summary>
+    public static void BuildScene()
+    {
+        var universe = Root("Universe");
+        universe.AddComponent<Universe>();
+        var managers = typeof(ManagerBase).Assembly.GetTypes()
+            .Where(t => !t.IsAbstract && typeof(ManagerBase).IsAssignableFrom(t)).OrderBy(Order).ThenBy(t => t.Name);
+        foreach (var type in managers)
+        {
+            Child(universe, type.Name).AddComponent(type);
+        }
+
+        var loadPage = Root("LoadPage");
+        loadPage.AddComponent<UIRoot>();
+        var uiManager = loadPage.AddComponent<UIManager>();
+        var player = Child(loadPage, "KVideoManager").AddComponent<KplayerCtrl>();
+        uiManager.MusicPlayerCtrl = player;
+        var audios = Child(loadPage, "GetAudios");
+        var getAudios = audios.AddComponent<GetAudios>();
+        getAudios.playerCtrl = player;
+        getAudios.srcList = audios.AddComponent<MediaList>();
+
+        universe.SetActive(true);
+        loadPage.SetActive(true);
+    }
+
+    static GameObject Root(string name)
+    {
+        var go = new GameObject(name);
+        go.SetActive(false);
+        return go;
+    }
+
+    static GameObject Child(GameObject parent, string name)
+    {
+        var go = new GameObject(name);
+        go.transform.SetParent(parent.transform, false);
+        return go;
+    }
+}

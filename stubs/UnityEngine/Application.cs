@@ -1,0 +1,43 @@
+// Stand-in for Unity's Application: paths, level loading and quitting.
+using System;
+using System.IO;
+
+namespace UnityEngine
+{
+    public static class Application
+    {
+        static string persistent = Environment.GetEnvironmentVariable("PERSISTENT_DATA_PATH") ?? Path.GetFullPath("PersistentData");
+
+        public static string persistentDataPath
+        {
+            get { Directory.CreateDirectory(persistent); return persistent; }
+            set { persistent = value; }
+        }
+
+        /// <summary>The player's data folder; StreamingAssets lies in it.</summary>
+        public static string dataPath = Environment.GetEnvironmentVariable("DATA_PATH") ?? Path.GetFullPath("Data");
+
+        public static string streamingAssetsPath { get { return Path.Combine(dataPath, "StreamingAssets"); } }
+
+        public static string loadedLevelName { get; internal set; } = "";
+
+        public static bool isPlaying { get { return true; } }
+
+        public static bool isQuitting { get; internal set; }
+
+        public static void LoadLevel(string name) { PlayerLoop.LoadLevel(name, null); }
+
+        public static AsyncOperation LoadLevelAsync(string name)
+        {
+            var op = new AsyncOperation();
+            PlayerLoop.LoadLevel(name, op);
+            return op;
+        }
+
+        public static void Quit()
+        {
+            Debug.Log("Application.Quit");
+            isQuitting = true;
+        }
+    }
+}
