@@ -31,6 +31,9 @@ public static class Boot
         var getAudios = audios.AddComponent<GetAudios>();
         getAudios.playerCtrl = player;
         getAudios.srcList = audios.AddComponent<MediaList>();
+        var dialogs = Child(loadPage, "dialogmanager");
+        dialogs.tag = "dialogmanager";
+        dialogs.AddComponent<dialogmanager>();
 
         universe.SetActive(true);
         loadPage.SetActive(true);

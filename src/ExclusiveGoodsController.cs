@@ -253,10 +253,10 @@ public class ExclusiveGoodsController : MonoBehaviour {
             // The count is raised locally instead of fetched again, so the shown count and ranking
             // update at once.
             curEGM.Count ++;
-            CurGoodsPanel.curLikeCount.text = curEGM.Count.ToString();
+            GoodsUI.curLikeCount.text = curEGM.Count.ToString();
             //刷新排行榜
             var sortedEgMs = EGoodsModeList.OrderByDescending(s => (s.Count)).ToList<ExclusiveGoodsModel>(); //从大到小排序
-            CurGoodsPanel.FreshRanging(sortedEgMs);
+            GoodsUI.FreshRanging(sortedEgMs);
         }
         else
         {

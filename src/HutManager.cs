@@ -104,7 +104,7 @@ public class HutManager : MonoBehaviour {
         Manager<HutHttpComp>.Instance.GetHutInfo((sa) =>
         {
             hutinfo = sa;
-            Manager<HutHttpComp>.Instance.UserOnline(hutinfo.HouseId, true);
+            Manager<HutHttpComp>.Instance.UserOnline(hutinfo.HouseId, true, null, null);
         }, (fa) => { 
             dialogmanager.Instance.PopupFadeOutMessage(fa, 0, 2); 
         });
@@ -244,7 +244,7 @@ public class HutManager : MonoBehaviour {
         // These steps run as soon as the asynchronous load starts, not after it completes.
         Screen.orientation = ScreenOrientation.Portrait;
         Manager<UmengStat>.Instance.FinishHut();
-        Manager<HutHttpComp>.Instance.UserOnline(hutinfo.HouseId,false);
+        Manager<HutHttpComp>.Instance.UserOnline(hutinfo.HouseId,false,null,null);
     }
 
     public void CameraAutoPlayStop()

@@ -1,9 +1,9 @@
 /// <summary>
-/// NotStart is -1, so the default value is End (0), not NotStart.
+/// NOSTART is -1, so the default value is SHOWRESULT (0), not NOSTART.
 /// </summary>
-public enum LotteryStatu
+public enum LotteryStatusEnum
 {
-    NotStart = -1,
-    End = 0,
-    Going = 1
+    NOSTART = -1,
+    SHOWRESULT = 0,
+    PUSHBOARD = 1
 }

@@ -180,7 +180,7 @@ public class MusicPlayer : MonoBehaviour
             // repeated id is shown once.
             if (!mMmusics.Contains(mAudioList[i].id))
             {
-                GameObject go = NGUITools.AddChild(grid.gameObject, musicListItem.gameObject);
+                GameObject go = NGUITools.AddChild(grid.gameObject, this.musicListItem.gameObject);
                 grid.AddChild(go.transform);
                 MusicListItem musicListItem = go.GetComponent<MusicListItem>();
                 // Even indexes get the alternate row style.
@@ -261,7 +261,7 @@ public class MusicPlayer : MonoBehaviour
             }
             else
             {
-                BGMController.SetBGMURI(mAudio.uri, mAudio.id, (int)mAudio.duration, mAudio.artist, mAudio.artist);
+                BGMController.SetBGMURI(mAudio.uri, mAudio.id, (int)mAudio.duration, mAudio.artist, mAudio.title);
             }
             BGMController.StartBGM(mPlayerCtrl);
             // Starting while paused goes through BtnPlay so the icon refreshes too.

@@ -23,6 +23,15 @@ namespace UnityEngine
 
         public static bool isPlaying { get { return true; } }
 
+        /// <summary>The phone the app is built for; its Java side is the stand-ins under Java/.</summary>
+        public static RuntimePlatform platform = RuntimePlatform.Android;
+
+        public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+
+        public static bool runInBackground;
+
+        public static int targetFrameRate = -1;
+
         public static bool isQuitting { get; internal set; }
 
         public static void LoadLevel(string name) { PlayerLoop.LoadLevel(name, null); }

@@ -14,6 +14,8 @@ namespace UnityEngine
         string objectName = "";
         internal bool destroyed;
 
+        public HideFlags hideFlags;
+
         public virtual string name { get { return objectName; } set { objectName = value; } }
 
         public int GetInstanceID() { return id; }

@@ -1,0 +1,87 @@
+// Stand-in for the Kplayer plug-in's player controller: "plays" a uri for its length as frames pass.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+
+public class KplayerCtrl : MonoBehaviour
+{
+    public enum PlayerState { Uninited = 0, Playing, Buffering, Paused, Stopped, Error }
+
+    // Length in ms per uri (default 180000); uris that fail to open. Set by tests.
+    public static Dictionary<string, long> Durations = new Dictionary<string, long>();
+    public static HashSet<string> Unopenable = new HashSet<string>();
+
+    public event Action mOnEOSListener;
+    public event Action<PlayerState> mOnStateChangedListener;
+
+    PlayerState state;
+    string uri;
+    double time;
+
+    public void init() { }
+
+    public void setUri(string u) { uri = u; }
+
+    // Opens the uri in the next frame: Buffering, then Playing or Error.
+    public void start()
+    {
+        time = 0;
+        Set(PlayerState.Buffering);
+    }
+
+    public void stop()
+    {
+        time = 0;
+        Set(PlayerState.Stopped);
+    }
+
+    public void close() { stop(); }
+
+    public void release() { Set(PlayerState.Uninited); }
+
+    public void setPause(bool pause)
+    {
+        if (pause && state == PlayerState.Playing) Set(PlayerState.Paused);
+        else if (!pause && state == PlayerState.Paused) Set(PlayerState.Playing);
+    }
+
+    public void setTime(long ms) { time = ms; }
+
+    public long getTime() { return (long)time; }
+
+    public long getDuration()
+    {
+        long d;
+        return Durations.TryGetValue(uri ?? "", out d) ? d : 180000;
+    }
+
+    public PlayerState getState() { return state; }
+
+    void Update()
+    {
+        if (state == PlayerState.Buffering) Set(CanOpen(uri) ? PlayerState.Playing : PlayerState.Error);
+        else if (state == PlayerState.Playing && (time += Time.deltaTime * 1000.0) >= getDuration())
+        {
+            time = getDuration();
+            Set(PlayerState.Stopped);
+            if (mOnEOSListener != null) mOnEOSListener();
+        }
+    }
+
+    // Bare names are the app's bundled media; a path must exist; a network uri opens unless listed.
+    static bool CanOpen(string u)
+    {
+        if (string.IsNullOrEmpty(u) || Unopenable.Contains(u)) return false;
+        if (u.StartsWith("file://")) u = u.Substring(7);
+        return u.Contains("://") || !Path.IsPathRooted(u) || File.Exists(u);
+    }
+
+    void Set(PlayerState s)
+    {
+        if (s == state) return;
+        state = s;
+        Debug.Log("Kplayer: " + s.ToString().ToLowerInvariant() + " " + uri);
+        if (mOnStateChangedListener != null) mOnStateChangedListener(s);
+    }
+}

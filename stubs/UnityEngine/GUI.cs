@@ -1,0 +1,23 @@
+// Stand-in for Unity's immediate-mode GUI: nothing is drawn; a test presses a button by its text.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
+
+    public static class GUI
+    {
+        internal static readonly List<string> pressed = new List<string>();
+
+        /// <summary>The next GUI.Button showing this text returns true (OnGUI runs every frame).</summary>
+        public static void Press(string text) { pressed.Add(text); }
+
+        public static bool Button(Rect position, string text) { return pressed.Remove(text); }
+
+        public static void Label(Rect position, string text) { }
+
+        public static string TextField(Rect position, string text) { return text; }
+
+        public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode) { }
+    }
+}

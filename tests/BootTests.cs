@@ -1,0 +1,39 @@
+using UnityEngine;
+using Xunit;
+
+public class BootTests : SceneTest
+{
+    [Fact]
+    public void EveryManagerIsSetBeforeStartAndSurvivesLevelLoads()
+    {
+        Boot.BuildScene();
+        Assert.NotNull(Manager<Dao>.Instance);
+        Assert.NotNull(Manager<LoginHttpComp>.Instance);
+        Until(() => Application.loadedLevelName == "Login");
+        foreach (var t in typeof(ManagerBase).Assembly.GetTypes())
+        {
+            if (t.IsAbstract || !typeof(ManagerBase).IsAssignableFrom(t)) continue;
+            var instance = (Object)t.BaseType.GetProperty("Instance").GetValue(null);
+            Assert.True(instance, t.Name);
+        }
+        Assert.Empty(PlayerLoop.Exceptions);
+    }
+
+    [Fact]
+    public void AutoLoginGoesToLoginOrMainPage()
+    {
+        Boot.BuildScene();
+        Until(() => Application.loadedLevelName == "Login");
+
+        var meta = Register();
+        Manager<UserDao>.Instance.InsertUserMeta(meta.UserID, meta.UserToken);
+        Relaunch();
+        Until(() => Application.loadedLevelName == "MainPage");
+        Until(() => UIManager.Instance.MusicPlayerCtrl.getState() == KplayerCtrl.PlayerState.Playing);
+        Assert.Equal(BGMController.DefaultURI, PlayerPrefs.GetString("AudioURI"));
+
+        ServerState.UserById(meta.UserID).Tokens.Clear();
+        Relaunch();
+        Until(() => Application.loadedLevelName == "Login");
+    }
+}

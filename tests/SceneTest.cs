@@ -1,0 +1,52 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Each test gets a fresh engine and persistent folder; the stand-in server runs in-process once.</summary>
+public abstract class SceneTest : IDisposable
+{
+    static readonly string Root = Path.Combine(Path.GetTempPath(), "scenetests-" + System.Diagnostics.Process.GetCurrentProcess().Id);
+    static int count;
+    protected readonly string Persistent;
+
+    protected SceneTest()
+    {
+        Server.ServerMain.Start(Path.Combine(Root, "server"));
+        Persistent = Path.Combine(Root, "app" + ++count);
+        PlayerLoop.Reset(Persistent);
+    }
+
+    public virtual void Dispose() { PlayerLoop.Reset(); }
+
+    protected static Server.State ServerState { get { return Server.ServerMain.State; } }
+
+    /// <summary>Runs frames until the condition holds; fails the test when it never does.</summary>
+    protected static void Until(Func<bool> done, float seconds = 10f)
+    {
+        Assert.True(PlayerLoop.RunUntil(done, seconds), "condition not reached");
+    }
+
+    /// <summary>Relaunches the app on the same persistent folder: the boot scene again.</summary>
+    protected void Relaunch()
+    {
+        PlayerLoop.Reset(Persistent);
+        Boot.BuildScene();
+    }
+
+    static int phones;
+
+    /// <summary>A user registered through the app's own SMS-captcha flow.</summary>
+    protected static UserMeta Register(string password = "secret1")
+    {
+        var phone = "139" + (Environment.TickCount % 10000000 + ++phones * 7).ToString("D8").Substring(0, 8);
+        UserMeta meta = null;
+        Manager<LoginHttpComp>.Instance.SendCaptcha(phone, 0, ok => { }, null);
+        Until(() => ServerState.LastCaptcha(phone) != null);
+        Manager<LoginHttpComp>.Instance.Register(phone, password, ServerState.LastCaptcha(phone), m => meta = m, Assert.Fail);
+        Until(() => meta != null);
+        return meta;
+    }
+}
