@@ -34,9 +34,19 @@ public static class Boot
         var dialogs = Child(loadPage, "dialogmanager");
         dialogs.tag = "dialogmanager";
         dialogs.AddComponent<dialogmanager>();
+        var screen = Child(loadPage, "UIStartLoading");
+        screen.AddComponent<UITexture>();
+        var loading = uiManager.uiStartLoading = screen.AddComponent<UIStartLoading>();
+        loading.homeSprites.Add(new Texture2D(720, 1280));
+        loading.homeSprites.Add(new Texture2D(1280, 720));
+        loading.LoadBar = Child(screen, "LoadBar").AddComponent<UIProgressBar>();
+        loading.LoadBar2 = Child(loading.LoadBar.gameObject, "Foreground").AddComponent<UISprite>();
+        loading.TiLabel = Child(screen, "Tip").AddComponent<UILabel>();
+        Child(Child(loadPage, "ParentPanel"), "out").AddComponent<UITexture>();
 
-        universe.SetActive(true);
         loadPage.SetActive(true);
+        universe.SetActive(true);
+        new GameObject("UmengManager").AddComponent<UmengManager>();
     }
 
     static GameObject Root(string name)

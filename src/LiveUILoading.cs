@@ -24,5 +24,6 @@ public class LiveUILoading : UILoading
             // Slides right only during the first 0.3 seconds.
             transform.Translate(Vector3.right * (Time.deltaTime * 0.15f));
         }
+        base.Update();
 	}
 }

@@ -389,14 +389,12 @@ public class LotteryController : MonoBehaviour
                     {
                         Debug.Log("显示名牌信息");
                         LotteryUIController.Instance.ShowBoardMenu();
-                        // NOcard is turned on here even when boardCount is above zero, unlike the
-                        // other board-count branches.
-                        LotteryUIController.Instance.NOcard.SetActive(true);
                     }
                     else
                     {
                         //投放名牌
                         LotteryUIController.Instance.ShowHezi();
+                        LotteryUIController.Instance.NOcard.SetActive(true);
                     }
                 }, (error) =>
                 {

@@ -99,6 +99,7 @@ public class MediaListPlugin : MonoBehaviour {
 
 	private void onImageBinaryResult(ImageItem item, int err, byte[] data)
 	{
+		lock (this) // the thumbnails come back on several pool threads at once
 		if (err == 0) {
 
 			mbyteDic[item] = data;

@@ -15,7 +15,7 @@ public class ResourceManager : MonoBehaviour
 
    
     private WWW curResWWW;
-    private string abServerUrl = "http://192.168.199.131";
+    [SerializeField] private string abServerUrl = "http://192.168.199.131";
     private string fileDir = string.Empty;
     public string curProgressBar = string.Empty;
     void Start()

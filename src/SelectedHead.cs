@@ -9,6 +9,6 @@ public class SelectedHead : MonoBehaviour
     {
         Texture2D tex = new Texture2D(width, height);
         tex.LoadImage(thumbnail);
-        GetComponentInChildren<UITexture>().mainTexture = tex;
+        GetComponentInChildren<UITexture>(true).mainTexture = tex; // rows out of view are switched off
     }
 }

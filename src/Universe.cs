@@ -13,10 +13,23 @@ public class Universe : MonoBehaviour
     private static readonly HashSet<string> created = new HashSet<string>();
     private static readonly Dictionary<string, OnTypeDelegate> typeDelegates = new Dictionary<string, OnTypeDelegate>();
 
+    private static Universe current;
+
+    /// <summary>The registries are static: they are dropped once the Universe they served is gone (a new launch).</summary>
+    private static void Drop()
+    {
+        if (!ReferenceEquals(current, null) && !current)
+        {
+            current = null;
+            created.Clear();
+            typeDelegates.Clear();
+        }
+    }
+
     void Awake()
     {
-        created.Clear();
-        typeDelegates.Clear();
+        Drop();
+        current = this;
         DontDestroyOnLoad(gameObject);
         foreach (ManagerBase manager in GetComponentsInChildren<ManagerBase>(true))
         {
@@ -36,6 +49,7 @@ public class Universe : MonoBehaviour
 
     public static void SetTypeDelegate(string type, OnTypeDelegate d)
     {
+        Drop();
         typeDelegates[type] = d;
         if (created.Contains(type))
         {

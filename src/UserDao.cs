@@ -44,6 +44,7 @@ public class UserDao : Manager<UserDao>
     {
         var mitem = this.GetAutoUser();
         Dao.Instance.Box.Delete(BoxTableNames.UserMetas,new object[]{mitem.ID});
+        AutoUserMeta = null;
     }
 
 	public void CancelLoginByThird()

@@ -130,7 +130,8 @@ public class dialogmanager : MonoBehaviour
     }
 
     /// <summary>
-    /// Closes the newest dialog; with fade it fades out before it goes.
+    /// Closes the newest dialog; with fade it fades out before it goes, over its PageAnimation's
+    /// InOutTime when it has one.
     /// </summary>
     public void CloseDialog(bool fade = true)
     {
@@ -202,8 +203,10 @@ public class dialogmanager : MonoBehaviour
         dialogQueue.Remove(dialog);
         if (fade)
         {
-            TweenAlpha.Begin(dialog.go, 0.2f, 0f);
-            Destroy(dialog.go, 0.2f);
+            PageAnimation page = dialog.go.GetComponent<PageAnimation>();
+            float seconds = page != null ? page.InOutTime : 0.2f;
+            TweenAlpha.Begin(dialog.go, seconds, 0f);
+            Destroy(dialog.go, seconds);
         }
         else
         {

@@ -36,6 +36,23 @@ public abstract class SceneTest : IDisposable
         Boot.BuildScene();
     }
 
+    /// <summary>The two loading overlays the app ships in Resources, as the prefabs hold them.</summary>
+    protected static void LoadingOverlays()
+    {
+        var home = Overlay<HomeUILoading>("Loading/HomeUILoading");
+        home.aimMaxCont = home.Sotp = 10;
+        home.loopRect = new Vector2(6, 9);
+        Overlay<LiveUILoading>("Loading/LiveUILoading");
+    }
+
+    static T Overlay<T>(string path) where T : UILoading
+    {
+        var anim = new GameObject("Anim");
+        anim.transform.SetParent(Resources.NewPrefab(path).transform, false);
+        anim.AddComponent<UITexture>();
+        return anim.AddComponent<T>();
+    }
+
     static int phones;
 
     /// <summary>A user registered through the app's own SMS-captcha flow.</summary>

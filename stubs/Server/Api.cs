@@ -499,6 +499,7 @@ namespace Server
             string t = (S(p, "video_title") ?? "").Trim();
             if (set && t.Length == 0) throw new RpcError("直播标题不可为空，请重新输入");
             if (t.Length > 0) c.Title = t;
+            if (!set) c.Beats++;
             return Ok();
         }
 

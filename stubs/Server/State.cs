@@ -75,6 +75,7 @@ namespace Server
     public class Channel
     {
         public string Id, UserId, Url, Title, Password, Thumbnail = "";
+        public int Beats;
     }
 
     public class ChatMessage

@@ -14,8 +14,8 @@ namespace UnityEngine
             set { persistent = value; }
         }
 
-        /// <summary>The player's data folder; StreamingAssets lies in it.</summary>
-        public static string dataPath = Environment.GetEnvironmentVariable("DATA_PATH") ?? Path.GetFullPath("Data");
+        /// <summary>The player's data folder beside its executable; StreamingAssets (on Android assets/) lies in it.</summary>
+        public static string dataPath = Environment.GetEnvironmentVariable("DATA_PATH") ?? Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data");
 
         public static string streamingAssetsPath { get { return Path.Combine(dataPath, "StreamingAssets"); } }
 
@@ -46,6 +46,7 @@ namespace UnityEngine
         public static void Quit()
         {
             Debug.Log("Application.Quit");
+            PlayerLoop.Send("OnApplicationQuit");
             isQuitting = true;
         }
     }

@@ -8,13 +8,22 @@ namespace UnityEngine
     public static class GUI
     {
         internal static readonly List<string> pressed = new List<string>();
+        static readonly List<string> labels = new List<string>();
+        static int labelFrame;
+
+        /// <summary>The texts of the labels drawn in the last frame that drew any.</summary>
+        public static string[] Labels { get { return labels.ToArray(); } }
 
         /// <summary>The next GUI.Button showing this text returns true (OnGUI runs every frame).</summary>
         public static void Press(string text) { pressed.Add(text); }
 
         public static bool Button(Rect position, string text) { return pressed.Remove(text); }
 
-        public static void Label(Rect position, string text) { }
+        public static void Label(Rect position, string text)
+        {
+            if (labelFrame != Time.frameCount) { labelFrame = Time.frameCount; labels.Clear(); }
+            labels.Add(text);
+        }
 
         public static string TextField(Rect position, string text) { return text; }
 

@@ -88,6 +88,8 @@ namespace UnityEngine
 
         public static void SetFocus(bool focus) { Send("OnApplicationFocus", focus); }
 
+        public static void SetPause(bool pause) { Send("OnApplicationPause", pause); }
+
         public static void Reset(string persistentDataPath = null)
         {
             foreach (var go in all) { go.destroyed = true; foreach (var c in go.components) c.destroyed = true; }
@@ -98,11 +100,15 @@ namespace UnityEngine
             lock (posted) posted.Clear();
             Exceptions.Clear();
             Resources.assets.Clear();
+            GUI.pressed.Clear();
+            AssetBundle.registered.Clear();
             pendingLevel = null;
             Time.time = 0f;
             Time.frameCount = 0;
             Application.loadedLevelName = "";
             Application.isQuitting = false;
+            Screen.orientation = ScreenOrientation.Portrait;
+            Input.ResetInputAxes();
             if (persistentDataPath != null) Application.persistentDataPath = persistentDataPath;
         }
 
@@ -123,7 +129,7 @@ namespace UnityEngine
                 .Where(b => b.enabledField && !b.destroyed).ToArray();
         }
 
-        static void Send(string message, object value = null)
+        internal static void Send(string message, object value = null)
         {
             foreach (var b in Live()) if (b.started && !b.destroyed && b.gameObject.activeInHierarchy && b.enabledField) Invoke(b, message, value);
         }

@@ -28,6 +28,7 @@ namespace UnityEngine
         {
             Object found;
             if (assets.TryGetValue(path, out found) && type.IsInstanceOfType(found)) return found;
+            if (type == typeof(Object)) type = typeof(Texture2D); // the code loads only art untyped
             if (type == typeof(GameObject) || type == typeof(Object) || type.IsAbstract) return null;
             var art = Placeholder(type);
             art.name = path;

@@ -35,8 +35,8 @@ namespace UnityEngine
         {
             try
             {
-                // "jar:file://apk!/assets/x" reads the file apk/assets/x.
-                var u = url.StartsWith("jar:") ? url.Substring(4).Replace("!/", "/") : url;
+                // "jar:file://<dataPath>!/assets/x" (Android's StreamingAssets) reads Application.streamingAssetsPath/x.
+                var u = url.StartsWith("jar:") ? url.Substring(4).Replace("!/assets", "/StreamingAssets") : url;
                 if (u.StartsWith("file://")) { result = File.ReadAllBytes(u.Substring(7)); got = result.Length; return; }
                 var req = (HttpWebRequest)WebRequest.Create(u);
                 req.Proxy = null;

@@ -19,7 +19,7 @@ public class MiniJSON
 
     public static bool lastDecodeSuccessful() { return lastOk; }
 
-    // Shared with UnityHTTP's JSON, which keeps whole numbers as int (long when larger).
+    // Shared with UnityHTTP's JSON, which keeps whole numbers as int (long when larger) and fractions as float.
     internal static object Decode(string s, bool doubles, out bool ok)
     {
         ok = false;
@@ -77,7 +77,8 @@ public class MiniJSON
         long l;
         if (!doubles && long.TryParse(n, NumberStyles.AllowLeadingSign, CultureInfo.InvariantCulture, out l))
             return l >= int.MinValue && l <= int.MaxValue ? (object)(int)l : l;
-        return double.Parse(n, NumberStyles.Float, CultureInfo.InvariantCulture);
+        var d = double.Parse(n, NumberStyles.Float, CultureInfo.InvariantCulture);
+        return doubles ? (object)d : (float)d;
     }
 
     static string Str(string s, ref int i)

@@ -21,9 +21,9 @@ public class UIPanel : UIRect
         baseClipRegion = new Vector4(x, y, width, height);
     }
 
+    // Whether the widget lies in the clip region, active or not (callers switch rows on and off by it).
     public bool IsVisible(UIWidget w)
     {
-        if (mAlpha < 0.001f || !w.enabled || !w.gameObject.activeInHierarchy || w.alpha < 0.001f) return false;
         if (clipping == UIDrawCall.Clipping.None) return true;
         var r = finalClipRegion;
         var a = transform.InverseTransformPoint(w.transform.TransformPoint(new Vector3(-w.width / 2f, -w.height / 2f)));

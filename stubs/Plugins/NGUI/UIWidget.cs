@@ -18,7 +18,7 @@ public class UIWidget : UIRect
         get
         {
             var panel = GetComponentInParent<UIPanel>();
-            return panel == null ? enabled && gameObject.activeInHierarchy && alpha > 0.001f : panel.IsVisible(this);
+            return enabled && gameObject.activeInHierarchy && alpha > 0.001f && (panel == null || panel.alpha > 0.001f && panel.IsVisible(this));
         }
     }
 }

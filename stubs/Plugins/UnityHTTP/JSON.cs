@@ -1,4 +1,4 @@
-// Stand-in for UnityHTTP's JSON: Hashtable, ArrayList, string, bool; whole numbers as int (long when larger), fractions as double.
+// Stand-in for UnityHTTP's JSON: Hashtable, ArrayList, string, bool; whole numbers as int (long when larger), fractions as float (CameraSwitcher casts them so).
 public class JSON
 {
     public static object JsonDecode(string json)

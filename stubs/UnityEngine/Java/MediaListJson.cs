@@ -53,7 +53,12 @@ namespace com.drarivel.medialist
 
         public static string getAudioList(int callid, object activity)
         {
-            return Json(Files(MediaFolder, true, ".mp3", ".m4a", ".aac", ".wav", ".ogg", ".flac").Select(FileItem));
+            return Json(Files(MediaFolder, true, ".mp3", ".m4a", ".aac", ".wav", ".ogg", ".flac").Select(f =>
+            {
+                var item = FileItem(f);
+                item["artist"] = "<unknown>"; // as Android's media store names the artist of an untagged file
+                return item;
+            }));
         }
 
         public static string getImgThumbUri(object activity, string id) { return "file://" + id; }

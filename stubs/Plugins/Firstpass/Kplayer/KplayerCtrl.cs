@@ -8,9 +8,9 @@ public class KplayerCtrl : MonoBehaviour
 {
     public enum PlayerState { Uninited = 0, Playing, Buffering, Paused, Stopped, Error }
 
-    // Length in ms per uri (default 180000); uris that fail to open. Set by tests.
+    // Length in ms per uri (default 180000); uris that fail to open; uris whose stream stalls (keeps buffering). Set by tests.
     public static Dictionary<string, long> Durations = new Dictionary<string, long>();
-    public static HashSet<string> Unopenable = new HashSet<string>();
+    public static HashSet<string> Unopenable = new HashSet<string>(), Stalling = new HashSet<string>();
 
     public event Action mOnEOSListener;
     public event Action<PlayerState> mOnStateChangedListener;
@@ -60,7 +60,8 @@ public class KplayerCtrl : MonoBehaviour
 
     void Update()
     {
-        if (state == PlayerState.Buffering) Set(CanOpen(uri) ? PlayerState.Playing : PlayerState.Error);
+        if (Stalling.Contains(uri ?? "")) { if (state == PlayerState.Playing) Set(PlayerState.Buffering); }
+        else if (state == PlayerState.Buffering) Set(CanOpen(uri) ? PlayerState.Playing : PlayerState.Error);
         else if (state == PlayerState.Playing && (time += Time.deltaTime * 1000.0) >= getDuration())
         {
             time = getDuration();

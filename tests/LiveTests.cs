@@ -1,0 +1,429 @@
+using System.Linq;
+using com.drarivel.LiveCapture;
+using com.drarivel.liblivecapture;
+using UnityEngine;
+using Xunit;
+using Playing = KplayerCtrl.PlayerState;
+
+/// <summary>The live scene: the list (V1), watching (V2), broadcasting (V3) and the capture test screen (V4).</summary>
+public class LiveTests : SceneTest
+{
+    UILive live;
+    UIGrid grid;
+    UILabel badge;
+    UserMeta me, other;
+
+    public LiveTests()
+    {
+        LiveRecorder.CameraSupported = true;
+        LiveRecorder.Previewing = LiveRecorder.Recording = false;
+        LiveRecorder.Url = null;
+        LiveRecorder.Facing = LiveRecorder.FailNext = 0;
+        LiveRecorder.ConnectAnswer = 1;
+        KplayerCtrl.Stalling.Clear();
+        ServerState.Channels.Clear();
+        ServerState.MaxChannels = 20;
+        ServerState.Banner.Url = "rtmp://media.example/vod/vod1";
+    }
+
+    static GameObject C(GameObject parent, string name)
+    {
+        var go = new GameObject(name);
+        go.transform.SetParent(parent.transform, false);
+        return go;
+    }
+
+    static T A<T>(GameObject parent, string name) where T : Component { return C(parent, name).AddComponent<T>(); }
+
+    /// <summary>The LiveListItem prefab: cover, host (avatar, name), badge box, title, viewer count, background.</summary>
+    static LiveListItem ItemPrefab()
+    {
+        var p = Resources.NewPrefab("Prefabs/Live/LiveListItem");
+        var go = new[] { "Texture", "User", "Box", "LiveName", "UserNum", "Bg" }.Select(n => C(p, n)).ToArray();
+        var head = C(go[1], "Head");
+        var name = C(go[1], "Name");
+        var text = C(go[2], "Text");
+        var item = p.AddComponent<LiveListItem>();
+        item.uiTexture = go[0].AddComponent<UITexture>();
+        item.User = go[1].transform;
+        item.uibox = go[2].AddComponent<UISprite>();
+        item.tLiveName = go[3].AddComponent<UILabel>();
+        item.tUserNum = go[4].AddComponent<UILabel>();
+        item.Bg = go[5].transform;
+        item.uiUser = head.AddComponent<UITexture>();
+        item.tUserName = name.AddComponent<UILabel>();
+        item.tBoxText = text.AddComponent<UILabel>();
+        return item;
+    }
+
+    /// <summary>The Live level's objects as the scene holds them, LiveCaptureCtrl on "UILive" (the recorder's callbacks go there).</summary>
+    void BuildScene()
+    {
+        var root = new GameObject("UILive");
+        root.SetActive(false);
+        var start = C(root, "StartLive");
+        var list = C(start, "UIList");
+        list.AddComponent<UIPanel>();
+        list.AddComponent<UIScrollView>();
+        list.AddComponent<SpringPanel>().enabled = false;
+        list.AddComponent<LiveScrollViewControl>();
+        A<UISprite>(C(C(start, "StartPanl"), "BtnLive"), "BtnLiveMask");
+        var l = C(root, "Live");
+        A<UISprite>(l, "wifi");
+        var input = A<UIInput>(C(l, "Lisvego"), "Input");
+        var livein = C(l, "Livein");
+        C(livein, "BtnShareBox");
+        A<UILabel>(livein, "UserNum");
+        badge = A<UILabel>(A<UISprite>(l, "LiveBox").gameObject, "TLivein");
+        live = root.AddComponent<UILive>();
+        live.mLiveCaptureCtrl = root.AddComponent<LiveCaptureCtrl>();
+        live.kplayerCtrl = A<KplayerCtrl>(root, "KPlayer");
+        live.mTex = A<UITexture>(root, "LiveTex");
+        live.mBg = C(root, "Bg");
+        live.uiGrid = grid = A<UIGrid>(list, "Grid");
+        live.mLiveListItem = ItemPrefab();
+        live.oninput = input;
+        live.text = input.label = A<UILabel>(input.gameObject, "Label");
+        Resources.NewPrefab("Prefabs/Common/ShareLink").AddComponent<UIPanel>();
+        root.SetActive(true);
+    }
+
+    /// <summary>A stored user launches (music on), goes to the Live level, and its scene is built.</summary>
+    void Enter()
+    {
+        Boot.BuildScene();
+        Until(() => Application.loadedLevelName == "Login");
+        me = Register();
+        other = Register();
+        Manager<UserDao>.Instance.InsertUserMeta(me.UserID, me.UserToken);
+        Relaunch();
+        LoadingOverlays();
+        Until(() => Application.loadedLevelName == "MainPage");
+        SceneManager.LoadScene(SceneManager.SceneType.Live);
+        Until(() => Application.loadedLevelName == "Live");
+        BuildScene();
+    }
+
+    LiveListItem Tile(int i) { return grid.GetChild(i).GetComponent<LiveListItem>(); }
+
+    bool Shown(string path) { return live.transform.Find(path).gameObject.activeSelf; }
+
+    /// <summary>The list is up: seven tiles and no dialog waiting.</summary>
+    void Listed() { Until(() => grid.transform.childCount == 7 && !Open(null)); }
+
+    static bool Open(string key) { return dialogmanager.Instance.dialogQueue.Any(d => d.key == key && d.go.name == (key == null ? "Loading" : d.go.name)); }
+
+    static Transform Box(string msg)
+    {
+        return dialogmanager.Instance.dialogQueue.Select(d => d.go.transform)
+            .LastOrDefault(t => t.Find("Message") && t.Find("Message").GetComponent<UILabel>().text == msg);
+    }
+
+    static Transform WaitBox(string msg, float seconds = 10f)
+    {
+        Transform box = null;
+        Until(() => (box = Box(msg)) != null, seconds);
+        return box;
+    }
+
+    static void Press(Transform box, string button) { box.Find(button).gameObject.SendMessage("OnClick"); }
+
+    static bool Faded(string msg)
+    {
+        return dialogmanager.Instance.GetComponentsInChildren<UILabel>().Any(l => l.text == msg && l.transform.parent.name == "FadeOutMessage");
+    }
+
+    static int Records() { return AndroidJavaObject.Calls.Count(c => c.EndsWith(".startRecord")); }
+
+    /// <summary>A call of another user to the server's /live methods.</summary>
+    static void Rpc(UserMeta u, string method, string more = "")
+    {
+        ServerState.Rpc("/live", "{\"id\":1,\"method\":\"" + method + "\",\"params\":{\"user_meta\":{\"user_id\":\"" + u.UserID
+            + "\",\"token\":\"" + u.UserToken + "\"}" + more + "}}");
+    }
+
+    Server.Channel OtherGoesLive(string title)
+    {
+        Rpc(other, "reqLiveChannel");
+        var ch = ServerState.Channels.Last();
+        Rpc(other, "setLiveTitle", ",\"video_id\":\"" + ch.Id + "\",\"video_title\":\"" + title + "\"");
+        return ch;
+    }
+
+    /// <summary>Asks for a channel, closes the 3-minute notice and starts with a title.</summary>
+    Server.Channel GoLive()
+    {
+        live.BtnReqLiveChannel();
+        Press(WaitBox("本次直播时长3分钟，请把握好时间"), "BtnOk");
+        live.oninput.value = "晚安";
+        live.BtnStartLive();
+        return ServerState.Channels.Single(c => c.UserId == me.UserID);
+    }
+
+    [Fact]
+    public void V1_ListShowsTheTrailerAndLivesEveryMinuteAndOnPull()
+    {
+        Enter();
+        Assert.False(live.gameObject.activeSelf);
+        Listed();
+        Assert.Equal("重播", Tile(0).tBoxText.text);
+        Assert.All(Enumerable.Range(1, 6), i => Assert.False(Tile(i).uibox.gameObject.activeSelf));
+        var ch = OtherGoesLive("晚安");
+        PlayerLoop.Frame(60f);
+        Until(() => Tile(1).tUserName.text == "饭米粒" + other.UserID);
+        Assert.Equal("晚安", Tile(1).tLiveName.text);
+        Assert.Equal("正在直播", Tile(1).tBoxText.text);
+        Assert.Equal(7, grid.transform.childCount);
+        Assert.Equal(new Vector3(1200, 0, 0), grid.GetChild(6).localPosition);
+
+        Rpc(other, "quitLive", ",\"video_id\":\"" + ch.Id + "\"");
+        var list = grid.transform.parent.gameObject;
+        list.SendMessage("OnDrag", new Vector2(0, -150));
+        list.SendMessage("OnDragEnd");
+        Until(() => !Tile(1).uibox.gameObject.activeSelf);
+        ServerState.UserById(me.UserID).Tokens.Clear();
+        PlayerLoop.Frame(60f);
+        Until(() => Faded("token无效，请重新登录"));
+        Assert.Empty(PlayerLoop.Exceptions);
+    }
+
+    [Fact]
+    public void V2_WatchingAStreamUntilItsHostLeaves()
+    {
+        Enter();
+        var ch = OtherGoesLive("晚安");
+        Listed();
+        var bgm = UIManager.Instance.MusicPlayerCtrl;
+        Tile(1).OnSetUrl();
+        Assert.Equal(Playing.Paused, bgm.getState());
+        Assert.True(Open("mKplayerCtrlPlay"));
+        Until(() => live.kplayerCtrl.getState() == Playing.Playing && !Open("mKplayerCtrlPlay"));
+        Assert.True(Shown("Live/Livein/BtnShareBox"));
+        Assert.False(Shown("StartLive") || Shown("Bg"));
+
+        Rpc(other, "quitLive", ",\"video_id\":\"" + ch.Id + "\"");
+        PlayerLoop.Frame(180f);
+        Press(WaitBox("播主下班了，大家转移阵地吧"), "BtnOk");
+        Assert.True(Shown("StartLive") && Shown("Bg"));
+        Assert.Equal(Playing.Playing, bgm.getState());
+        Assert.Equal(Playing.Uninited, live.kplayerCtrl.getState());
+        Listed();
+        Assert.False(Tile(1).uibox.gameObject.activeSelf);
+        Assert.Empty(PlayerLoop.Exceptions);
+    }
+
+    [Fact]
+    public void V2_TrailerWithoutUrlEmptyUrlStallsAndAnEndWhileListed()
+    {
+        ServerState.Banner.Url = null;
+        Enter();
+        ServerState.Channels.Add(new Server.Channel { Id = "live0", UserId = other.UserID, Url = "", Title = "无地址" });
+        Listed();
+        Assert.Equal("预告", Tile(0).tBoxText.text);
+        Tile(0).OnSetUrl();
+        Press(WaitBox("往期精彩回放"), "BtnOk");
+        Tile(1).OnSetUrl();
+        Assert.True(Shown("StartLive"));
+        Assert.False(live.kplayerCtrl.gameObject.activeSelf);
+
+        var ch = OtherGoesLive("晚安");
+        KplayerCtrl.Stalling.Add(ch.Url);
+        PlayerLoop.Frame(60f);
+        Listed();
+        Tile(1).OnSetUrl();
+        var box = WaitBox("网络连接失败，请重试");
+        KplayerCtrl.Stalling.Clear();
+        Press(box, "BtnOk");
+        Until(() => live.kplayerCtrl.getState() == Playing.Playing && !Open("mKplayerCtrlPlay"));
+        KplayerCtrl.Stalling.Add(ch.Url);
+        Until(() => Open("PlayerCtrlBuffering"));
+        Press(WaitBox("与网络连接失败，请重试", 15f), "BtnCancel");
+        Assert.True(Shown("StartLive"));
+
+        KplayerCtrl.Stalling.Clear();
+        Listed();
+        Tile(1).OnSetUrl();
+        Until(() => live.kplayerCtrl.getState() == Playing.Playing);
+        PlayerLoop.Frame(180f);
+        Press(WaitBox("与网络连接失败，请重试"), "BtnOk");
+        Until(() => live.kplayerCtrl.getState() == Playing.Playing);
+        Assert.False(Shown("StartLive"));
+        Assert.Empty(PlayerLoop.Exceptions);
+    }
+
+    [Fact]
+    public void V3_BroadcastPreviewsGoesLiveBeatsAndEndsAfterThreeMinutes()
+    {
+        Enter();
+        Listed();
+        live.BtnReqLiveChannel();
+        var box = WaitBox("本次直播时长3分钟，请把握好时间");
+        var ch = ServerState.Channels.Single();
+        Assert.Equal(me.UserID, ch.UserId);
+        Assert.True(LiveRecorder.Previewing);
+        Assert.Equal(480, LiveRecorder.Width);
+        Assert.Equal(Playing.Paused, UIManager.Instance.MusicPlayerCtrl.getState());
+        PlayerLoop.Frame();
+        Assert.Equal("准备直播", badge.text);
+        Press(box, "BtnOk");
+        live.BtnChangeCamera();
+        Assert.Equal(1, LiveRecorder.Facing);
+        live.oninput.value = " 晚安 ";
+        live.BtnInputOver();
+        live.BtnStartLive();
+        Until(() => badge.text == "正在直播");
+        Assert.Equal("晚安", ch.Title);
+        Assert.Equal(ch.Url, LiveRecorder.Url);
+        Assert.True(LiveRecorder.Recording && Shown("Live/Livein"));
+        Assert.False(Shown("Live/Lisvego") || Shown("Live/Livein/BtnShareBox"));
+        live.BtnShare();
+        Assert.Equal(SharePlatform.live, Manager<GameData>.Instance.SH);
+        Assert.Equal("ShareLink(Clone)", dialogmanager.Instance.dialogQueue.Last().go.name);
+        Until(() => ch.Beats == 1);
+
+        Assert.True(PlayerLoop.RunUntil(() => Box("直播结束，继续抢枪抢") != null, 200f, 0.5f));
+        Assert.InRange(ch.Beats, 36, 37);
+        Until(() => !ServerState.Channels.Contains(ch));
+        Assert.False(LiveRecorder.Recording || LiveRecorder.Previewing);
+        Assert.True(Shown("StartLive"));
+        Assert.Equal(Playing.Playing, UIManager.Instance.MusicPlayerCtrl.getState());
+        Assert.Empty(PlayerLoop.Exceptions);
+    }
+
+    [Fact]
+    public void V3_CooldownFullChannelsCameraRefusedAndLeaving()
+    {
+        Enter();
+        Listed();
+        ServerState.MaxChannels = 0;
+        live.BtnReqLiveChannel();
+        Until(() => Faded("直播通道已满，请稍后再试"));
+        ServerState.MaxChannels = 20;
+        PlayerLoop.Frame(30f);
+        live.BtnReqLiveChannel();
+        Assert.Equal(0, dialogmanager.Instance.QueueCount());
+        PlayerLoop.Frame(30f);
+        Listed();
+
+        LiveRecorder.CameraSupported = false;
+        live.BtnReqLiveChannel();
+        Press(WaitBox("您的设备不支持或者摄像头被禁用，请打开后尝试"), "BtnOk");
+        Until(() => ServerState.Channels.Count == 0);
+        Assert.True(Shown("StartLive"));
+
+        LiveRecorder.CameraSupported = true;
+        Listed();
+        live.BtnReqLiveChannel();
+        Until(() => LiveRecorder.Previewing);
+        LiveRecorder.CameraSupported = false;
+        live.BtnChangeCamera();
+        Assert.True(Faded("你的设备不支持"));
+        live.BtnBack();
+        Press(WaitBox("是否退出直播"), "BtnOk");
+        Until(() => ServerState.Channels.Count == 0);
+        Assert.False(LiveRecorder.Previewing);
+        Listed();
+        live.BtnBack();
+        Until(() => Application.loadedLevelName == "MainPage");
+    }
+
+    [Fact]
+    public void V3_VipCodeAndTitleChecksAndNoTimeLimit()
+    {
+        Enter();
+        Listed();
+        live.BtnReqLiveChannelPow();
+        var input = dialogmanager.Instance.dialogQueue.Last().go.transform;
+        Press(input, "BtnOk");
+        Assert.True(Faded("请输入直播通道邀请码"));
+        Input.SetKeyDown(KeyCode.Escape);
+        PlayerLoop.Frames(3);
+        Assert.Equal(0, dialogmanager.Instance.QueueCount());
+        Assert.Equal("Live", Application.loadedLevelName);
+        live.BtnReqLiveChannelPow();
+        input = dialogmanager.Instance.dialogQueue.Last().go.transform;
+        input.Find("Input").GetComponent<UIInput>().value = "123456";
+        Press(input, "BtnOk");
+        Until(() => Faded("直播通道码错误"));
+        live.BtnReqLiveChannelPow();
+        input = dialogmanager.Instance.dialogQueue.Last().go.transform;
+        input.Find("Input").GetComponent<UIInput>().value = "888888";
+        Press(input, "BtnOk");
+        Until(() => LiveRecorder.Previewing);
+        var ch = ServerState.Channels.Single();
+        Assert.Equal("888888", ch.Password);
+        Assert.Null(Box("本次直播时长3分钟，请把握好时间"));
+
+        live.BtnStartLive();
+        Assert.True(Faded("直播标题不可为空，请重新输入"));
+        PlayerLoop.Frame();
+        Assert.True(live.oninput.isSelected);
+        live.oninput.value = "晚安!";
+        live.BtnInputOver();
+        Assert.True(Faded("直播标题不可包含特殊字符"));
+        live.oninput.value = "晚安";
+        live.BtnStartLive();
+        Until(() => badge.text == "正在直播");
+        PlayerLoop.Frames(200, 1f);
+        Until(() => ch.Beats >= 40);
+        Assert.True(LiveRecorder.Recording);
+        Assert.Contains(ch, ServerState.Channels);
+        Assert.Null(Box("直播结束，继续抢枪抢"));
+    }
+
+    [Fact]
+    public void V3_RecorderTimeoutAndErrorsShowTheirBoxes()
+    {
+        Enter();
+        Listed();
+        LiveRecorder.ConnectAnswer = 10;
+        var ch = GoLive();
+        Until(() => badge.text == "正在连接");
+        var box = WaitBox("与网络连接失败，请重试", 15f);
+        Assert.False(LiveRecorder.Recording);
+        LiveRecorder.ConnectAnswer = 1;
+        Press(box, "BtnOk");
+        Until(() => badge.text == "正在直播");
+
+        int records = Records();
+        LiveRecorder.Send(12, 0);
+        Press(WaitBox("与网络连接失败，请重试"), "BtnOk");
+        Assert.Equal(records + 1, Records());
+        PlayerLoop.Frames(2);
+        Assert.True(LiveRecorder.Recording);
+        LiveRecorder.Send(11, 0);
+        Press(WaitBox("直播异常，请退出后重试"), "BtnOk");
+        Until(() => !ServerState.Channels.Contains(ch));
+        Assert.False(LiveRecorder.Recording || LiveRecorder.Previewing);
+        Assert.True(Shown("StartLive"));
+    }
+
+    [Fact]
+    public void V4_CaptureTestScreenPreviewsSwitchesRecordsAndShowsErrors()
+    {
+        var cam = new GameObject("Main Camera");
+        cam.SetActive(false);
+        var demo = cam.AddComponent<LiveCaptureDemo>();
+        demo.mLiveCaptureCtrl = cam.AddComponent<LiveCaptureCtrl>();
+        cam.SetActive(true);
+        GUI.Press("StartPreview");
+        PlayerLoop.Frame();
+        Assert.True(LiveRecorder.Previewing);
+        Assert.Equal(800, LiveRecorder.Height);
+        GUI.Press("Front");
+        PlayerLoop.Frame();
+        Assert.Equal(1, LiveRecorder.Facing);
+        GUI.Press("StartRecord");
+        PlayerLoop.Frames(2);
+        Assert.Equal("rtmp://10.1.1.122/hls/stream", LiveRecorder.Url);
+        Assert.Contains("Title: Recording...", GUI.Labels);
+        LiveRecorder.Send(12, 0);
+        PlayerLoop.Frames(2);
+        Assert.Contains("Title: Error: 12", GUI.Labels);
+        Assert.False(LiveRecorder.Recording);
+        GUI.Press("StopPreview");
+        PlayerLoop.Frame();
+        Assert.False(LiveRecorder.Previewing);
+        Assert.Empty(PlayerLoop.Exceptions);
+    }
+}
