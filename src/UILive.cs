@@ -422,7 +422,6 @@ public class UILive : SceneMain
 	{
         dialogmanager.Instance.SetAndroidBack(null, null, null);
 		dialogmanager.Instance.PopupInputBox("现场特别通道", "请输入直播通道码", "观众如想直播现场，请联系运营 \nQQ：100000000 非诚勿扰", "取消", "发送", delegate(){ dialogmanager.Instance.RemoveBackEvt(); }, delegate(string str){
-            AndroidBack.Instance.RemoveBackEvt();
 			// The second check rejects the placeholder text when it comes back as the input value.
 			str = str.Trim();
 			if (string.IsNullOrEmpty(str) || str == "请输入直播通道码")
@@ -430,6 +429,7 @@ public class UILive : SceneMain
 				dialogmanager.Instance.PopupFadeOutMessage("请输入直播通道邀请码", 0, 2.0f);
 				return;
 			}
+            AndroidBack.Instance.RemoveBackEvt();
 			dialogmanager.Instance.CloseDialog();
 			dialogmanager.Instance.OpenLoading(8);
 			LiveHttpComp.Instance.ReqLiveChannel(str, OnLiveChannel, OnError);

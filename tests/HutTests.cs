@@ -138,12 +138,7 @@ public class HutTests : SceneTest
         ServerState.UserById(me.UserID).Artist = "EXO";
         Manager<UserDao>.Instance.InsertUserMeta(me.UserID, me.UserToken);
         if (withRoom) AssetBundle.Register("RoomEXO", RoomAsset());
-        var anim = new GameObject("Anim");
-        anim.transform.SetParent(Resources.NewPrefab("Loading/HomeUILoading").transform, false);
-        anim.AddComponent<UITexture>();
-        var overlay = anim.AddComponent<HomeUILoading>();
-        overlay.aimMaxCont = overlay.Sotp = 10;
-        overlay.loopRect = new Vector2(6, 9);
+        LoadingOverlays();
         SceneManager.LoadScene(SceneManager.SceneType.HutDynamicBase);
         Until(() => Application.loadedLevelName == "HutDynamicBase");
         BuildHutScene();

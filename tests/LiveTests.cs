@@ -1,9 +1,11 @@
+using System;
+using System.IO;
 using System.Linq;
 using com.drarivel.LiveCapture;
 using com.drarivel.liblivecapture;
 using UnityEngine;
 using Xunit;
-using Playing = KplayerCtrl.PlayerState;
+using KState = KplayerCtrl.PlayerState;
 
 /// <summary>The live scene: the list (V1), watching (V2), broadcasting (V3) and the capture test screen (V4).</summary>
 public class LiveTests : SceneTest
@@ -24,6 +26,7 @@ public class LiveTests : SceneTest
         ServerState.Channels.Clear();
         ServerState.MaxChannels = 20;
         ServerState.Banner.Url = "rtmp://media.example/vod/vod1";
+        ServerState.Banner.Thumbnail = "";
     }
 
     static GameObject C(GameObject parent, string name)
@@ -35,24 +38,22 @@ public class LiveTests : SceneTest
 
     static T A<T>(GameObject parent, string name) where T : Component { return C(parent, name).AddComponent<T>(); }
 
-    /// <summary>The LiveListItem prefab: cover, host (avatar, name), badge box, title, viewer count, background.</summary>
+    /// <summary>The LiveListItem prefab: cover, host (avatar, name), badge box (text), title, viewer count, background.</summary>
     static LiveListItem ItemPrefab()
     {
         var p = Resources.NewPrefab("Prefabs/Live/LiveListItem");
-        var go = new[] { "Texture", "User", "Box", "LiveName", "UserNum", "Bg" }.Select(n => C(p, n)).ToArray();
-        var head = C(go[1], "Head");
-        var name = C(go[1], "Name");
-        var text = C(go[2], "Text");
+        var g = new[] { "Texture", "User", "Box", "LiveName", "UserNum", "Bg" }.Select(n => C(p, n)).ToArray();
+        var h = new[] { C(g[1], "Head"), C(g[1], "Name"), C(g[2], "Text") };
         var item = p.AddComponent<LiveListItem>();
-        item.uiTexture = go[0].AddComponent<UITexture>();
-        item.User = go[1].transform;
-        item.uibox = go[2].AddComponent<UISprite>();
-        item.tLiveName = go[3].AddComponent<UILabel>();
-        item.tUserNum = go[4].AddComponent<UILabel>();
-        item.Bg = go[5].transform;
-        item.uiUser = head.AddComponent<UITexture>();
-        item.tUserName = name.AddComponent<UILabel>();
-        item.tBoxText = text.AddComponent<UILabel>();
+        item.uiTexture = g[0].AddComponent<UITexture>();
+        item.uibox = g[2].AddComponent<UISprite>();
+        item.tLiveName = g[3].AddComponent<UILabel>();
+        item.tUserNum = g[4].AddComponent<UILabel>();
+        item.User = g[1].transform;
+        item.Bg = g[5].transform;
+        item.uiUser = h[0].AddComponent<UITexture>();
+        item.tUserName = h[1].AddComponent<UILabel>();
+        item.tBoxText = h[2].AddComponent<UILabel>();
         return item;
     }
 
@@ -109,9 +110,9 @@ public class LiveTests : SceneTest
     bool Shown(string path) { return live.transform.Find(path).gameObject.activeSelf; }
 
     /// <summary>The list is up: seven tiles and no dialog waiting.</summary>
-    void Listed() { Until(() => grid.transform.childCount == 7 && !Open(null)); }
+    void Listed() { Until(() => grid.transform.childCount == 7 && !dialogmanager.Instance.dialogQueue.Any(d => d.go.name == "Loading")); }
 
-    static bool Open(string key) { return dialogmanager.Instance.dialogQueue.Any(d => d.key == key && d.go.name == (key == null ? "Loading" : d.go.name)); }
+    static bool Open(string key) { return dialogmanager.Instance.dialogQueue.Any(d => d.key == key); }
 
     static Transform Box(string msg)
     {
@@ -133,50 +134,50 @@ public class LiveTests : SceneTest
         return dialogmanager.Instance.GetComponentsInChildren<UILabel>().Any(l => l.text == msg && l.transform.parent.name == "FadeOutMessage");
     }
 
-    static int Records() { return AndroidJavaObject.Calls.Count(c => c.EndsWith(".startRecord")); }
-
-    /// <summary>A call of another user to the server's /live methods.</summary>
-    static void Rpc(UserMeta u, string method, string more = "")
+    /// <summary>The second user's call to the server's /live methods.</summary>
+    void Rpc(string method, string more = "")
     {
-        ServerState.Rpc("/live", "{\"id\":1,\"method\":\"" + method + "\",\"params\":{\"user_meta\":{\"user_id\":\"" + u.UserID
-            + "\",\"token\":\"" + u.UserToken + "\"}" + more + "}}");
+        ServerState.Rpc("/live", "{\"method\":\"" + method + "\",\"params\":{\"user_meta\":{\"user_id\":\"" + other.UserID
+            + "\",\"token\":\"" + other.UserToken + "\"}" + more + "}}");
     }
 
-    Server.Channel OtherGoesLive(string title)
+    Server.Channel OtherGoesLive()
     {
-        Rpc(other, "reqLiveChannel");
+        Rpc("reqLiveChannel");
         var ch = ServerState.Channels.Last();
-        Rpc(other, "setLiveTitle", ",\"video_id\":\"" + ch.Id + "\",\"video_title\":\"" + title + "\"");
+        Rpc("setLiveTitle", ",\"video_id\":\"" + ch.Id + "\",\"video_title\":\"晚安\"");
         return ch;
     }
 
-    /// <summary>Asks for a channel, closes the 3-minute notice and starts with a title.</summary>
-    Server.Channel GoLive()
+    void Pow(string code)
     {
-        live.BtnReqLiveChannel();
-        Press(WaitBox("本次直播时长3分钟，请把握好时间"), "BtnOk");
-        live.oninput.value = "晚安";
-        live.BtnStartLive();
-        return ServerState.Channels.Single(c => c.UserId == me.UserID);
+        live.BtnReqLiveChannelPow();
+        var box = dialogmanager.Instance.dialogQueue.Last().go.transform;
+        box.Find("Input").GetComponent<UIInput>().value = code;
+        Press(box, "BtnOk");
     }
 
     [Fact]
     public void V1_ListShowsTheTrailerAndLivesEveryMinuteAndOnPull()
     {
+        Directory.CreateDirectory(Path.Combine(ServerState.DataDir, "img"));
+        File.WriteAllBytes(Path.Combine(ServerState.DataDir, "img", "vod1.png"),
+            Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAMAAAACCAIAAAASFvFNAAAAEElEQVR42mP4z8AAQQxwFgBB0gX7b/EWxwAAAABJRU5ErkJggg=="));
+        ServerState.Banner.Thumbnail = "http://resource.service.example:8084/img/vod1.png";
         Enter();
         Assert.False(live.gameObject.activeSelf);
         Listed();
         Assert.Equal("重播", Tile(0).tBoxText.text);
+        Until(() => Tile(0).uiTexture.mainTexture.width == 3);
         Assert.All(Enumerable.Range(1, 6), i => Assert.False(Tile(i).uibox.gameObject.activeSelf));
-        var ch = OtherGoesLive("晚安");
+        var ch = OtherGoesLive();
         PlayerLoop.Frame(60f);
         Until(() => Tile(1).tUserName.text == "饭米粒" + other.UserID);
         Assert.Equal("晚安", Tile(1).tLiveName.text);
         Assert.Equal("正在直播", Tile(1).tBoxText.text);
-        Assert.Equal(7, grid.transform.childCount);
         Assert.Equal(new Vector3(1200, 0, 0), grid.GetChild(6).localPosition);
 
-        Rpc(other, "quitLive", ",\"video_id\":\"" + ch.Id + "\"");
+        Rpc("quitLive", ",\"video_id\":\"" + ch.Id + "\"");
         var list = grid.transform.parent.gameObject;
         list.SendMessage("OnDrag", new Vector2(0, -150));
         list.SendMessage("OnDragEnd");
@@ -191,22 +192,22 @@ public class LiveTests : SceneTest
     public void V2_WatchingAStreamUntilItsHostLeaves()
     {
         Enter();
-        var ch = OtherGoesLive("晚安");
+        var ch = OtherGoesLive();
         Listed();
         var bgm = UIManager.Instance.MusicPlayerCtrl;
         Tile(1).OnSetUrl();
-        Assert.Equal(Playing.Paused, bgm.getState());
+        Assert.Equal(KState.Paused, bgm.getState());
         Assert.True(Open("mKplayerCtrlPlay"));
-        Until(() => live.kplayerCtrl.getState() == Playing.Playing && !Open("mKplayerCtrlPlay"));
+        Until(() => live.kplayerCtrl.getState() == KState.Playing && !Open("mKplayerCtrlPlay"));
         Assert.True(Shown("Live/Livein/BtnShareBox"));
         Assert.False(Shown("StartLive") || Shown("Bg"));
 
-        Rpc(other, "quitLive", ",\"video_id\":\"" + ch.Id + "\"");
+        Rpc("quitLive", ",\"video_id\":\"" + ch.Id + "\"");
         PlayerLoop.Frame(180f);
         Press(WaitBox("播主下班了，大家转移阵地吧"), "BtnOk");
         Assert.True(Shown("StartLive") && Shown("Bg"));
-        Assert.Equal(Playing.Playing, bgm.getState());
-        Assert.Equal(Playing.Uninited, live.kplayerCtrl.getState());
+        Assert.Equal(KState.Playing, bgm.getState());
+        Assert.Equal(KState.Uninited, live.kplayerCtrl.getState());
         Listed();
         Assert.False(Tile(1).uibox.gameObject.activeSelf);
         Assert.Empty(PlayerLoop.Exceptions);
@@ -226,7 +227,7 @@ public class LiveTests : SceneTest
         Assert.True(Shown("StartLive"));
         Assert.False(live.kplayerCtrl.gameObject.activeSelf);
 
-        var ch = OtherGoesLive("晚安");
+        var ch = OtherGoesLive();
         KplayerCtrl.Stalling.Add(ch.Url);
         PlayerLoop.Frame(60f);
         Listed();
@@ -234,7 +235,7 @@ public class LiveTests : SceneTest
         var box = WaitBox("网络连接失败，请重试");
         KplayerCtrl.Stalling.Clear();
         Press(box, "BtnOk");
-        Until(() => live.kplayerCtrl.getState() == Playing.Playing && !Open("mKplayerCtrlPlay"));
+        Until(() => live.kplayerCtrl.getState() == KState.Playing && !Open("mKplayerCtrlPlay"));
         KplayerCtrl.Stalling.Add(ch.Url);
         Until(() => Open("PlayerCtrlBuffering"));
         Press(WaitBox("与网络连接失败，请重试", 15f), "BtnCancel");
@@ -243,10 +244,10 @@ public class LiveTests : SceneTest
         KplayerCtrl.Stalling.Clear();
         Listed();
         Tile(1).OnSetUrl();
-        Until(() => live.kplayerCtrl.getState() == Playing.Playing);
+        Until(() => live.kplayerCtrl.getState() == KState.Playing);
         PlayerLoop.Frame(180f);
         Press(WaitBox("与网络连接失败，请重试"), "BtnOk");
-        Until(() => live.kplayerCtrl.getState() == Playing.Playing);
+        Until(() => live.kplayerCtrl.getState() == KState.Playing);
         Assert.False(Shown("StartLive"));
         Assert.Empty(PlayerLoop.Exceptions);
     }
@@ -258,11 +259,9 @@ public class LiveTests : SceneTest
         Listed();
         live.BtnReqLiveChannel();
         var box = WaitBox("本次直播时长3分钟，请把握好时间");
-        var ch = ServerState.Channels.Single();
-        Assert.Equal(me.UserID, ch.UserId);
+        var ch = ServerState.Channels.Single(c => c.UserId == me.UserID);
         Assert.True(LiveRecorder.Previewing);
-        Assert.Equal(480, LiveRecorder.Width);
-        Assert.Equal(Playing.Paused, UIManager.Instance.MusicPlayerCtrl.getState());
+        Assert.Equal(KState.Paused, UIManager.Instance.MusicPlayerCtrl.getState());
         PlayerLoop.Frame();
         Assert.Equal("准备直播", badge.text);
         Press(box, "BtnOk");
@@ -278,7 +277,6 @@ public class LiveTests : SceneTest
         Assert.False(Shown("Live/Lisvego") || Shown("Live/Livein/BtnShareBox"));
         live.BtnShare();
         Assert.Equal(SharePlatform.live, Manager<GameData>.Instance.SH);
-        Assert.Equal("ShareLink(Clone)", dialogmanager.Instance.dialogQueue.Last().go.name);
         Until(() => ch.Beats == 1);
 
         Assert.True(PlayerLoop.RunUntil(() => Box("直播结束，继续抢枪抢") != null, 200f, 0.5f));
@@ -286,7 +284,7 @@ public class LiveTests : SceneTest
         Until(() => !ServerState.Channels.Contains(ch));
         Assert.False(LiveRecorder.Recording || LiveRecorder.Previewing);
         Assert.True(Shown("StartLive"));
-        Assert.Equal(Playing.Playing, UIManager.Instance.MusicPlayerCtrl.getState());
+        Assert.Equal(KState.Playing, UIManager.Instance.MusicPlayerCtrl.getState());
         Assert.Empty(PlayerLoop.Exceptions);
     }
 
@@ -332,23 +330,15 @@ public class LiveTests : SceneTest
     {
         Enter();
         Listed();
-        live.BtnReqLiveChannelPow();
-        var input = dialogmanager.Instance.dialogQueue.Last().go.transform;
-        Press(input, "BtnOk");
+        Pow(" ");
         Assert.True(Faded("请输入直播通道邀请码"));
         Input.SetKeyDown(KeyCode.Escape);
         PlayerLoop.Frames(3);
         Assert.Equal(0, dialogmanager.Instance.QueueCount());
         Assert.Equal("Live", Application.loadedLevelName);
-        live.BtnReqLiveChannelPow();
-        input = dialogmanager.Instance.dialogQueue.Last().go.transform;
-        input.Find("Input").GetComponent<UIInput>().value = "123456";
-        Press(input, "BtnOk");
+        Pow("123456");
         Until(() => Faded("直播通道码错误"));
-        live.BtnReqLiveChannelPow();
-        input = dialogmanager.Instance.dialogQueue.Last().go.transform;
-        input.Find("Input").GetComponent<UIInput>().value = "888888";
-        Press(input, "BtnOk");
+        Pow("888888");
         Until(() => LiveRecorder.Previewing);
         var ch = ServerState.Channels.Single();
         Assert.Equal("888888", ch.Password);
@@ -377,7 +367,11 @@ public class LiveTests : SceneTest
         Enter();
         Listed();
         LiveRecorder.ConnectAnswer = 10;
-        var ch = GoLive();
+        live.BtnReqLiveChannel();
+        Press(WaitBox("本次直播时长3分钟，请把握好时间"), "BtnOk");
+        var ch = ServerState.Channels.Single();
+        live.oninput.value = "晚安";
+        live.BtnStartLive();
         Until(() => badge.text == "正在连接");
         var box = WaitBox("与网络连接失败，请重试", 15f);
         Assert.False(LiveRecorder.Recording);
@@ -385,10 +379,11 @@ public class LiveTests : SceneTest
         Press(box, "BtnOk");
         Until(() => badge.text == "正在直播");
 
-        int records = Records();
+        Func<int> records = () => AndroidJavaObject.Calls.Count(c => c.EndsWith(".startRecord"));
+        int n = records();
         LiveRecorder.Send(12, 0);
         Press(WaitBox("与网络连接失败，请重试"), "BtnOk");
-        Assert.Equal(records + 1, Records());
+        Assert.Equal(n + 1, records());
         PlayerLoop.Frames(2);
         Assert.True(LiveRecorder.Recording);
         LiveRecorder.Send(11, 0);

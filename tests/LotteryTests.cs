@@ -29,6 +29,7 @@ public class LotteryTests : SceneTest
     }
 
     static T Add<T>(GameObject parent, string name, bool active = true) where T : Component { return Child(parent, name, active).AddComponent<T>(); }
+    static T Off<T>(T t) where T : Behaviour { t.enabled = false; return t; }
 
     static UILabel Input(GameObject parent, string name)
     {
@@ -81,7 +82,7 @@ public class LotteryTests : SceneTest
         c.LotteryBox = Child(lot, "Box", false);
         c.LotteryBox_brimenix = Child(lot, "BoxOpen", false);
         c.MpCount = Add<UILabel>(Child(lot, "Count", false), "MpCount");
-        c.MpCount.gameObject.AddComponent<TweenScale>().enabled = false;
+        Off(c.MpCount.gameObject.AddComponent<TweenScale>());
         c.NOcard = Child(lot, "NOcard", false);
         var view = Add<UIPanel>(lot, "Announce");
         c.AnnounceComponent = view.gameObject.AddComponent<ScrollingDisplayComponent>();
@@ -109,10 +110,9 @@ public class LotteryTests : SceneTest
         var res = Child(lot, "Result");
         res.transform.localScale = Vector3.zero;
         var rc = c.ResultUIComponent = res.AddComponent<LotteryResultUIComponent>();
-        var ts = res.AddComponent<TweenScale>();
+        var ts = Off(res.AddComponent<TweenScale>());
         ts.from = Vector3.zero;
         ts.duration = 0.3f;
-        ts.enabled = false;
         rc.ResultTitle = Add<UILabel>(res, "Title");
         rc.ResultRoot = Add<UIGrid>(Add<UIPanel>(res, "Clip").gameObject, "Grid");
         var item = Resources.NewPrefab("Lottery/ResultItem");
@@ -226,7 +226,7 @@ public class LotteryTests : SceneTest
         form.Submit();
         Until(() => Box() == GlobalConst.LotteryJointedSuccessMsg);
         var e = Entry(me.UserID);
-        Assert.True(e.Joined && e.Name == "张三" && e.Mobile == "13812345678" && e.Boards == 1);
+        Assert.Equal("True 张三 13812345678 1", string.Join(" ", e.Joined, e.Name, e.Mobile, e.Boards));
         Assert.Equal(new[] { "Lottery(Clone)", "CommonBox" }, Queue());
         Assert.Equal("Mp Box", Shown());
         Assert.Equal("0", L.MpCount.text);
@@ -352,13 +352,10 @@ public class LotteryTests : SceneTest
     [Fact]
     public void T7_TickerScrollsAndWraps_CallButtonScales_TestRowsAlternate()
     {
-        var panel = Add<UIPanel>(null, "Announce");
-        var text = Add<UILabel>(panel.gameObject, "Text");
+        var ticker = Add<ScrollingDisplayComponent>(null, "Announce");
+        (ticker.targetView = ticker.gameObject.AddComponent<UIPanel>()).SetRect(0, 0, 400, 40);
+        var text = ticker.contentLabel = Add<UILabel>(ticker.gameObject, "Text");
         text.overflowMethod = UILabel.Overflow.ResizeFreely;
-        var ticker = panel.gameObject.AddComponent<ScrollingDisplayComponent>();
-        ticker.targetView = panel;
-        ticker.contentLabel = text;
-        panel.SetRect(0, 0, 400, 40);
         PlayerLoop.Frame();
         ticker.Init("一等奖：一号");
         float start = text.transform.localPosition.x;
@@ -370,10 +367,8 @@ public class LotteryTests : SceneTest
         Assert.Equal(start, text.transform.localPosition.x);
 
         var btn = Child(null, "Call", false);
-        var ts = btn.AddComponent<TweenScale>();
+        var ts = Off(btn.AddComponent<TweenScale>());
         ts.to = new Vector3(1.2f, 1.2f, 1);
-        ts.duration = 0.1f;
-        ts.enabled = false;
         btn.AddComponent<CallAnimation>().CallsSelect = Child(null, "CallsSelect", false);
         btn.SetActive(true);
         PlayerLoop.Frame();
@@ -383,10 +378,9 @@ public class LotteryTests : SceneTest
         Until(() => btn.transform.localScale == Vector3.one);
 
         var grid = Add<UIGrid>(null, "Grid");
-        var item = Child(grid.gameObject, "Item").AddComponent<LotteryResultItem>();
-        item.Bg = Add<UISprite>(item.gameObject, "Bg");
-        var test = Child(null, "Test", false).AddComponent<LotteryUIControllerTest>();
-        test.ResultItem = item;
+        var test = Add<LotteryUIControllerTest>(null, "Test", false);
+        test.ResultItem = Add<LotteryResultItem>(grid.gameObject, "Item");
+        test.ResultItem.Bg = Add<UISprite>(test.ResultItem.gameObject, "Bg");
         test.ResultRoot = grid;
         test.gameObject.SetActive(true);
         PlayerLoop.Frames(2);
@@ -426,14 +420,15 @@ public class LotteryTests : SceneTest
         bool? ok = null;
         string error = null;
         AritistWaitingInfo info = null;
-        Manager<ArtistHttpComp>.Instance.WaitingArtist("TFBOYS", r => ok = r, Assert.Fail);
+        var artist = Manager<ArtistHttpComp>.Instance;
+        artist.WaitingArtist("TFBOYS", r => ok = r, Assert.Fail);
         Until(() => ok == true);
         Assert.Equal("TFBOYS", ServerState.UserById(me.UserID).Waiting);
-        Manager<ArtistHttpComp>.Instance.FetchArtistOpenPercentage(r => info = r, Assert.Fail);
+        artist.FetchArtistOpenPercentage(r => info = r, Assert.Fail);
         Until(() => info != null);
         int waiting = ServerState.Users.Count(u => u.Waiting == "TFBOYS");
         Assert.Equal(new[] { "TFBOYS", "10000", waiting.ToString() }, new[] { info.AritistName, info.UserThreshold, info.WaitingUsers });
-        Manager<ArtistHttpComp>.Instance.WaitingArtist("NOBODY", r => ok = r, e => error = e);
+        artist.WaitingArtist("NOBODY", r => ok = r, e => error = e);
         Until(() => error != null);
         Assert.Equal("没有找到该明星", error);
     }

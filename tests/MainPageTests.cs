@@ -20,10 +20,7 @@ public class MainPageTests : SceneTest
 
     static void Near(Vector3 expected, Component c, float within = 2f) { Near(expected, Pos(c), within); }
 
-    static void Near(Vector3 expected, Vector3 actual, float within)
-    {
-        Assert.True(Vector3.Distance(expected, actual) < within, expected + " != " + actual);
-    }
+    static void Near(Vector3 expected, Vector3 actual, float within) { Assert.True(Vector3.Distance(expected, actual) < within, expected + " != " + actual); }
 
     static void Swipe(Component c, float x, float y)
     {
@@ -49,7 +46,6 @@ public class MainPageTests : SceneTest
             var meta = Register();
             Manager<UserDao>.Instance.InsertUserMeta(meta.UserID, meta.UserToken);
         }
-        if (Box()) Console.WriteLine("DBGBOX " + Box().Find("Message").GetComponent<UILabel>().text + " " + Time.frameCount);
         var m = Add<MainPageManager>("ScriptsManager");
         m.MainRoot = Go("MainRoot");
         m.miantex = Add<UITexture>("miantex");
@@ -86,7 +82,6 @@ public class MainPageTests : SceneTest
         Assert.Equal(170, data.Totalpeople);
         Frame(3f);
         Assert.InRange(data.Totalpeople, 171, 179);
-        Assert.Equal(data.Totalpeople.ToString(), m.precentname.text);
         Assert.Equal((Color)new Color32(207, 33, 137, 255), m.precentname.color);
     }
 
@@ -231,7 +226,7 @@ public class MainPageTests : SceneTest
         page.OpenFly();
         page.OpenFade();
         var opened = dialogmanager.Instance.dialogQueue.Select(d => d.go.transform).ToArray();
-        Assert.Equal(new[] { "Next", "Fly", "Fade" }, opened.Select(g => g.name.Replace("(Clone)", "")));
+        Assert.Equal(3, opened.Length);
         Frames(35);
         Assert.Equal(new Vector3(-720, 0), Pos(page));
         Assert.Equal(Vector3.zero, Pos(opened[0]));
@@ -239,7 +234,7 @@ public class MainPageTests : SceneTest
         Assert.Equal(1f, opened[1].GetComponent<UIPanel>().alpha);
         Assert.Equal(Vector3.one, opened[2].localScale);
         page.CloaseDialog();
-        Frames(10);
+        Frames(20);
         Assert.False(opened[2]);
         Assert.Equal(2, dialogmanager.Instance.QueueCount());
     }

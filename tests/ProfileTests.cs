@@ -217,6 +217,7 @@ public class ProfileTests : SceneTest
         page.ImageListPanel.SendMessage("OnDrag", new Vector2(0, -800));
         PlayerLoop.Frame();
         Assert.True(page.ImageGrid.GetChild(0).gameObject.activeSelf);
+        Assert.Empty(PlayerLoop.Exceptions);
     }
 
     [Fact]

@@ -7,11 +7,10 @@ using Xunit;
 /// <summary>The hut room: cameras and gestures (H5), taps on the room (H6), its effects (H7).</summary>
 public class RoomTests : SceneTest
 {
-    // Auto-play points, then the manual ones: group 0 {origin with a view range, a point without}, group 1 {a range ending at 360, ...}.
-    const string Auto = "[[{'pos':{'x':0.0,'y':2.0,'z':-4.0},'rot':{'x':0.0,'y':0.0,'z':0.0}},{'pos':{'x':0.0,'y':2.0,'z':-2.0},'rot':{'x':0.0,'y':0.0,'z':0.0}}]]";
-    const string Manual = "[[{'pos':{'x':0.0,'y':0.0,'z':0.0},'rot':{'x':0.0,'y':0.0,'z':0.0},'view':{'x':-10.0,'y':10.0,'z':-30.0,'w':30.0}}," +
-        "{'pos':{'x':2.0,'y':1.0,'z':0.0},'rot':{'x':0.0,'y':90.0,'z':0.0}}]," +
-        "[{'pos':{'x':0.0,'y':3.0,'z':0.0},'rot':{'x':30.0,'y':0.0,'z':0.0},'view':{'x':20.0,'y':40.0,'z':300.0,'w':360.0}},{'pos':{'x':0.0,'y':3.0,'z':2.0},'rot':{'x':30.0,'y':180.0,'z':0.0}}]]";
+    // Auto-play points; manual: group 0 {origin with a view range, a point without}, group 1 {a range ending at 360, another}.
+    static readonly string Auto = "[[" + P("0 2 -4", "0 0 0") + "," + P("0 2 -2", "0 0 0") + "]]";
+    static readonly string Manual = "[[" + P("0 0 0", "0 0 0", "-10 10 -30 30") + "," + P("2 1 0", "0 90 0") + "],["
+        + P("0 3 0", "30 0 0", "20 40 300 360") + "," + P("0 3 2", "30 180 0") + "]]";
     static readonly Color Ambient = RenderSettings.ambientSkyColor;
 
     GameObject room, ui, cam;
@@ -32,6 +31,13 @@ public class RoomTests : SceneTest
         GlobalConst.UIIsShow = false;
         RenderSettings.ambientSkyColor = Ambient;
         base.Dispose();
+    }
+
+    static string V(string v) { return "{" + string.Join(",", v.Split(' ').Select((n, i) => "\"" + "xyzw"[i] + "\":" + n + ".0")) + "}"; }
+
+    static string P(string pos, string rot, string view = null)
+    {
+        return "{\"pos\":" + V(pos) + ",\"rot\":" + V(rot) + (view == null ? "" : ",\"view\":" + V(view)) + "}";
     }
 
     static GameObject Child(GameObject parent, string name, Vector3 pos = default(Vector3))
@@ -82,8 +88,8 @@ public class RoomTests : SceneTest
         var sw = cam.AddComponent<CameraSwitcher>();
         sw.Cam = cam;
         sw.SwitchTime = 1;
-        sw.Json = new TextAsset(Auto.Replace('\'', '"'));
-        sw.JsonManual = new TextAsset(Manual.Replace('\'', '"'));
+        sw.Json = new TextAsset(Auto);
+        sw.JsonManual = new TextAsset(Manual);
         cam.AddComponent<OneTouchOffsetter>();
         var swipe = fingers.AddComponent<SwipeRecognizer>();
         swipe.RequiredFingerCount = 2;
@@ -341,33 +347,27 @@ public class RoomTests : SceneTest
         Assert.Empty(PlayerLoop.Exceptions);
     }
 
-    static GameObject Part(GameObject parent, string name, Vector3 pos = default(Vector3))
-    {
-        var go = Child(parent, name, pos);
-        go.AddComponent<MeshRenderer>();
-        return go;
-    }
-
     [Fact]
     public void RoomEffectsMoveEachFrame()
     {
         var fx = new GameObject("Effects");
         fx.SetActive(false);
-        var fan = Part(fx, "Fan").AddComponent<RotationController>();
-        var family = Part(fx, "Family").AddComponent<FamilyRotate>();
+        var fan = Child(fx, "Fan").AddComponent<RotationController>();
+        var family = Child(fx, "Family").AddComponent<FamilyRotate>();
         family.y = 90;
-        var wall = Part(fx, "Wall", new Vector3(0, 2, 0)).AddComponent<WallMovementController>();
+        var wall = Child(fx, "Wall", new Vector3(0, 2, 0)).AddComponent<WallMovementController>();
         wall.amplitude = new Vector3(0, 0.5f, 0);
         wall.moveY = true;
-        var lamp = Part(fx, "Lamp").AddComponent<Ambiance>();
+        var lamp = Child(fx, "Lamp").AddComponent<Ambiance>();
         lamp.light = lamp.gameObject.AddComponent<Light>();
         var stars = fx.AddComponent<Starlightshine>();
-        stars.star0 = Part(fx, "Star0");
-        stars.star1 = Part(fx, "Star1");
-        stars.star1.GetComponent<MeshRenderer>().material.color = new Color(1, 1, 1, 0);
+        stars.star0 = Child(fx, "Star0");
+        stars.star1 = Child(fx, "Star1");
+        stars.star0.AddComponent<MeshRenderer>();
+        stars.star1.AddComponent<MeshRenderer>().material.color = new Color(1, 1, 1, 0);
         var rocket = fx.AddComponent<RocketItween>();
-        rocket.tou = Part(fx, "Tou");
-        rocket.wei = Part(fx, "Wei", new Vector3(0, 0, -1));
+        rocket.tou = Child(fx, "Tou");
+        rocket.wei = Child(fx, "Wei", new Vector3(0, 0, -1));
         var path = fx.AddComponent<iTweenPath>();
         path.pathName = "Rockets";
         path.nodes.AddRange(new[] { Vector3.zero, new Vector3(10, 0, 10) });
