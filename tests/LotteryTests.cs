@@ -136,7 +136,7 @@ public class LotteryTests : SceneTest
 
     static Server.User Winner(string name, string mobile)
     {
-        var u = new Server.User { Id = (ServerState.Users.Max(x => int.Parse(x.Id)) + 1).ToString(), Nickname = name, Avatar = "" };
+        var u = new Server.User { Id = (ServerState.Users.Max(x => int.Parse(x.Id)) + 1).ToString(), Nickname = name, Avatar = "http://resource.service.example:8084/img/w.png" };
         ServerState.Users.Add(u);
         var e = Entry(u.Id);
         e.Joined = true; e.Name = name; e.Mobile = mobile;
@@ -252,7 +252,7 @@ public class LotteryTests : SceneTest
         Assert.False(L.LotteryBox.activeSelf);
         var row = Rows().Single();
         Assert.Equal(new[] { "ResultItem0", "一号", "138****5678" }, new[] { row.name, row.Name.text, row.Mobile.text });
-        Until(Ready);
+        Until(() => row.avatar.mainTexture != null && Ready());
         Assert.Equal(Vector3.one, L.ResultUIComponent.transform.localScale);
         Assert.Equal(UIDrawCall.Clipping.SoftClip, L.ResultUIComponent.ResultRoot.transform.parent.GetComponent<UIPanel>().clipping);
         Assert.Contains("[b]一等奖：[/b]一号  138****5678", L.AnnounceComponent.contentLabel.text);

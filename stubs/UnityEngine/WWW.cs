@@ -25,7 +25,7 @@ namespace UnityEngine
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
             this.url = url;
-            ThreadPool.QueueUserWorkItem(_ => Fetch(postData, headers));
+            new Thread(() => Fetch(postData, headers)) { IsBackground = true }.Start();
         }
 
         /// <summary>No cache: a plain download.</summary>
