@@ -119,14 +119,14 @@ public class MusicTests : SceneTest
         var songs = Songs("Beta", "Alpha");
         var list = Manager<GameData>.Instance.AudioList;
         GetAudios.Instance.GetAudio();
-        Until(() => list.Count == 3);
+        Until(() => list.Count == 3 && list[2] != null); // added on a pool thread: Count grows before the item is stored
         Assert.Equal(new[] { "a0001", songs[1], songs[0] }, list.Select(a => a.id));
         Assert.Equal(new[] { "default", "Alpha", "Beta" }, list.Select(a => a.title));
         Assert.Equal(songs[1], list[1].uri);
 
         var gamma = Songs("Gamma")[0];
         GetAudios.Instance.GetAudio();
-        Until(() => list.Count > 3 && list[list.Count - 1].id == gamma);
+        Until(() => list.Count > 3 && list[list.Count - 1]?.id == gamma);
         Assert.Equal(4, list.Count);
         Assert.Empty(PlayerLoop.Exceptions);
     }
@@ -177,7 +177,7 @@ public class MusicTests : SceneTest
         Assert.Equal(90000, Player.getTime());
 
         var list = Manager<GameData>.Instance.AudioList;
-        Until(() => list.Count == 3);
+        Until(() => list.Count == 3 && list[2] != null);
         mp.BtnGetMusicList();
         var grid = at("MusicList/UIList/uiGrig");
         Assert.Equal(3, grid.childCount);

@@ -167,9 +167,10 @@ public class ProfileTests : SceneTest
         Directory.CreateDirectory(folder);
         for (int i = 0; i < 3; i++) File.WriteAllBytes(Path.Combine(folder, "p" + i + (i == 1 ? ".jpg" : ".png")), Images[i]);
         var scan = Inactive(null, "MediaListPlugin");
-        scan.AddComponent<MediaListPlugin>().srcList = scan.AddComponent<MediaList>();
+        var plugin = scan.AddComponent<MediaListPlugin>();
+        plugin.srcList = scan.AddComponent<MediaList>();
         scan.SetActive(true);
-        Until(() => Manager<GameData>.Instance.ImageDictionary.Count == 3);
+        Until(() => { lock (plugin) return Manager<GameData>.Instance.ImageDictionary.Count == 3; }); // filled on pool threads under this lock
 
         var page = PhotoPage();
         Until(() => page.ImageGrid.transform.childCount == 3 && page.ImageGrid.GetComponentsInChildren<UITexture>().All(t => t.mainTexture));

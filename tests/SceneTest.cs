@@ -9,6 +9,10 @@ using Xunit;
 public abstract class SceneTest : IDisposable
 {
     static readonly string Root = Path.Combine(Path.GetTempPath(), "scenetests-" + System.Diagnostics.Process.GetCurrentProcess().Id);
+
+    // A folder left by an earlier run whose process had the same id would bring back its users and stored logins.
+    static SceneTest() { if (Directory.Exists(Root)) Directory.Delete(Root, true); }
+
     static int count;
     protected readonly string Persistent;
 

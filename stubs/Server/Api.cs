@@ -51,9 +51,6 @@ namespace Server
                 case "/web/login resetPwd": return ResetPwd(p);
                 case "/web/user fetchUserInfo": return FetchUserInfo(p);
                 case "/web/user updateUserInfo": return UpdateUserInfo(p);
-                case "/web/user setNickName": return UpdateUserInfo(H("user_meta", p["user_meta"], "user_info", H("nickname", p["nickname"])));
-                case "/web/user followABuddy": return Follow(p, true);
-                case "/web/user unFollowABuddy": return Follow(p, false);
                 case "/web/star fetchGalaxyInfo": { var a = Followed(Auth(p)); return H("galaxy_info", H("artist_name", a.Name, "galaxy_name", a.Galaxy)); }
                 case "/web/star followArtist": return FollowArtist(p);
                 case "/web/star fetchArtistMood": return H("artist_mood", Followed(Auth(p)).Mood);
@@ -248,9 +245,8 @@ namespace Server
             var d = new Hashtable(t.Detail);
             d["user_id"] = t.Id;
             return H("user_info", Info(t), "user_detail", d,
-                "user_follow_count", H("followers", Users.Count(x => x.Follows.Contains(t.Id)), "follow", t.Follows.Count),
-                "user_relation", H("is_self", t == me, "is_followed", me.Follows.Contains(t.Id)),
-                "users", L(t.Follows.Cast<string>().Select(UserById).Where(x => x != null).Select(x => H("user_info", Info(x)))));
+                "user_follow_count", H("followers", 0, "follow", 0),
+                "user_relation", H("is_self", t == me, "is_followed", false), "users", new ArrayList());
         }
 
         Hashtable UpdateUserInfo(Hashtable p)
@@ -262,17 +258,6 @@ namespace Server
             var d = p["user_detail"] as Hashtable ?? new Hashtable();
             foreach (string k in new[] { "attribute", "title", "horoscope", "location", "sign" })
                 if (d[k] != null) me.Detail[k] = S(d, k);
-            Save();
-            return Ok();
-        }
-
-        Hashtable Follow(Hashtable p, bool on)
-        {
-            var me = Auth(p);
-            var t = UserById(S(p, "user_id"));
-            if (t == null || t == me) throw new RpcError("用户不存在");
-            me.Follows.Remove(t.Id);
-            if (on) me.Follows.Add(t.Id);
             Save();
             return Ok();
         }
@@ -320,7 +305,7 @@ namespace Server
             HashSet<string> set;
             if (!Online.TryGetValue(h, out set)) Online[h] = set = new HashSet<string>();
             if (p["online"] is bool && (bool)p["online"]) set.Add(me.Id); else set.Remove(me.Id);
-            return H("success", true, "online_count", set.Count);
+            return Ok();
         }
 
         SignIn SignOf(Hashtable p)

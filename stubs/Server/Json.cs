@@ -138,7 +138,6 @@ namespace Server
                     sb.Append(']');
                     break;
                 case double dv: sb.Append(dv.ToString("R", CultureInfo.InvariantCulture)); break;
-                case float fv: sb.Append(fv.ToString("R", CultureInfo.InvariantCulture)); break;
                 case IFormattable n: sb.Append(n.ToString(null, CultureInfo.InvariantCulture)); break;
                 default: Q(sb, o.ToString()); break;
             }

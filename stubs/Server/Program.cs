@@ -45,17 +45,6 @@ namespace Server
             }
         }
 
-        /// <summary>Frees the ports and drops the in-memory state; the next Start reloads users from its data folder.</summary>
-        public static void Stop()
-        {
-            lock (listeners)
-            {
-                foreach (var l in listeners) l.Stop();
-                listeners.Clear();
-                State = null;
-            }
-        }
-
         static void Accept(TcpListener l)
         {
             while (true)

@@ -15,7 +15,7 @@ namespace Server
         public string Id, Phone, Pwd, Nickname, Avatar = "", ThirdType, ThirdId, Artist, Waiting;
         /// <summary>attribute (the "call"), title, horoscope, location, sign (signature), score.</summary>
         public Hashtable Detail = new Hashtable { { "attribute", "" }, { "title", "" }, { "horoscope", "" }, { "location", "" }, { "sign", "" }, { "score", "0" } };
-        public ArrayList Follows = new ArrayList(), Tokens = new ArrayList();
+        public ArrayList Tokens = new ArrayList();
 
         /// <summary>First four hex characters of the MD5 of the id, as the client shows it.</summary>
         public string InviteCode

@@ -21,8 +21,6 @@ namespace UnityEngine
 
         public static string loadedLevelName { get; internal set; } = "";
 
-        public static bool isPlaying { get { return true; } }
-
         /// <summary>The phone the app is built for; its Java side is the stand-ins under Java/.</summary>
         public static RuntimePlatform platform = RuntimePlatform.Android;
 

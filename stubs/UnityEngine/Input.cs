@@ -3,9 +3,9 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum KeyCode { None = 0, Tab = 9, Escape = 27, A = 97, D = 100, Q = 113, S = 115, Z = 122, Home = 278 }
+    public enum KeyCode { Tab = 9, Escape = 27, A = 97, D = 100, Q = 113, S = 115, Z = 122, Home = 278 }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Moved, Ended, Canceled }
 
     public struct Touch
     {

@@ -39,9 +39,9 @@ namespace UnityEngine
 
         public static void Destroy(Object obj, float t = 0f) { if (obj) PlayerLoop.ScheduleDestroy(obj, t); }
 
-        public static void DestroyObject(Object obj, float t = 0f) { Destroy(obj, t); }
+        public static void DestroyObject(Object obj) { Destroy(obj); }
 
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets = false) { if (obj) PlayerLoop.DestroyNow(obj); }
+        public static void DestroyImmediate(Object obj) { if (obj) PlayerLoop.DestroyNow(obj); }
 
         public static void DontDestroyOnLoad(Object target)
         {
@@ -69,8 +69,6 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
 
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
-
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             return (T)Instantiate((Object)original, position, rotation);
@@ -82,14 +80,6 @@ namespace UnityEngine
             var t = (copy as GameObject)?.transform ?? (copy as Component)?.transform;
             t.position = position;
             t.rotation = rotation;
-            return copy;
-        }
-
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            var copy = Instantiate(original);
-            var t = (copy as GameObject)?.transform ?? (copy as Component)?.transform;
-            t.SetParent(parent, false);
             return copy;
         }
 

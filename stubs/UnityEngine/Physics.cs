@@ -43,8 +43,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider;
-        public Vector3 point;
-        public float distance;
 
         public Transform transform { get { return collider == null ? null : collider.transform; } }
     }
@@ -52,16 +50,17 @@ namespace UnityEngine
     public static class Physics
     {
         /// <summary>The nearest enabled collider of an active object along the ray.</summary>
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = -1)
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo)
         {
             hitInfo = new RaycastHit();
             bool found = false;
+            float maxDistance = Mathf.Infinity;
             foreach (Collider c in Object.FindObjectsOfType(typeof(Collider)))
             {
                 float d;
-                if (!c.enabled || (layerMask & 1 << c.gameObject.layer) == 0 || !c.Hit(ray, out d) || d > maxDistance) continue;
+                if (!c.enabled || !c.Hit(ray, out d) || d > maxDistance) continue;
                 maxDistance = d;
-                hitInfo = new RaycastHit { collider = c, point = ray.GetPoint(d), distance = d };
+                hitInfo = new RaycastHit { collider = c };
                 found = true;
             }
             return found;

@@ -1,5 +1,5 @@
 // Stand-in for the Unity player's frame loop: object registry, messages by reflection, coroutines,
-// Invoke, destruction and level loads. The Player and the tests drive it one frame at a time.
+// destruction and level loads. The Player and the tests drive it one frame at a time.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -11,13 +11,12 @@ namespace UnityEngine
     public static class PlayerLoop
     {
         class Pending { public Object target; public float at; }
-        class Invocation { public MonoBehaviour owner; public string method; public float at, repeat; }
 
         static readonly List<GameObject> all = new List<GameObject>();
         static List<Coroutine> running = new List<Coroutine>();
-        static List<Invocation> invokes = new List<Invocation>();
         static List<Pending> toDestroy = new List<Pending>();
         static readonly Queue<Action> posted = new Queue<Action>();
+        static readonly List<System.Threading.Thread> workers = new List<System.Threading.Thread>();
         static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
         static string pendingLevel;
         static AsyncOperation pendingOp;
@@ -46,6 +45,21 @@ namespace UnityEngine
 
         public static void Post(Action action) { lock (posted) posted.Enqueue(action); }
 
+        /// <summary>Runs work (a download, an HTTP call) on its own thread. The frame waits for it at its end, so the network
+        /// takes no game time however slow the machine, and so does Reset, so no reply reaches the next test.</summary>
+        public static void Background(Action work)
+        {
+            var t = new System.Threading.Thread(() => work()) { IsBackground = true };
+            lock (workers) { workers.Add(t); t.Start(); }
+        }
+
+        static void AwaitWorkers()
+        {
+            System.Threading.Thread[] ws;
+            lock (workers) { ws = workers.ToArray(); workers.Clear(); }
+            foreach (var w in ws) w.Join(10000);
+        }
+
         public static void Frame(float deltaTime = 1f / 30f)
         {
             Action[] actions;
@@ -57,13 +71,6 @@ namespace UnityEngine
             RunStarts();
             Send("FixedUpdate");
             Send("Update");
-            foreach (var i in invokes.ToArray())
-            {
-                if (!i.owner) { invokes.Remove(i); continue; }
-                if (Time.time < i.at) continue;
-                if (i.repeat > 0f) i.at += i.repeat; else invokes.Remove(i);
-                Invoke(i.owner, i.method, null);
-            }
             foreach (var c in running.ToArray()) if (!c.done && Ready(c)) Step(c);
             Send("LateUpdate");
             Send("OnGUI");
@@ -71,6 +78,7 @@ namespace UnityEngine
             foreach (var p in toDestroy.ToArray())
                 if (p.at <= Time.time) { toDestroy.Remove(p); DestroyNow(p.target); }
             if (pendingLevel != null) FinishLevelLoad();
+            AwaitWorkers();
         }
 
         public static void Frames(int n, float deltaTime = 1f / 30f) { for (int i = 0; i < n; i++) Frame(deltaTime); }
@@ -93,9 +101,9 @@ namespace UnityEngine
         public static void Reset(string persistentDataPath = null)
         {
             foreach (var go in all) { go.destroyed = true; foreach (var c in go.components) c.destroyed = true; }
+            AwaitWorkers();
             all.Clear();
             running.Clear();
-            invokes.Clear();
             toDestroy.Clear();
             lock (posted) posted.Clear();
             Exceptions.Clear();
@@ -219,7 +227,7 @@ namespace UnityEngine
 
         static void Disable(MonoBehaviour b)
         {
-            StopCoroutines(b, c => true);
+            StopCoroutines(b);
             if (b.awoken && b.enabledField) Invoke(b, "OnDisable", null);
         }
 
@@ -267,17 +275,17 @@ namespace UnityEngine
             obj.destroyed = true;
         }
 
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string method = null)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
-            var c = new Coroutine { owner = owner, routine = routine, method = method };
+            var c = new Coroutine { owner = owner, routine = routine };
             running.Add(c);
             Step(c);
             return c;
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner, Func<Coroutine, bool> which)
+        static void StopCoroutines(MonoBehaviour owner)
         {
-            foreach (var c in running.Where(c => c.owner == owner && which(c)).ToArray()) { c.done = true; running.Remove(c); }
+            foreach (var c in running.Where(c => c.owner == owner).ToArray()) { c.done = true; running.Remove(c); }
         }
 
         static bool Ready(Coroutine c)
@@ -303,18 +311,6 @@ namespace UnityEngine
             else c.resumeFrame = Time.frameCount + 1;
         }
 
-        internal static void AddInvoke(MonoBehaviour owner, string method, float time, float repeat)
-        {
-            invokes.Add(new Invocation { owner = owner, method = method, at = Time.time + time, repeat = repeat });
-        }
-
-        internal static void CancelInvoke(MonoBehaviour owner, string method)
-        {
-            invokes.RemoveAll(i => i.owner == owner && (method == null || i.method == method));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string method) { return invokes.Any(i => i.owner == owner && i.method == method); }
-
         internal static void LoadLevel(string name, AsyncOperation op)
         {
             pendingLevel = name;
@@ -323,14 +319,13 @@ namespace UnityEngine
 
         static void FinishLevelLoad()
         {
-            if (pendingOp != null && !pendingOp.allowSceneActivation) { pendingOp.progress = 0.9f; return; }
             var name = pendingLevel;
             var op = pendingOp;
             pendingLevel = null;
             foreach (var go in SceneObjects().Where(g => g.transform.parent == null && !g.keepOnLoad)) DestroyNow(go);
             Application.loadedLevelName = name;
             Debug.Log("Level loaded: " + name);
-            if (op != null) { op.progress = 1f; op.isDone = true; }
+            if (op != null) op.isDone = true;
             if (LevelLoaded != null) LevelLoaded(name);
         }
     }

@@ -1,11 +1,10 @@
 // Stand-in for Unity's renderers, sprites, materials, shaders, lights and render settings.
 namespace UnityEngine
 {
-    public enum HideFlags { None = 0, NotEditable = 8, HideAndDontSave = 61 }
+    public enum HideFlags { NotEditable = 8, HideAndDontSave = 61 }
 
     public class Renderer : Component
     {
-        public bool enabled = true;
         Material mat;
 
         public Material material { get { return mat ?? (mat = new Material(Shader.Find("Standard"))); } set { mat = value; } }
@@ -25,9 +24,9 @@ namespace UnityEngine
     {
         public Bounds bounds;
 
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f)
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
-            var size = new Vector3(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit, 0f);
+            var size = new Vector3(rect.width / 100f, rect.height / 100f, 0f);
             return new Sprite { bounds = new Bounds(Vector3.Scale(new Vector3(0.5f - pivot.x, 0.5f - pivot.y, 0f), size), size) };
         }
     }

@@ -29,7 +29,7 @@ namespace UnityEngine
             Object found;
             if (assets.TryGetValue(path, out found) && type.IsInstanceOfType(found)) return found;
             if (type == typeof(Object)) type = typeof(Texture2D); // the code loads only art untyped
-            if (type == typeof(GameObject) || type == typeof(Object) || type.IsAbstract) return null;
+            if (type == typeof(GameObject) || type.IsAbstract) return null;
             var art = Placeholder(type);
             art.name = path;
             return art;
@@ -46,8 +46,6 @@ namespace UnityEngine
 
         public static void UnloadAsset(Object asset) { }
 
-        public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true, progress = 1f }; }
-
         public static Object[] FindObjectsOfTypeAll(Type type)
         {
             var found = PlayerLoop.AllObjects().Where(type.IsInstanceOfType).Cast<Object>()
@@ -56,7 +54,5 @@ namespace UnityEngine
             Array.Copy(found, typed, found.Length);
             return (Object[])typed;
         }
-
-        public static T[] FindObjectsOfTypeAll<T>() where T : Object { return FindObjectsOfTypeAll(typeof(T)).Cast<T>().ToArray(); }
     }
 }

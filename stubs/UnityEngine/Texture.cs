@@ -3,31 +3,29 @@ namespace UnityEngine
 {
     public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
 
-    public enum FilterMode { Point, Bilinear }
+    public enum FilterMode { Bilinear }
 
-    public enum TextureWrapMode { Repeat, Clamp }
+    public enum TextureWrapMode { Clamp }
 
     public class Texture : Object
     {
         public int width, height;
-        public FilterMode filterMode = FilterMode.Bilinear;
+        public FilterMode filterMode;
         public TextureWrapMode wrapMode;
     }
 
     public class Texture2D : Texture
     {
-        public TextureFormat format;
         /// <summary>The PNG or JPEG file last loaded, if any.</summary>
         public byte[] ImageBytes;
 
-        public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
-
-        public Texture2D(int width, int height, TextureFormat format, bool mipmap)
+        public Texture2D(int width, int height)
         {
             this.width = width;
             this.height = height;
-            this.format = format;
         }
+
+        public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
 
         /// <summary>Takes the size from a PNG or JPEG header; other data gives false and an 8x8 texture.</summary>
         public bool LoadImage(byte[] data)

@@ -5,7 +5,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Text;
-using System.Threading;
 
 namespace UnityEngine
 {
@@ -20,12 +19,10 @@ namespace UnityEngine
 
         public WWW(string url) : this(url, null, null) { }
 
-        public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
-
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
             this.url = url;
-            new Thread(() => Fetch(postData, headers)) { IsBackground = true }.Start();
+            PlayerLoop.Background(() => Fetch(postData, headers));
         }
 
         /// <summary>No cache: a plain download.</summary>
@@ -76,9 +73,9 @@ namespace UnityEngine
 
         public int size { get { return (int)got; } }
 
-        public byte[] bytes { get { return done && result != null ? result : new byte[0]; } }
-
         public string text { get { return Encoding.UTF8.GetString(bytes); } }
+
+        public byte[] bytes { get { return done && result != null ? result : new byte[0]; } }
 
         public Texture2D texture
         {

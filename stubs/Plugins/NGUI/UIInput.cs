@@ -19,8 +19,6 @@ public class UIInput : MonoBehaviour
         get { return selection == this; }
         set { if (value) selection = this; else if (selection == this) selection = null; }
     }
-
-    void OnSelect(bool selected) { isSelected = selected; }
 }
 
 // Stand-in for NGUI's UIInputOnGUI.

@@ -3,15 +3,15 @@ using UnityEngine;
 
 public class UILabel : UIWidget
 {
-    public enum Overflow { ShrinkContent, ClampContent, ResizeFreely, ResizeHeight }
+    public enum Overflow { ShrinkContent, ResizeFreely, ResizeHeight }
 
     public string text = "";
     public int fontSize = 16;
     public Overflow overflowMethod = Overflow.ShrinkContent;
 
-    public override int width { get { Fit(); return mWidth; } set { mWidth = value; } }
+    public override int width { get { Fit(); return mWidth; } }
 
-    public override int height { get { Fit(); return mHeight; } set { mHeight = value; } }
+    public override int height { get { Fit(); return mHeight; } }
 
     public Vector2 localSize { get { return new Vector2(width, height); } }
 

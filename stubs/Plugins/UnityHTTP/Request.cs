@@ -4,7 +4,6 @@ using System.Collections;
 using System.IO;
 using System.Net;
 using System.Text;
-using System.Threading;
 using UnityEngine;
 
 namespace HTTP
@@ -32,11 +31,11 @@ namespace HTTP
 
         public void Send(Action<Request> callback)
         {
-            new Thread(() =>
+            PlayerLoop.Background(() =>
             {
                 response = Fetch();
                 PlayerLoop.Post(() => callback(this));
-            }) { IsBackground = true }.Start();
+            });
         }
 
         Response Fetch()
@@ -60,7 +59,6 @@ namespace HTTP
 
     public class Response
     {
-        public int status;
         public string Text;
 
         // The decoded body, null when it is not a JSON object.
@@ -71,7 +69,6 @@ namespace HTTP
             using (r)
             using (var s = new StreamReader(r.GetResponseStream(), Encoding.UTF8))
             {
-                status = (int)((HttpWebResponse)r).StatusCode;
                 Text = s.ReadToEnd();
             }
         }

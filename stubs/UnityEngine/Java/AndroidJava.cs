@@ -57,8 +57,6 @@ namespace UnityEngine
 
         public void CallStatic(string methodName, params object[] args) { Invoke(type, null, methodName, BindingFlags.InvokeMethod, Unwrap(args)); }
 
-        public T CallStatic<T>(string methodName, params object[] args) { return Wrap<T>(Invoke(type, null, methodName, BindingFlags.InvokeMethod, Unwrap(args))); }
-
         public T GetStatic<T>(string fieldName) { return Wrap<T>(Invoke(type, null, fieldName, BindingFlags.GetField | BindingFlags.GetProperty, null)); }
 
         public void Dispose() { }

@@ -9,7 +9,7 @@ namespace com.drarivel.liblivecapture
         /// <summary>Device state a test reads or sets.</summary>
         public static bool CameraSupported = true, Previewing, Recording;
         public static string Url;
-        public static int Facing, Width, Height, VideoBitrate;
+        public static int Facing, Height;
         /// <summary>When not 0, the next startPreview or startRecord fails with this code.</summary>
         public static int FailNext;
         /// <summary>The event code startRecord answers with (1 = SenderConnectSuccess).</summary>
@@ -43,14 +43,13 @@ namespace com.drarivel.liblivecapture
             if (code != 0 || !CameraSupported) return code != 0 ? code : -1;
             Previewing = true;
             Facing = facing;
-            Width = w;
             Height = h;
             return 0;
         }
 
         public void stopPreview() { Previewing = false; }
 
-        public void setVideoRecordParams(int bitrate) { VideoBitrate = bitrate; }
+        public void setVideoRecordParams(int bitrate) { }
 
         public void setAudioRecordParams(int samplerate, int chnNum, int bitrate) { }
 

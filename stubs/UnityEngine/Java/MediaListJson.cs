@@ -11,14 +11,8 @@ namespace com.drarivel.medialist
 {
     public class MediaListJson
     {
-        static string folder;
-
-        /// <summary>The phone's media: defaults to Application.persistentDataPath/media.</summary>
-        public static string MediaFolder
-        {
-            get { return folder ?? Path.Combine(Application.persistentDataPath, "media"); }
-            set { folder = value; }
-        }
+        /// <summary>The phone's media: Application.persistentDataPath/media.</summary>
+        public static string MediaFolder { get { return Path.Combine(Application.persistentDataPath, "media"); } }
 
         static IEnumerable<string> Files(string dir, bool deep, params string[] exts)
         {

@@ -25,12 +25,10 @@ public abstract class GestureRecognizer : MonoBehaviour
 {
     public int RequiredFingerCount = 1;
     public string EventMessageName;
-    // The object that gets the message; this one when unset.
-    public GameObject EventMessageTarget;
 
     protected void Raise(object gesture)
     {
-        (EventMessageTarget ? EventMessageTarget : gameObject).SendMessage(EventMessageName, gesture, SendMessageOptions.DontRequireReceiver);
+        gameObject.SendMessage(EventMessageName, gesture, SendMessageOptions.DontRequireReceiver);
     }
 
     protected Vector2 Centroid()

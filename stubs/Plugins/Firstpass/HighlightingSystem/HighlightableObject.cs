@@ -1,42 +1,31 @@
-// Stand-in for HighlightingSystem's HighlightableObject: keeps the highlight state the calls set.
+// Stand-in for HighlightingSystem's HighlightableObject: keeps the flashing colours the calls set.
 using UnityEngine;
 
 public class HighlightableObject : MonoBehaviour
 {
-    public bool constant, flashing, occluder;
-    public Color constantColor;
     public float flashingFreq = 2f;
     public Color flashingColorMin, flashingColorMax;
 
-    public void ConstantSwitch() { constant = !constant; }
+    public void ConstantSwitch() { }
 
-    public void ConstantSwitchImmediate() { constant = !constant; }
+    public void ConstantSwitchImmediate() { }
 
-    public void ConstantOnImmediate(Color color)
-    {
-        constantColor = color;
-        constant = true;
-    }
+    public void ConstantOnImmediate(Color color) { }
 
-    public void Off()
-    {
-        constant = false;
-        flashing = false;
-    }
+    public void Off() { }
 
-    public void FlashingOn() { flashing = true; }
+    public void FlashingOn() { }
 
     public void FlashingOn(Color min, Color max, float freq)
     {
         flashingColorMin = min;
         flashingColorMax = max;
         flashingFreq = freq;
-        flashing = true;
     }
 
-    public void FlashingOff() { flashing = false; }
+    public void FlashingOff() { }
 
-    public void OccluderOn() { occluder = true; }
+    public void OccluderOn() { }
 
-    public void OccluderSwitch() { occluder = !occluder; }
+    public void OccluderSwitch() { }
 }

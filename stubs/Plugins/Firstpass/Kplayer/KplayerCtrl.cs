@@ -8,9 +8,9 @@ public class KplayerCtrl : MonoBehaviour
 {
     public enum PlayerState { Uninited = 0, Playing, Buffering, Paused, Stopped, Error }
 
-    // Length in ms per uri (default 180000); uris that fail to open; uris whose stream stalls (keeps buffering). Set by tests.
+    // Length in ms per uri (default 180000); uris whose stream stalls (keeps buffering). Set by tests.
     public static Dictionary<string, long> Durations = new Dictionary<string, long>();
-    public static HashSet<string> Unopenable = new HashSet<string>(), Stalling = new HashSet<string>();
+    public static HashSet<string> Stalling = new HashSet<string>();
 
     public event Action mOnEOSListener;
     public event Action<PlayerState> mOnStateChangedListener;
@@ -70,10 +70,10 @@ public class KplayerCtrl : MonoBehaviour
         }
     }
 
-    // Bare names are the app's bundled media; a path must exist; a network uri opens unless listed.
+    // Bare names are the app's bundled media; a path must exist; a network uri opens.
     static bool CanOpen(string u)
     {
-        if (string.IsNullOrEmpty(u) || Unopenable.Contains(u)) return false;
+        if (string.IsNullOrEmpty(u)) return false;
         if (u.StartsWith("file://")) u = u.Substring(7);
         return u.Contains("://") || !Path.IsPathRooted(u) || File.Exists(u);
     }

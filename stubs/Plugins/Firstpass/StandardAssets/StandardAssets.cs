@@ -18,8 +18,6 @@ namespace UnityStandardAssets.Cameras
 
 namespace UnityStandardAssets.CrossPlatformInput
 {
-    public static class CrossPlatformInputManager
-    {
-        public static float GetAxis(string name) { return Input.GetAxis(name); }
-    }
+    // src's "using" of this namespace needs a type in it.
+    public static class CrossPlatformInputManager { }
 }
