@@ -22,11 +22,8 @@ public class BootTests : SceneTest
     [Fact]
     public void AutoLoginGoesToLoginOrMainPage()
     {
-        Boot.BuildScene();
-        Until(() => Application.loadedLevelName == "Login");
-
-        var meta = Register();
-        Manager<UserDao>.Instance.InsertUserMeta(meta.UserID, meta.UserToken);
+        Launch();
+        var meta = StoreUser();
         Relaunch();
         Until(() => Application.loadedLevelName == "MainPage");
         Until(() => UIManager.Instance.MusicPlayerCtrl.getState() == KplayerCtrl.PlayerState.Playing);

@@ -19,10 +19,8 @@ public class GoodsTests : SceneTest
     /// with its ranking; the server holding the given (likes, shown likes) per item; waits for the first ranking.</summary>
     void Build(int hat, int hatShown, int bag, int cup)
     {
-        Boot.BuildScene();
-        Until(() => Application.loadedLevelName == "Login");
-        meta = Register();
-        Manager<UserDao>.Instance.InsertUserMeta(meta.UserID, meta.UserToken);
+        Launch();
+        meta = StoreUser();
         ServerState.Items["1"] = new[] {
             new HutItem { Code = "Hat_A", Likes = hat, ShowLikes = hatShown },
             new HutItem { Code = "Bag_A", Likes = bag, Status = 1 },
@@ -100,19 +98,7 @@ public class GoodsTests : SceneTest
         base.Dispose();
     }
 
-    static GameObject Root(string name)
-    {
-        var go = new GameObject(name);
-        go.SetActive(false);
-        return go;
-    }
-
-    static GameObject Child(GameObject parent, string name)
-    {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent.transform, false);
-        return go;
-    }
+    static GameObject Root(string name) { return Child(null, name, false); }
 
     static GameObject Item(string name) { return GameObject.Find("/Room/InOutObj/ExclusiveGoods/Room8_XingLiXiang_A/" + name); }
 

@@ -25,14 +25,6 @@ public class HutTests : SceneTest
         base.Dispose();
     }
 
-    static GameObject Child(GameObject parent, string name, bool active = true)
-    {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent.transform, false);
-        go.SetActive(active);
-        return go;
-    }
-
     static GameObject Panel(string path)
     {
         var go = Resources.NewPrefab(path);
@@ -132,11 +124,9 @@ public class HutTests : SceneTest
     /// <summary>A user following EXO enters the hut from the main page as the app does it.</summary>
     void EnterHut(bool withRoom = true)
     {
-        Boot.BuildScene();
-        Until(() => Application.loadedLevelName == "Login");
-        me = Register();
+        Launch();
+        me = StoreUser();
         ServerState.UserById(me.UserID).Artist = "EXO";
-        Manager<UserDao>.Instance.InsertUserMeta(me.UserID, me.UserToken);
         if (withRoom) AssetBundle.Register("RoomEXO", RoomAsset());
         LoadingOverlays();
         SceneManager.LoadScene(SceneManager.SceneType.HutDynamicBase);

@@ -29,21 +29,14 @@ public class LiveTests : SceneTest
         ServerState.Banner.Thumbnail = "";
     }
 
-    static GameObject C(GameObject parent, string name)
-    {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent.transform, false);
-        return go;
-    }
-
-    static T A<T>(GameObject parent, string name) where T : Component { return C(parent, name).AddComponent<T>(); }
+    static T A<T>(GameObject parent, string name) where T : Component { return Child(parent, name).AddComponent<T>(); }
 
     /// <summary>The LiveListItem prefab: cover, host (avatar, name), badge box (text), title, viewer count, background.</summary>
     static LiveListItem ItemPrefab()
     {
         var p = Resources.NewPrefab("Prefabs/Live/LiveListItem");
-        var g = new[] { "Texture", "User", "Box", "LiveName", "UserNum", "Bg" }.Select(n => C(p, n)).ToArray();
-        var h = new[] { C(g[1], "Head"), C(g[1], "Name"), C(g[2], "Text") };
+        var g = new[] { "Texture", "User", "Box", "LiveName", "UserNum", "Bg" }.Select(n => Child(p, n)).ToArray();
+        var h = new[] { Child(g[1], "Head"), Child(g[1], "Name"), Child(g[2], "Text") };
         var item = p.AddComponent<LiveListItem>();
         item.uiTexture = g[0].AddComponent<UITexture>();
         item.uibox = g[2].AddComponent<UISprite>();
@@ -62,25 +55,25 @@ public class LiveTests : SceneTest
     {
         var root = new GameObject("UILive");
         root.SetActive(false);
-        var start = C(root, "StartLive");
-        var list = C(start, "UIList");
+        var start = Child(root, "StartLive");
+        var list = Child(start, "UIList");
         list.AddComponent<UIPanel>();
         list.AddComponent<UIScrollView>();
         list.AddComponent<SpringPanel>().enabled = false;
         list.AddComponent<LiveScrollViewControl>();
-        A<UISprite>(C(C(start, "StartPanl"), "BtnLive"), "BtnLiveMask");
-        var l = C(root, "Live");
+        A<UISprite>(Child(Child(start, "StartPanl"), "BtnLive"), "BtnLiveMask");
+        var l = Child(root, "Live");
         A<UISprite>(l, "wifi");
-        var input = A<UIInput>(C(l, "Lisvego"), "Input");
-        var livein = C(l, "Livein");
-        C(livein, "BtnShareBox");
+        var input = A<UIInput>(Child(l, "Lisvego"), "Input");
+        var livein = Child(l, "Livein");
+        Child(livein, "BtnShareBox");
         A<UILabel>(livein, "UserNum");
         badge = A<UILabel>(A<UISprite>(l, "LiveBox").gameObject, "TLivein");
         live = root.AddComponent<UILive>();
         live.mLiveCaptureCtrl = root.AddComponent<LiveCaptureCtrl>();
         live.kplayerCtrl = A<KplayerCtrl>(root, "KPlayer");
         live.mTex = A<UITexture>(root, "LiveTex");
-        live.mBg = C(root, "Bg");
+        live.mBg = Child(root, "Bg");
         live.uiGrid = grid = A<UIGrid>(list, "Grid");
         live.mLiveListItem = ItemPrefab();
         live.oninput = input;
@@ -92,11 +85,9 @@ public class LiveTests : SceneTest
     /// <summary>A stored user launches (music on), goes to the Live level, and its scene is built.</summary>
     void Enter()
     {
-        Boot.BuildScene();
-        Until(() => Application.loadedLevelName == "Login");
-        me = Register();
+        Launch();
+        me = StoreUser();
         other = Register();
-        Manager<UserDao>.Instance.InsertUserMeta(me.UserID, me.UserToken);
         Relaunch();
         LoadingOverlays();
         Until(() => Application.loadedLevelName == "MainPage");

@@ -7,12 +7,11 @@ public class LoadingTests : SceneTest
     UIStartLoading screen;
 
     /// <summary>The overlay prefabs, then the boot scene up to "Login".</summary>
-    void Launch()
+    void LaunchWithOverlays()
     {
         LoadingOverlays();
-        Boot.BuildScene();
+        Launch();
         screen = UIManager.Instance.uiStartLoading;
-        Until(() => Application.loadedLevelName == "Login");
     }
 
     /// <summary>The new level's scene script sends 100 and a callback: the callback runs after the fade and the screen hides.</summary>
@@ -36,7 +35,7 @@ public class LoadingTests : SceneTest
     [Fact]
     public void HutSwitchTurnsLandscapeAtTheOverlaysSixthFrame()
     {
-        Launch();
+        LaunchWithOverlays();
         SceneManager.LoadScene(Scene.HutDynamicBase);
         var home = Object.FindObjectOfType<HomeUILoading>();
         Until(() => Screen.orientation == ScreenOrientation.LandscapeLeft);
@@ -54,7 +53,7 @@ public class LoadingTests : SceneTest
     [Fact]
     public void LiveSwitchSlidesItsOverlayOnlyAtFirst()
     {
-        Launch();
+        LaunchWithOverlays();
         SceneManager.LoadScene(Scene.Live);
         PlayerLoop.Frames(15);
         var x = Object.FindObjectOfType<LiveUILoading>().transform.position.x;
@@ -67,7 +66,7 @@ public class LoadingTests : SceneTest
     [Fact]
     public void MainPageSwitchHasNoOverlayAndLoadsAtTheBarsTarget()
     {
-        Launch();
+        LaunchWithOverlays();
         SceneManager.LoadScene(Scene.MainPage);
         Assert.Null(Object.FindObjectOfType<UILoading>());
         Until(() => Application.loadedLevelName == "MainPage");
@@ -85,7 +84,7 @@ public class LoadingTests : SceneTest
     [Fact]
     public void MainLoadsTheHutThroughUniverseWhetherLoadingIsCreatedBeforeOrAfter()
     {
-        Launch();
+        LaunchWithOverlays();
         new GameObject("Main").AddComponent<Main>(); // "Loading" already created: fires at once
         Arrive(Scene.HutDynamicBase);
 
@@ -93,7 +92,7 @@ public class LoadingTests : SceneTest
         PlayerLoop.Reset(Persistent);
         new GameObject("Main").AddComponent<Main>();
         PlayerLoop.Frame();
-        Launch();
+        LaunchWithOverlays();
         Arrive(Scene.HutDynamicBase);
     }
 }

@@ -14,13 +14,7 @@ public class LoginTests : SceneTest
     LoginAndroidback back;
     static int phones;
 
-    static GameObject Go(Component parent, string name, bool active = true)
-    {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent.transform, false);
-        go.SetActive(active);
-        return go;
-    }
+    static GameObject Go(Component parent, string name, bool active = true) { return Child(parent.gameObject, name, active); }
 
     static T Add<T>(Component parent, string name, bool active = true) where T : Component { return Go(parent, name, active).AddComponent<T>(); }
 

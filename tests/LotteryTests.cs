@@ -20,14 +20,6 @@ public class LotteryTests : SceneTest
         base.Dispose();
     }
 
-    static GameObject Child(GameObject parent, string name, bool active = true)
-    {
-        var go = new GameObject(name);
-        if (parent) go.transform.SetParent(parent.transform, false);
-        go.SetActive(active);
-        return go;
-    }
-
     static T Add<T>(GameObject parent, string name, bool active = true) where T : Component { return Child(parent, name, active).AddComponent<T>(); }
     static T Off<T>(T t) where T : Behaviour { t.enabled = false; return t; }
 
@@ -51,10 +43,8 @@ public class LotteryTests : SceneTest
 
     void SignIn()
     {
-        Boot.BuildScene();
-        Until(() => Application.loadedLevelName == "Login");
-        me = Register();
-        Manager<UserDao>.Instance.InsertUserMeta(me.UserID, me.UserToken);
+        Launch();
+        me = StoreUser();
         ServerState.UserById(me.UserID).Artist = "EXO";
     }
 

@@ -7,12 +7,7 @@ using Method = PageAnimation.OpenDialogMethod;
 
 public class MainPageTests : SceneTest
 {
-    static GameObject Go(string name, GameObject parent = null)
-    {
-        var go = new GameObject(name);
-        if (parent) go.transform.SetParent(parent.transform, false);
-        return go;
-    }
+    static GameObject Go(string name, GameObject parent = null) { return Child(parent, name); }
 
     static T Add<T>(string name, GameObject parent = null) where T : Component { return Go(name, parent).AddComponent<T>(); }
 
@@ -39,13 +34,8 @@ public class MainPageTests : SceneTest
             var home = anim.AddComponent(type) as HomeUILoading;
             if (home) { home.aimMaxCont = home.Sotp = 10; home.loopRect = new Vector2(6, 9); }
         }
-        Boot.BuildScene();
-        Until(() => Application.loadedLevelName == "Login");
-        if (user)
-        {
-            var meta = Register();
-            Manager<UserDao>.Instance.InsertUserMeta(meta.UserID, meta.UserToken);
-        }
+        Launch();
+        if (user) StoreUser();
         var m = Add<MainPageManager>("ScriptsManager");
         m.MainRoot = Go("MainRoot");
         m.miantex = Add<UITexture>("miantex");
@@ -387,8 +377,7 @@ public class MainPageTests : SceneTest
         var events = Umeng.Analytics.Events;
         events.Clear();
         AndroidJavaObject.Calls.Clear();
-        Boot.BuildScene();
-        Until(() => Application.loadedLevelName == "Login");
+        Launch();
         string start = "UMENG_APP_KEY " + ServerURL.UmengChanel;
         Assert.Equal(new[] { "StartWithAppKeyAndChannelId " + start, "onResume " + start }, events.Take(2));
         Assert.Contains("com.umeng.update.UmengUpdateAgent.update", AndroidJavaObject.Calls);

@@ -7,12 +7,7 @@ using Xunit;
 
 public class MessageTests : SceneTest
 {
-    static T Add<T>(GameObject parent, string name) where T : Component
-    {
-        var go = new GameObject(name);
-        if (parent) go.transform.SetParent(parent.transform, false);
-        return go.AddComponent<T>();
-    }
+    static T Add<T>(GameObject parent, string name) where T : Component { return Child(parent, name).AddComponent<T>(); }
 
     static void SignInAs(UserMeta m) { Manager<UserDao>.Instance.InsertUserMeta(m.UserID, m.UserToken); }
 
@@ -34,8 +29,7 @@ public class MessageTests : SceneTest
     [Fact]
     public void C1_TwoUsersMessagesToOneTargetComeBackInOrder_ABadTokenIsRefused()
     {
-        Boot.BuildScene();
-        Until(() => Application.loadedLevelName == "Login");
+        Launch();
         UserMeta a = Register(), b = Register();
         string target = "h" + Environment.TickCount;
         Umeng.Analytics.Events.Clear();
@@ -98,8 +92,7 @@ public class MessageTests : SceneTest
     [Fact]
     public void C2_BubblesShowALabelOrAMessage_SizeTheirBoard_OpenTheProfile_AndFadeAway()
     {
-        Boot.BuildScene();
-        Until(() => Application.loadedLevelName == "Login");
+        Launch();
         var other = Register();
         var me = Register();
         Directory.CreateDirectory(Path.Combine(ServerState.DataDir, "img"));

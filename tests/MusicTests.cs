@@ -9,12 +9,6 @@ public class MusicTests : SceneTest
 {
     static KplayerCtrl Player { get { return GetAudios.Instance.playerCtrl; } }
 
-    static void Launch()
-    {
-        Boot.BuildScene();
-        Until(() => Application.loadedLevelName == "Login");
-    }
-
     /// <summary>Songs (empty files) in the phone's media folder; their ids, the paths.</summary>
     static string[] Songs(params string[] titles)
     {
@@ -22,20 +16,13 @@ public class MusicTests : SceneTest
         return titles.Select(t => { var p = Path.Combine(MediaListJson.MediaFolder, t + ".mp3"); File.WriteAllBytes(p, new byte[64]); return p; }).ToArray();
     }
 
-    static GameObject Node(GameObject parent, string name)
-    {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent.transform, false);
-        return go;
-    }
-
-    static T Node<T>(GameObject parent, string name) where T : Component { return Node(parent, name).AddComponent<T>(); }
+    static T Node<T>(GameObject parent, string name) where T : Component { return Child(parent, name).AddComponent<T>(); }
 
     /// <summary>Prefabs/Music/MusicPlayer as the prefab holds it, with its list row prefab.</summary>
     static void MusicPlayerPrefab()
     {
         var row = Resources.NewPrefab("Prefabs/Music/MusicListItem");
-        foreach (var n in new[] { "BG", "TName", "TStarName", "TTime" }) Node(row, n);
+        foreach (var n in new[] { "BG", "TName", "TStarName", "TTime" }) Child(row, n);
         var item = row.AddComponent<MusicListItem>();
         item.Bg = row.transform.Find("BG").gameObject.AddComponent<UISprite>();
         item.tName = row.transform.Find("TName").gameObject.AddComponent<UILabel>();
@@ -43,12 +30,12 @@ public class MusicTests : SceneTest
         item.tTime = row.transform.Find("TTime").gameObject.AddComponent<UILabel>();
 
         var prefab = Resources.NewPrefab("Prefabs/Music/MusicPlayer");
-        var player = Node(prefab, "Player");
-        var list = Node(prefab, "MusicList");
-        var uiList = Node(list, "UIList");
-        var grid = Node(uiList, "uiGrig");
-        foreach (var n in new[] { "TName", "TTime", "TOverTime", "BtnPlay", "ProgressBar", "musicprogress" }) Node(player, n);
-        var listName = Node(list, "TName");
+        var player = Child(prefab, "Player");
+        var list = Child(prefab, "MusicList");
+        var uiList = Child(list, "UIList");
+        var grid = Child(uiList, "uiGrig");
+        foreach (var n in new[] { "TName", "TTime", "TOverTime", "BtnPlay", "ProgressBar", "musicprogress" }) Child(player, n);
+        var listName = Child(list, "TName");
         foreach (var n in new[] { "TName", "TTime", "TOverTime" }) player.transform.Find(n).gameObject.AddComponent<UILabel>();
         player.transform.Find("BtnPlay").gameObject.AddComponent<UISprite>();
         player.transform.Find("ProgressBar").gameObject.AddComponent<UISprite>();
@@ -63,7 +50,7 @@ public class MusicTests : SceneTest
     static GameObject Click(string item)
     {
         var go = new GameObject(item);
-        Node(go, "Pressed");
+        Child(go, "Pressed");
         go.AddComponent<ItemClick>();
         go.SendMessage("OnClick");
         return go;
@@ -141,7 +128,7 @@ public class MusicTests : SceneTest
         GetAudios.Instance.MusicStart();
         var menu = new GameObject("Menu");
         menu.SetActive(false);
-        menu.AddComponent<MusicTs>().MusicTS = Node(menu, "MusicTS");
+        menu.AddComponent<MusicTs>().MusicTS = Child(menu, "MusicTS");
         menu.SetActive(true);
 
         Click("music");
@@ -210,8 +197,7 @@ public class MusicTests : SceneTest
     public void U3_OtherMenuItems()
     {
         Launch();
-        var meta = Register();
-        Manager<UserDao>.Instance.InsertUserMeta(meta.UserID, meta.UserToken);
+        StoreUser();
         Relaunch();
         Until(() => Application.loadedLevelName == "MainPage" && Player.getState() == S.Playing);
         Resources.NewPrefab("Prefabs/notice/Notice").AddComponent<UIPanel>();

@@ -17,12 +17,7 @@ public class ProfileTests : SceneTest
 
     public override void Dispose() { Input.ResetInputAxes(); base.Dispose(); }
 
-    static T Add<T>(GameObject parent, string name) where T : Component
-    {
-        var go = new GameObject(name);
-        if (parent) go.transform.SetParent(parent.transform, false);
-        return go.AddComponent<T>();
-    }
+    static T Add<T>(GameObject parent, string name) where T : Component { return Child(parent, name).AddComponent<T>(); }
 
     static GameObject Inactive(GameObject parent, string name)
     {
@@ -36,10 +31,8 @@ public class ProfileTests : SceneTest
     /// <summary>A registered user stored and signed in by the auto-login at launch, on the main page.</summary>
     Server.User SignIn()
     {
-        Boot.BuildScene();
-        Until(() => Application.loadedLevelName == "Login");
-        var meta = Register();
-        Manager<UserDao>.Instance.InsertUserMeta(meta.UserID, meta.UserToken);
+        Launch();
+        var meta = StoreUser();
         Relaunch();
         Until(() => Application.loadedLevelName == "MainPage");
         return ServerState.UserById(meta.UserID);

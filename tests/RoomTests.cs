@@ -40,10 +40,9 @@ public class RoomTests : SceneTest
         return "{\"pos\":" + V(pos) + ",\"rot\":" + V(rot) + (view == null ? "" : ",\"view\":" + V(view)) + "}";
     }
 
-    static GameObject Child(GameObject parent, string name, Vector3 pos = default(Vector3))
+    static GameObject Child(GameObject parent, string name, Vector3 pos)
     {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent.transform, false);
+        var go = Child(parent, name);
         go.transform.localPosition = pos;
         return go;
     }
@@ -76,8 +75,7 @@ public class RoomTests : SceneTest
     /// <summary>The boot scene, then the room as its bundle holds it: camera rig, colliders, panels.</summary>
     void BuildRoom()
     {
-        Boot.BuildScene();
-        Until(() => Application.loadedLevelName == "Login");
+        Launch();
         room = new GameObject("Room");
         room.SetActive(false);
         ui = Child(room, "UI");

@@ -57,6 +57,30 @@ public abstract class SceneTest : IDisposable
         return anim.AddComponent<T>();
     }
 
+    /// <summary>The first launch: the boot scene with no stored user lands on level "Login".</summary>
+    protected static void Launch()
+    {
+        Boot.BuildScene();
+        Until(() => Application.loadedLevelName == "Login");
+    }
+
+    /// <summary>A registered user stored as the signed-in one, as a login leaves it.</summary>
+    protected static UserMeta StoreUser()
+    {
+        var meta = Register();
+        Manager<UserDao>.Instance.InsertUserMeta(meta.UserID, meta.UserToken);
+        return meta;
+    }
+
+    /// <summary>A new object under parent (a root when parent is null), as the scene or prefab holds it.</summary>
+    protected static GameObject Child(GameObject parent, string name, bool active = true)
+    {
+        var go = new GameObject(name);
+        if (parent) go.transform.SetParent(parent.transform, false);
+        go.SetActive(active);
+        return go;
+    }
+
     static int phones;
 
     /// <summary>A user registered through the app's own SMS-captcha flow.</summary>
