@@ -210,19 +210,16 @@ namespace UnityEngine
             bool after = go.activeInHierarchy;
             if (before == after) return;
             if (after) { Activate(go); return; }
-            foreach (var g in Subtree(go).Where(WasActive(go)))
+            foreach (var g in ActiveWith(go))
                 foreach (var b in g.components.OfType<MonoBehaviour>().ToArray()) Disable(b);
         }
 
-        static Func<GameObject, bool> WasActive(GameObject top)
-        {
-            return g => { for (var t = g.transform; t != null; t = t.parent) { if (!t.gameObject.activeSelf && t.gameObject != top) return false; if (t.gameObject == top) return true; } return true; };
-        }
-
-        static IEnumerable<GameObject> Subtree(GameObject go)
+        /// <summary>go and the objects under it whose own flags keep them active along with it.</summary>
+        static IEnumerable<GameObject> ActiveWith(GameObject go)
         {
             yield return go;
-            foreach (Transform c in go.transform.Children()) foreach (var g in Subtree(c.gameObject)) yield return g;
+            foreach (Transform c in go.transform.Children())
+                if (c.gameObject.activeSelf) foreach (var g in ActiveWith(c.gameObject)) yield return g;
         }
 
         static void Disable(MonoBehaviour b)
@@ -246,13 +243,13 @@ namespace UnityEngine
             var go = obj as GameObject;
             if (go != null)
             {
-                bool active = go.activeInHierarchy;
-                var tree = Subtree(go).ToArray();
+                var active = go.activeInHierarchy ? new HashSet<GameObject>(ActiveWith(go)) : new HashSet<GameObject>();
+                var tree = go.Tree(true).ToArray();
                 foreach (var g in tree)
                     foreach (var c in g.components.ToArray())
                     {
                         var b = c as MonoBehaviour;
-                        if (b && active && WasActive(go)(g)) Disable(b);
+                        if (b && active.Contains(g)) Disable(b);
                         if (b && b.awoken) Invoke(b, "OnDestroy", null);
                     }
                 foreach (var g in tree)
