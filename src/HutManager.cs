@@ -242,6 +242,7 @@ public class HutManager : MonoBehaviour {
         yield return new WaitForSeconds(0.5f);
         Application.LoadLevelAsync("MainPage");
         // These steps run as soon as the asynchronous load starts, not after it completes.
+        Manager<AndroidBack>.Instance.RemoveBackEvtAll();
         Screen.orientation = ScreenOrientation.Portrait;
         Manager<UmengStat>.Instance.FinishHut();
         Manager<HutHttpComp>.Instance.UserOnline(hutinfo.HouseId,false,null,null);

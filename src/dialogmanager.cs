@@ -39,6 +39,15 @@ public class dialogmanager : MonoBehaviour
         Instance = this;
     }
 
+    /// <summary>
+    /// A scene's dialogs go with the scene: what is still open when a level has loaded is closed.
+    /// </summary>
+    void OnLevelWasLoaded(int level)
+    {
+        while (dialogQueue.Count > 0)
+            Close(dialogQueue[dialogQueue.Count - 1], false);
+    }
+
     public GameObject OpenDialog(string path)
     {
         return OpenDialog(Resources.Load<GameObject>(path));

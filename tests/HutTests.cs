@@ -227,9 +227,39 @@ public class HutTests : SceneTest
 
         hut.BackToMainPage();
         Until(() => Application.loadedLevelName == "MainPage");
-        Assert.Equal("Shade(Clone)", dialogmanager.Instance.dialogQueue.Last().go.name);
         Assert.Equal(ScreenOrientation.Portrait, Screen.orientation);
         Until(() => !ServerState.Online["1"].Contains(me.UserID));
+    }
+
+    [Fact]
+    public void LeavingByTheButtonClearsTheShadeAndBackActionsForTheNextVisit()
+    {
+        EnterHut();
+        Until(() => hut.OutHut.activeSelf, 20);
+        hut.BackToMainPage();
+        Until(() => Application.loadedLevelName == "MainPage");
+        Assert.Equal(0, dialogmanager.Instance.QueueCount());
+        Input.SetKeyDown(KeyCode.Escape);
+        PlayerLoop.Frame();
+        Assert.Equal("是否退出饭米粒", dialogmanager.Instance.transform.Find("CommonBox/Message").GetComponent<UILabel>().text);
+        dialogmanager.Instance.CloseDialog(false);
+
+        SceneManager.LoadScene(SceneManager.SceneType.HutDynamicBase);
+        Until(() => Application.loadedLevelName == "HutDynamicBase");
+        BuildHutScene();
+        Until(() => hut.OutHut.activeSelf, 20);
+        var hello = Open<RoomSayHello>();
+        Until(() => hello.exo.activeSelf);
+        hello.CloseDialog();
+        PlayerLoop.Frame();
+        Assert.True(mesBtn.activeSelf);
+        GameObject.Find("Room/Register").SendMessage("OnMouseUp");
+        Assert.NotNull(Open<SignTotal>());
+        Input.SetKeyDown(KeyCode.Escape);
+        PlayerLoop.Frame();
+        Assert.Null(Open<SignTotal>());
+        Input.SetKeyDown(KeyCode.Escape);
+        Until(() => Application.loadedLevelName == "MainPage");
     }
 
     [Fact]

@@ -338,7 +338,7 @@ public class LoginTests : SceneTest
     [Fact]
     public void B6_Dialogs()
     {
-        Boot.BuildScene();
+        Launch();
         var d = dialogmanager.Instance;
         string timedOut = null;
         d.OpenLoading(1, "spin", k => timedOut = k);

@@ -195,7 +195,7 @@ public class ProfileTests : SceneTest
     [Fact]
     public void M9_PhotoPageMakes28ThumbnailsThen4MoreEachTimeTheLastComesIntoView()
     {
-        Boot.BuildScene();
+        Launch();
         for (int i = 0; i < 40; i++) Manager<GameData>.Instance.ImageDictionary[new ImageItem(null) { id = "i" + i, width = 3, height = 2 }] = Images[0];
         var page = PhotoPage();
         Until(() => page.ImageGrid.transform.childCount == 28, 20);

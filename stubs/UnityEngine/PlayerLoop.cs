@@ -19,6 +19,7 @@ namespace UnityEngine
         static readonly List<System.Threading.Thread> workers = new List<System.Threading.Thread>();
         static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
         static string pendingLevel;
+        static readonly List<string> levels = new List<string>();
         static AsyncOperation pendingOp;
 
         /// <summary>Exceptions thrown by scripts; Unity logs them and goes on, and so does this loop.</summary>
@@ -322,6 +323,8 @@ namespace UnityEngine
             foreach (var go in SceneObjects().Where(g => g.transform.parent == null && !g.keepOnLoad)) DestroyNow(go);
             Application.loadedLevelName = name;
             Debug.Log("Level loaded: " + name);
+            if (!levels.Contains(name)) levels.Add(name);
+            Send("OnLevelWasLoaded", levels.IndexOf(name));
             if (op != null) op.isDone = true;
             if (LevelLoaded != null) LevelLoaded(name);
         }
