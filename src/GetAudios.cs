@@ -34,6 +34,9 @@ public class GetAudios : MonoBehaviour {
         
         playerCtrl.mOnStateChangedListener += OnState;
         playerCtrl.init();
+        // The projector pauses the background music while its film plays and resumes it after.
+        Messenger.AddListener("PauseBGM", () => BGMController.PauseBGM(playerCtrl));
+        Messenger.AddListener("PlayBGM", () => BGMController.ResumeBGM(playerCtrl));
 
 		// These collections are created here, after playerCtrl.init(), so Update must not run its
 		// dictionary checks before Start has finished.

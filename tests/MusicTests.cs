@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Text;
 using com.drarivel.medialist;
 using UnityEngine;
 using Xunit;
@@ -14,6 +15,26 @@ public class MusicTests : SceneTest
     {
         Directory.CreateDirectory(MediaListJson.MediaFolder);
         return titles.Select(t => { var p = Path.Combine(MediaListJson.MediaFolder, t + ".mp3"); File.WriteAllBytes(p, new byte[64]); return p; }).ToArray();
+    }
+
+    /// <summary>A silent 8 kHz mono PCM WAV of the given length.</summary>
+    static byte[] Wav(int seconds)
+    {
+        int n = 8000 * seconds;
+        var ms = new MemoryStream();
+        var w = new BinaryWriter(ms);
+        w.Write(Encoding.ASCII.GetBytes("RIFF")); w.Write(36 + n); w.Write(Encoding.ASCII.GetBytes("WAVEfmt "));
+        w.Write(16); w.Write((short)1); w.Write((short)1); w.Write(8000); w.Write(8000); w.Write((short)1); w.Write((short)8);
+        w.Write(Encoding.ASCII.GetBytes("data")); w.Write(n); w.Write(new byte[n]);
+        return ms.ToArray();
+    }
+
+    /// <summary>An MP3 of silent 417-byte frames (MPEG-1 layer III, 128 kbit/s: 16000 bytes a second, 44.1 kHz) at least seconds long.</summary>
+    static byte[] Mp3(int seconds)
+    {
+        var frame = new byte[417];
+        frame[0] = 0xFF; frame[1] = 0xFB; frame[2] = 0x90;
+        return Enumerable.Repeat(frame, (seconds * 16000 + 416) / 417).SelectMany(f => f).ToArray();
     }
 
     static T Node<T>(GameObject parent, string name) where T : Component { return Child(parent, name).AddComponent<T>(); }
@@ -190,6 +211,34 @@ public class MusicTests : SceneTest
         mp.BtnClose();
         Assert.Equal(0, dialogmanager.Instance.QueueCount());
         Until(() => !mp);
+        Assert.Empty(PlayerLoop.Exceptions);
+    }
+
+    [Fact]
+    public void U2_DeviceSongsShowTheirLengthAndPlayForIt()
+    {
+        MusicPlayerPrefab();
+        Launch();
+        Directory.CreateDirectory(MediaListJson.MediaFolder);
+        var wav = Path.Combine(MediaListJson.MediaFolder, "Long.wav");
+        File.WriteAllBytes(wav, Wav(42));
+        File.WriteAllBytes(Path.Combine(MediaListJson.MediaFolder, "Short.mp3"), Mp3(3));
+        GetAudios.Instance.MusicStart();
+        Click("music");
+        var list = Manager<GameData>.Instance.AudioList;
+        Until(() => list.Count == 3 && list[2] != null);
+        var mp = dialogmanager.Instance.dialogQueue[0].go.GetComponent<MusicPlayer>();
+        mp.BtnGetMusicList();
+        var grid = mp.transform.Find("MusicList/UIList/uiGrig");
+        Assert.Equal(new[] { "0:42", "0:03" }, new[] { 1, 2 }.Select(i => grid.GetChild(i).Find("TTime").GetComponent<UILabel>().text));
+
+        grid.GetChild(1).GetComponent<MusicListItem>().SelectMysuc();
+        Assert.Equal(42000, PlayerPrefs.GetInt("AudioDuration"));
+        Until(() => Player.getState() == S.Playing);
+        PlayerLoop.Frames(80, 0.5f);
+        Assert.Equal(wav, PlayerPrefs.GetString("AudioURI"));
+        Assert.InRange(Player.getTime(), 39000, 41999);
+        Until(() => Player.getTime() < 3000 && Player.getState() == S.Playing, 5); // ended at 42 s, started again
         Assert.Empty(PlayerLoop.Exceptions);
     }
 

@@ -272,6 +272,25 @@ public class RoomTests : SceneTest
     }
 
     [Fact]
+    public void ProjectorPausesTheMusicWhileItsFilmPlays()
+    {
+        BuildRoom();
+        var music = GetAudios.Instance.playerCtrl;
+        GetAudios.Instance.MusicStart();
+        Until(() => music.getState() == KplayerCtrl.PlayerState.Playing);
+        Tap("Projector");
+        Assert.Equal(KplayerCtrl.PlayerState.Paused, music.getState());
+        Tap("Projector");
+        Assert.Equal(KplayerCtrl.PlayerState.Playing, music.getState());
+        BGMController.DisableBGM(music); // the music dialog's switch
+        Tap("Projector");
+        Assert.Equal(KplayerCtrl.PlayerState.Paused, music.getState());
+        Tap("Projector");
+        Assert.Equal(KplayerCtrl.PlayerState.Paused, music.getState());
+        Assert.Empty(PlayerLoop.Exceptions);
+    }
+
+    [Fact]
     public void DragsAndOpenPanelsBlockTapsAndButtonsSwapTheRoom()
     {
         BuildRoom();

@@ -51,8 +51,16 @@ namespace com.drarivel.medialist
             {
                 var item = FileItem(f);
                 item["artist"] = "<unknown>"; // as Android's media store names the artist of an untagged file
+                item["duration"] = Duration(f);
                 return item;
             }));
+        }
+
+        /// <summary>An audio file's length in ms, read from its own headers; 0 when they can't be read.</summary>
+        public static long Duration(string path)
+        {
+            try { using (var file = TagLib.File.Create(path)) return (long)file.Properties.Duration.TotalMilliseconds; }
+            catch (Exception) { return 0; }
         }
 
         public static string getImgThumbUri(object activity, string id) { return "file://" + id; }

@@ -1,4 +1,5 @@
-// Stand-in for the Kplayer plug-in's player controller: "plays" a uri for its length as frames pass.
+// Stand-in for the Kplayer plug-in's player controller: "plays" a uri for its length as frames pass: a local
+// file for the length its headers give, the app's bundled media and streams for 180000 ms.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -18,10 +19,16 @@ public class KplayerCtrl : MonoBehaviour
     PlayerState state;
     string uri;
     double time;
+    long length;
 
     public void init() { }
 
-    public void setUri(string u) { uri = u; }
+    public void setUri(string u)
+    {
+        uri = u;
+        string path = u != null && u.StartsWith("file://") ? u.Substring(7) : u;
+        length = path != null && Path.IsPathRooted(path) ? com.drarivel.medialist.MediaListJson.Duration(path) : 0;
+    }
 
     // Opens the uri in the next frame: Buffering, then Playing or Error.
     public void start()
@@ -53,7 +60,7 @@ public class KplayerCtrl : MonoBehaviour
     public long getDuration()
     {
         long d;
-        return Durations.TryGetValue(uri ?? "", out d) ? d : 180000;
+        return Durations.TryGetValue(uri ?? "", out d) ? d : length > 0 ? length : 180000;
     }
 
     public PlayerState getState() { return state; }
