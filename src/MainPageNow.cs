@@ -71,7 +71,7 @@ public class MainPageNow : MonoBehaviour
 				else
 				{
 					velocity = 0;
-					transform.GetChild(0).localPosition = NGUIMath.SpringLerp(transform.GetChild(FirstPosChild).localPosition, Vector3.zero, 4f, Time.deltaTime);
+					transform.GetChild(0).localPosition = NGUIMath.SpringLerp(transform.GetChild(0).localPosition, Vector3.zero, 4f, Time.deltaTime);
 					AdjustPos();
 					ScaleFristStar(0, true);
 					ScaleFristStar(1, false);

@@ -194,6 +194,11 @@ public class LoginTests : SceneTest
         lm.Passwd.value = lm.RePasswd.value = "abc";
         back.CheckPassword();
         Until(() => Faded("密码应在6-20位"));
+        Until(() => !Faded("密码应在6-20位"));
+        lm.Passwd.value = lm.RePasswd.value = "secret9secret9secret9secret";
+        back.CheckPassword();
+        Until(() => Faded("密码应在6-20位"));
+        Assert.Null(ServerState.UserByPhone(phone));
         lm.Passwd.value = lm.RePasswd.value = "secret9";
         back.CheckPassword();
         Until(() => ServerState.UserByPhone(phone) != null);

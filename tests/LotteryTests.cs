@@ -237,16 +237,21 @@ public class LotteryTests : SceneTest
         w[2].Add(me.UserID);
         Entry(me.UserID).Mobile = "15011112222";
         Open();
+        var start = Time.time;
         Assert.Equal("一等奖", L.ResultUIComponent.ResultTitle.text);
         Assert.True(L.LotteryBox_brimenix.activeSelf);
         Assert.False(L.LotteryBox.activeSelf);
         var row = Rows().Single();
         Assert.Equal(new[] { "ResultItem0", "一号", "138****5678" }, new[] { row.name, row.Name.text, row.Mobile.text });
-        Until(() => row.avatar.mainTexture != null && Ready());
+        // The panel shows 3 s in, once the box has opened; the next tier waits for its 0.3 s tween too.
+        Until(Ready);
+        Assert.InRange(Time.time - start, 3.2f, 3.4f);
+        Until(() => row.avatar.mainTexture != null);
         Assert.Equal(Vector3.one, L.ResultUIComponent.transform.localScale);
         Assert.Equal(UIDrawCall.Clipping.SoftClip, L.ResultUIComponent.ResultRoot.transform.parent.GetComponent<UIPanel>().clipping);
         Assert.Contains("[b]一等奖：[/b]一号  138****5678", L.AnnounceComponent.contentLabel.text);
 
+        start = Time.time;
         L.ResultUIComponent.ShowNextResult();
         PlayerLoop.Frame();
         Assert.Equal("二等奖", L.ResultUIComponent.ResultTitle.text);
@@ -255,6 +260,7 @@ public class LotteryTests : SceneTest
         Assert.Equal(-80, rows[1].transform.localPosition.y - rows[0].transform.localPosition.y);
         Assert.NotEqual(rows[0].Bg.color, rows[1].Bg.color);
         Until(Ready);
+        Assert.InRange(Time.time - start, 1.2f, 1.4f);
         L.ResultUIComponent.ShowNextResult();
         PlayerLoop.Frame();
         Assert.Equal("三等奖", L.ResultUIComponent.ResultTitle.text);

@@ -172,6 +172,13 @@ public class MainPageTests : SceneTest
         Frames(100);
         Near(new Vector3(-400, -400), two[0].transform);
         Near(Vector3.zero, two[1].transform);
+        now.Press(true);
+        Frame();
+        now.Drag(new Vector2(330, 0));
+        now.Press(false);
+        Frames(100);
+        Near(Vector3.zero, two[0].transform);
+        Near(new Vector3(400, 400), two[1].transform);
     }
 
     static GameObject Prefab(string path, Method method)

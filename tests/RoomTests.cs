@@ -459,12 +459,15 @@ public class RoomTests : SceneTest
 
         var clouds = Object.FindObjectsOfType<CloudScript>();
         Assert.Equal(6, clouds.Length);
-        Assert.True(clouds.All(c => c.transform.position.x == 15 && c.transform.position.y >= 2 && c.transform.position.y <= 4));
-        Assert.True(clouds.All(c => c.GetComponent<Rigidbody2D>().velocity.x <= 0 && c.GetComponent<Rigidbody2D>().velocity.x >= -3));
-        clouds[0].transform.position = new Vector3(-15, 3, 0);
-        PlayerLoop.Frame();
+        System.Func<CloudScript, float> speed = c => c.GetComponent<Rigidbody2D>().velocity.x;
+        Assert.True(clouds.All(c => speed(c) <= 0 && speed(c) >= -3 && c.transform.position.y >= 2 && c.transform.position.y <= 4));
+        var was = clouds.Select(c => c.transform.position).ToArray();
+        PlayerLoop.Frames(10, 0.1f);
+        Assert.True(clouds.Select((c, i) => c.transform.position - was[i] - new Vector3(speed(c), 0, 0)).All(d => d.magnitude < 1e-3f));
+        var fastest = clouds.OrderBy(speed).First();
+        Assert.True(PlayerLoop.RunUntil(() => !fastest, 600, 0.5f)); // past x = -15: replaced
         var now = Object.FindObjectsOfType<CloudScript>();
-        Assert.True(now.Length == 6 && !now.Contains(clouds[0]));
+        Assert.True(now.Length == 6 && !now.Contains(fastest) && now.Except(clouds).All(c => c.transform.position.x > 13));
         Assert.Empty(PlayerLoop.Exceptions);
     }
 }

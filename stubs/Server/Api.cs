@@ -217,10 +217,10 @@ namespace Server
         Hashtable Register(Hashtable p)
         {
             if (UserByPhone(S(p, "user_phone")) != null) throw new RpcError("该手机号已注册");
-            string phone = Captcha(p);
+            string phone = Captcha(p), pwd = Pwd(p);
             var u = NewUser();
             u.Phone = phone;
-            u.Pwd = Pwd(p);
+            u.Pwd = pwd;
             Captchas.Remove(phone);
             return Issue(u);
         }

@@ -35,9 +35,16 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>Moves by its velocity each physics step; no gravity or collisions (no caller needs them).</summary>
     public class Rigidbody2D : Component
     {
         public Vector2 velocity;
+
+        internal static void Step(float deltaTime)
+        {
+            foreach (Rigidbody2D body in Object.FindObjectsOfType(typeof(Rigidbody2D)))
+                body.transform.position += new Vector3(body.velocity.x, body.velocity.y, 0) * deltaTime;
+        }
     }
 
     public struct RaycastHit

@@ -71,6 +71,7 @@ namespace UnityEngine
             Time.frameCount++;
             RunStarts();
             Send("FixedUpdate");
+            Rigidbody2D.Step(deltaTime);
             Send("Update");
             foreach (var c in running.ToArray()) if (!c.done && Ready(c)) Step(c);
             Send("LateUpdate");
@@ -307,6 +308,9 @@ namespace UnityEngine
             if (y is WaitForSeconds) c.resumeAt = Time.time + ((WaitForSeconds)y).seconds;
             else if (y is IEnumerator) c.waitFor = StartCoroutine(c.owner, (IEnumerator)y);
             else c.resumeFrame = Time.frameCount + 1;
+            // A coroutine that has already finished lets this one go on at once, as in Unity.
+            var inner = c.waitFor as Coroutine;
+            if (inner != null && inner.done) Step(c);
         }
 
         internal static void LoadLevel(string name, AsyncOperation op)
