@@ -19,6 +19,7 @@ namespace UnityEngine
         static readonly List<System.Threading.Thread> workers = new List<System.Threading.Thread>();
         static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
         static string pendingLevel;
+        // A level's index for OnLevelWasLoaded: there are no build settings, so the order its name was first loaded in.
         static readonly List<string> levels = new List<string>();
         static AsyncOperation pendingOp;
 
