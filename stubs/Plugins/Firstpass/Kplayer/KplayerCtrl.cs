@@ -26,7 +26,7 @@ public class KplayerCtrl : MonoBehaviour
     public void setUri(string u)
     {
         uri = u;
-        string path = u != null && u.StartsWith("file://") ? u.Substring(7) : u;
+        string path = LocalPath(u);
         length = path != null && Path.IsPathRooted(path) ? com.drarivel.medialist.MediaListJson.Duration(path) : 0;
     }
 
@@ -81,9 +81,11 @@ public class KplayerCtrl : MonoBehaviour
     static bool CanOpen(string u)
     {
         if (string.IsNullOrEmpty(u)) return false;
-        if (u.StartsWith("file://")) u = u.Substring(7);
+        u = LocalPath(u);
         return u.Contains("://") || !Path.IsPathRooted(u) || File.Exists(u);
     }
+
+    static string LocalPath(string u) { return u != null && u.StartsWith("file://") ? u.Substring(7) : u; }
 
     void Set(PlayerState s)
     {
