@@ -41,7 +41,7 @@ public class CameraAutoPlay : MonoBehaviour
     /// </summary>
     public IEnumerator AutoPlay()
     {
-        AutoPlayFlag = false;
+        AutoPlayFlag = true;
         if (AutoPlayFlag)
         {
             for (int i = 0; i < CameraPath.transform.childCount; i++)

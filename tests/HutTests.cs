@@ -140,11 +140,12 @@ public class HutTests : SceneTest
         EnterHut();
         GameObject room = null;
         Until(() => room = GameObject.Find("Room"));
+        var cam = room.transform.Find("InOutObj/FingerAndCamera/Main Camera");
+        Until(() => cam.position.y > 1.5f, 20); // the tour's first point, (0, 2, -4)
         Until(() => GlobalConst.HouseID == "1");
         Assert.Equal("EXO的小屋", GlobalConst.HouseName);
         Assert.Equal("1", GlobalConst.ArtistId);
         Until(() => hut.OutHut.activeSelf, 20);
-        var cam = room.transform.Find("InOutObj/FingerAndCamera/Main Camera");
         Assert.Equal(new Vector3(0, 1, -2), cam.position);
         Assert.True(cam.GetComponent<HighlightingEffect>().enabled);
         Assert.True(range.activeSelf);
