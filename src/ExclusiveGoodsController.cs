@@ -288,6 +288,11 @@ public class ExclusiveGoodsController : MonoBehaviour {
                             SetShowCount(obj.ObjectCode,obj.ShowLikeCount);
                         }
                     }
+                    // Start shows the first ranking itself; a later answer (the panel's auto refresh) is shown here.
+                    if (GetRangInfoOver)
+                    {
+                        GoodsPanel.Instance.FreshRanging(EGoodsModeList.OrderByDescending(s => (s.Count)).ToList<ExclusiveGoodsModel>());
+                    }
                     GetRangInfoOver = true;
                 }
             },

@@ -171,7 +171,9 @@ public class GoodsTests : SceneTest
 
         range.OpenRangUI();
         OnServer("Hat_A").ShowLikes = 120;
+        OnServer("Cup_A").ShowLikes = 130;
         Until(() => ctrl.EGoodsModeList[0].Count == 120, 12);
+        Assert.Equal("cup:130:1 hat:120:0.92 bag:0:0.01", Ranking());
         range.CloseRangUI();
         OnServer("Hat_A").ShowLikes = 130;
         PlayerLoop.RunUntil(() => false, 12);
