@@ -22,6 +22,9 @@ public class OneTouchOffsetter : Singleton<OneTouchOffsetter>
     private Vector2 oldPosition1;
     private Vector2 oldPosition2;
 
+    // The rotation this component last gave the camera.
+    private Quaternion turned;
+
     public bool EnableG = false;
     public void MakeGEnabled()
     {
@@ -46,8 +49,13 @@ public class OneTouchOffsetter : Singleton<OneTouchOffsetter>
             x = -angle.x;
         }
         z = -angle.z;
-        // Yaw limits in the free mode are relative to this starting yaw.
-        lry = -transform.localEulerAngles.y;
+        // Yaw limits in the free mode are relative to the yaw the camera was brought to; it stays
+        // while only this component turns the camera, and y is kept within half a turn of it.
+        if (transform.rotation != turned)
+        {
+            lry = -transform.localEulerAngles.y;
+        }
+        y = lry + Mathf.Repeat(y - lry + 180, 360) - 180;
     }
     // Use this for initialization
     void Start()
@@ -143,6 +151,7 @@ public class OneTouchOffsetter : Singleton<OneTouchOffsetter>
             // Lerping by 0.1 each frame smooths the motion toward the target instead of snapping
             // to it.
             transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.Euler(new Vector3(clampedX, clampedY, 0)), 0.1f);
+            turned = transform.rotation;
 
         }
         else
@@ -154,6 +163,7 @@ public class OneTouchOffsetter : Singleton<OneTouchOffsetter>
             x = Mathf.Clamp(x, XMinLimit, XMaxLimit);
             var newR = Quaternion.Euler(-x, -y, z);
             transform.rotation = Quaternion.Lerp(transform.rotation, newR, 0.1f);
+            turned = transform.rotation;
         }
     }
     /// <summary>
@@ -175,6 +185,7 @@ public class OneTouchOffsetter : Singleton<OneTouchOffsetter>
 
         var newR = Quaternion.Euler(-x, -y, z);
         transform.rotation = Quaternion.Lerp(transform.rotation, newR, 0.1f);
+        turned = transform.rotation;
     }
     void InputTouch()
     {

@@ -219,6 +219,8 @@ public class RoomTests : SceneTest
         Assert.Equal(new Vector3(2, 1, 0), cam.transform.position);
         Drag(1.6f, 60);
         Assert.InRange(cam.transform.eulerAngles.y, 80f, 81f);
+        Drag(1.6f, 60); // a second drag keeps the point's limits
+        Assert.InRange(cam.transform.eulerAngles.y, 80f, 81f);
 
         Pinch(300, 100);
         Pinch(300, 280);
