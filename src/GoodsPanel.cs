@@ -214,10 +214,9 @@ public class GoodsPanel : MonoBehaviour {
 						}
 						List<ExclusiveGoodsModel> sortedEgMs = ExclusiveGoodsController.Instance.EGoodsModeList.OrderByDescending(s => s.Count).ToList();
 						FreshRanging(sortedEgMs);
-                        // The dialog is closed only when the ranking arrives; with a null list it
-                        // stays open.
-                        dialogmanager.Instance.CloseDialog(true);
 					}
+                    // The loading dialog closes once the ranking answer arrives, with a list or not.
+                    dialogmanager.Instance.CloseDialog(true);
                 }, (error) => {
                     dialogmanager.Instance.CloseDialog(true);
 					dialogmanager.Instance.PopupFadeOutMessage(error, 0, 2f);

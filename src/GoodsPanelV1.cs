@@ -19,11 +19,10 @@ public class GoodsPanelV1 : MonoBehaviour
 
     public void SetInfo(GoodsPanel curGP)
     {
+        // The panel is kept even when no painting is current, so closing calls through it.
+        goodsP = curGP;
         if (ExclusiveGoodsController.Instance.curEGM != null)
         {
-            // The panel is kept only when a painting is current; otherwise goodsP stays unset and
-            // the later calls through it fail.
-            goodsP = curGP;
             curLikeCount.text = ExclusiveGoodsController.Instance.curEGM.Count.ToString();
 
             //先释放,再赋与
