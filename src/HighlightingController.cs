@@ -7,7 +7,7 @@ public class HighlightingController : MonoBehaviour {
 	
 	void Awake () 
 	{
-		ho = gameObject.AddComponent<HighlightableObject>();
+		ho = gameObject.GetComponent<HighlightableObject>();
 	}
 
 	/// <summary>

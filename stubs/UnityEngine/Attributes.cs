@@ -1,4 +1,4 @@
-// Stand-in for Unity's script attributes; they only mark code.
+// Stand-in for Unity's script attributes; they mark code, and AddComponent adds what a RequireComponent names.
 using System;
 
 namespace UnityEngine
@@ -6,7 +6,9 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public class RequireComponent : Attribute
     {
-        public RequireComponent(Type type) { }
+        public Type m_Type0;
+
+        public RequireComponent(Type type) { m_Type0 = type; }
     }
 
     [AttributeUsage(AttributeTargets.Field)]
