@@ -87,6 +87,8 @@ public class HomeSceneMain : SceneMain
             {
                 sceneAb = abWWW.assetBundle;
                 int abSize = abWWW.size;
+                // The request is released once its bundle and size are read.
+                abWWW.Dispose();
                 // Clearing abWWW stops Update from driving the bar, so the 70 set next is not
                 // overwritten by download progress.
                 abWWW = null;

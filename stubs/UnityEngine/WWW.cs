@@ -88,6 +88,9 @@ namespace UnityEngine
         }
 
         public AssetBundle assetBundle { get { return bundle ?? (bundle = AssetBundle.For(url)); } }
+
+        /// <summary>Drops the downloaded bytes.</summary>
+        public void Dispose() { result = null; }
     }
 
     /// <summary>A multipart/form-data body.</summary>
