@@ -13,8 +13,8 @@ public class HutInfo: IJsonClass
 	public Hashtable GenJson ()
 	{
 		Hashtable jo = new Hashtable ();
-		jo.Add ("hourse_id", HouseId);
-		jo.Add ("hourse_name", HouseName);
+		jo.Add ("house_id", HouseId);
+		jo.Add ("house_name", HouseName);
 		jo.Add ("artist_id", ArtistId);
 		return jo;
 	}
@@ -86,7 +86,7 @@ public class HutObjInfo : IJsonClass
 	{
 		Hashtable jo = new Hashtable ();
 		jo.Add ("object_code", ObjectCode);
-		jo.Add ("int", Status);
+		jo.Add ("status", Status);
 		return jo;
 	}
 	

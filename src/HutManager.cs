@@ -245,7 +245,11 @@ public class HutManager : MonoBehaviour {
         Manager<AndroidBack>.Instance.RemoveBackEvtAll();
         Screen.orientation = ScreenOrientation.Portrait;
         Manager<UmengStat>.Instance.FinishHut();
-        Manager<HutHttpComp>.Instance.UserOnline(hutinfo.HouseId,false,null,null);
+        // Without hut info the room was never marked online, so there is nothing to undo.
+        if (hutinfo != null)
+        {
+            Manager<HutHttpComp>.Instance.UserOnline(hutinfo.HouseId,false,null,null);
+        }
     }
 
     public void CameraAutoPlayStop()

@@ -36,8 +36,7 @@ public class ProjectorComponent : MonoBehaviour
     private void playVideo()
     {
         if(null!= scrMedia){
-            // The listener is added on every play and never removed, so each play adds one more
-            // OnState call per state change.
+            // The listener is added on every play and removed again on stop.
             scrMedia.mOnStateChangedListener += OnState;
             //初始化url
             movie = "http://media.example/stream.m3u8";
@@ -53,6 +52,7 @@ public class ProjectorComponent : MonoBehaviour
     {
         if(null!=scrMedia){
             scrMedia.setPause(true);
+            scrMedia.mOnStateChangedListener -= OnState;
             // The player is released on every stop, so playVideo calls init again before the next
             // play.
             scrMedia.release();

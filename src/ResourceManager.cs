@@ -57,8 +57,9 @@ public class ResourceManager : MonoBehaviour
 
     void Update()
     {
-        // Progress text has the form "url~~~progress", with progress from 0 to 1.
-        if (curResWWW != null && curProgressBar != null && !curResWWW.isDone)
+        // Progress text has the form "url~~~progress", with progress from 0 to 1; it stays refreshed
+        // after the download is done, so it ends at 1.
+        if (curResWWW != null && curProgressBar != null)
         {
             curProgressBar = curResWWW.url + "~~~" + curResWWW.progress.ToString();
         }

@@ -71,6 +71,11 @@ public class SignTotal : MonoBehaviour {
                     if (GlobalConst.NowSignCount > GlobalConst.RepeatSignCount)
                     {
                         GlobalConst.NowSignCount = GlobalConst.NowSignCount % GlobalConst.RepeatSignCount;
+                        // A new cycle: the stars of the last one go out.
+                        for (int i = 0; i < pointtrans.childCount; i++)
+                        {
+                            pointtrans.GetChild(i).FindChild("star").gameObject.SetActive(false);
+                        }
                     }
                     NowCount = GlobalConst.NowSignCount;
                     IsSignToday = GlobalConst.IsSignToday;
