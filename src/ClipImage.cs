@@ -71,9 +71,6 @@ public class ClipImage : MonoBehaviour {
 
     public void Clip()
     {
-      // Square of side screen width minus 6 starting 277/1280 of the screen height down, with a 3
-      // px margin; the rectangle is in screen pixels, so it must match where the frame is drawn.
-      SelectedImage = CaptureScreenshot2(new Rect(3, Screen.height*277/1280+3, Screen.width -6, Screen.width -6));
       StartCoroutine(PostImage());
     }
      
@@ -81,13 +78,16 @@ public class ClipImage : MonoBehaviour {
      {
            // ReadPixels and encoding need the rendered frame, hence the wait for frame end.
            yield return new WaitForEndOfFrame(); 
+           // Square of side screen width minus 6 starting 277/1280 of the screen height down, with a 3
+           // px margin; the rectangle is in screen pixels, so it must match where the frame is drawn.
+           SelectedImage = CaptureScreenshot2(new Rect(3, Screen.height*277/1280+3, Screen.width -6, Screen.width -6));
 	       byte[] bytes = SelectedImage.EncodeToJPG();
 	       Debug.Log(bytes);
 	       WWWForm form = new WWWForm();
 	       form.AddField("userId", Manager<UserDao>.Instance.GetAutoUser().UserID);
 	       form.AddField("token", Manager<UserDao>.Instance.GetAutoUser().UserToken);
 	       form.AddField("type", 0); 
-	       form.AddBinaryData("avatar",bytes,"avatar.png","image/png");
+	       form.AddBinaryData("avatar",bytes,"avatar.jpg","image/jpeg");
            dialogmanager.Instance.OpenLoading(8);
 	       Manager<HttpPoster>.Instance.PostImage("POST", ServerURL.PostImage, form, PostSuccess, PostFail);
      }

@@ -57,6 +57,11 @@ public class HttpPoster : Manager<HttpPoster>
         HTTP.Request resp = new HTTP.Request(method, url, form);
         resp.Send(delegate (HTTP.Request request)
         {
+            if (request.response == null)
+            {
+                fa("nowifi");
+                return;
+            }
             bool hasError=false;
             Hashtable result=(Hashtable)JSON.JsonDecode(request.response.Text,ref hasError);
             if(!hasError)

@@ -271,6 +271,22 @@ public class ProfileTests : SceneTest
         Assert.Equal(avatar, me.Avatar);
     }
 
+    [Fact]
+    public void M10_TheClipIsReadFromTheDrawnFrame_AnUploadWithNoNetworkFails()
+    {
+        SignIn();
+        var clip = Clipper();
+        PlayerLoop.Frame();
+        clip.Clip();
+        Until(() => Shown("修改头像成功"));
+        Assert.Empty(PlayerLoop.Exceptions);
+
+        string failed = null;
+        Manager<HttpPoster>.Instance.PostImage("POST", "http://127.0.0.1:9/", new WWWForm(), () => failed = "ok", m => failed = m);
+        Until(() => failed != null);
+        Assert.Equal("nowifi", failed);
+    }
+
     static ClipImage Clipper()
     {
         var go = Inactive(null, "ClipImage");

@@ -23,7 +23,10 @@ namespace UnityEngine
         static readonly List<string> levels = new List<string>();
         static AsyncOperation pendingOp;
 
-        /// <summary>Exceptions thrown by scripts; Unity logs them and goes on, and so does this loop.</summary>
+        /// <summary>True while the end-of-frame coroutines run: the screen then holds this frame, drawn.</summary>
+        internal static bool Drawn;
+
+        /// <summary>Exceptions thrown by scripts, and errors the engine reports; Unity logs them and goes on, and so does this loop.</summary>
         public static readonly List<Exception> Exceptions = new List<Exception>();
 
         public static event Action<string> LevelLoaded;
@@ -77,7 +80,9 @@ namespace UnityEngine
             foreach (var c in running.ToArray()) if (!c.done && Ready(c)) Step(c);
             Send("LateUpdate");
             Send("OnGUI");
+            Drawn = true;
             foreach (var c in running.ToArray()) if (!c.done && c.waitFor is WaitForEndOfFrame) Step(c);
+            Drawn = false;
             foreach (var p in toDestroy.ToArray())
                 if (p.at <= Time.time) { toDestroy.Remove(p); DestroyNow(p.target); }
             if (pendingLevel != null) FinishLevelLoad();

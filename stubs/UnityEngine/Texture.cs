@@ -37,7 +37,14 @@ namespace UnityEngine
             return size != null;
         }
 
-        public void ReadPixels(Rect source, int destX, int destY) { }
+        /// <summary>Reads the screen, which holds the frame only once it is drawn; before that Unity reports an error.</summary>
+        public void ReadPixels(Rect source, int destX, int destY)
+        {
+            if (PlayerLoop.Drawn) return;
+            var error = new System.InvalidOperationException("ReadPixels was called to read pixels from system frame buffer, while not inside drawing frame.");
+            Debug.LogError(error.Message);
+            PlayerLoop.Exceptions.Add(error);
+        }
 
         public void Apply() { }
 
