@@ -172,6 +172,23 @@ public class ProfileTests : SceneTest
         Assert.Empty(PlayerLoop.Exceptions);
     }
 
+    [Fact]
+    public void M9_AnImageThatCannotBeReadIsAnsweredAsAnError()
+    {
+        var folder = Path.Combine(MediaListJson.MediaFolder, "DCIM");
+        Directory.CreateDirectory(folder);
+        File.WriteAllBytes(Path.Combine(folder, "p0.png"), Images[0]);
+        var list = Add<MediaList>(null, "MediaList");
+        PlayerLoop.Frame();
+        int err = 0;
+        using (new FileStream(Path.Combine(folder, "p0.png"), FileMode.Open, FileAccess.Read, FileShare.None)) // held by another app
+        {
+            list.getImageItemsAsync(null, folder, (o, e, items) => items[0].getThumbnailAsync((item, e2, data) => err = e2));
+            Until(() => err != 0);
+        }
+        Assert.Equal(-1, err);
+    }
+
     /// <summary>The album dialog: a clipped scrolling panel with a 4-wide grid of 180 px cells, then the manager.</summary>
     static PhotoPageManager PhotoPage()
     {

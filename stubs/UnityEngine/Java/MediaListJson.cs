@@ -34,7 +34,10 @@ namespace com.drarivel.medialist
             return Json(Files(id, false, images).Select(f =>
             {
                 var item = FileItem(f);
-                var size = Texture2D.ImageSize(System.IO.File.ReadAllBytes(f));
+                byte[] bytes = null;
+                try { bytes = System.IO.File.ReadAllBytes(f); }
+                catch (IOException) { } // the media store lists a file it can't read, without its size
+                var size = Texture2D.ImageSize(bytes);
                 if (size != null) { item["width"] = size[0]; item["height"] = size[1]; }
                 return item;
             }));

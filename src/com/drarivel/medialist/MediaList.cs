@@ -24,7 +24,7 @@ namespace com.drarivel.medialist
 
 		
 		/// <summary>
-		/// Newest first when both entries carry a date; otherwise falls back to title order.
+		/// Newest first when both entries carry a date, then undated ones in title order.
 		/// </summary>
 		private class ImageItemCompare : IComparer
 		{
@@ -46,9 +46,11 @@ namespace com.drarivel.medialist
 						return -1;
 					else
 						return 0;
+				} else if (xtable.ContainsKey("date") != ytable.ContainsKey("date")) {
+					// Dated entries come before undated ones, so mixed lists still sort consistently.
+					return xtable.ContainsKey("date") ? -1 : 1;
 				} else {
-					// Only used when at least one side lacks a date, so mixed dated and undated
-					// entries can sort inconsistently.
+					// Only used when neither side has a date.
 					return string.Compare((string)xtable ["title"], (string)ytable ["title"]);
 				}
 			}
@@ -169,7 +171,11 @@ namespace com.drarivel.medialist
 		{
 			Debug.Log (string.Format ("onJsonResult: callid={0}", callid));
 			ResultInfo result;
-			if (m_callDic.TryGetValue (callid, out result)) {
+			bool found;
+			lock (((ICollection)m_callDic).SyncRoot) {
+				found = m_callDic.TryGetValue (callid, out result);
+			}
+			if (found) {
 				// Stays -1 when the type matches none of the branches, and no delegate is called.
 				int err = -1;
 				if (result.type == MediaType.Image) {

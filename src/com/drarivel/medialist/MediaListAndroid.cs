@@ -185,12 +185,16 @@ namespace com.drarivel.medialist {
             Debug.Log("ThumbUri: " + thumbUri);
 
             if (thumbUri != null && System.IO.File.Exists(thumbUri)) {
-                bytes = System.IO.File.ReadAllBytes(thumbUri);
+                try {
+                    bytes = System.IO.File.ReadAllBytes(thumbUri);
+                } catch (System.IO.IOException) {
+                } catch (UnauthorizedAccessException) {
+                }
             }
             int byteLength = (bytes == null ? 0 : bytes.Length);
             Debug.Log("Return: " + byteLength + " bytes");
 
-            // err is -1 when the URI is null or no file exists there; otherwise it is 0.
+            // err is -1 when the URI is null or no file there can be read; otherwise it is 0.
             err = (bytes != null) ? 0 : -1;
             if (onResult != null) {
                 onResult(callid, err, bytes);

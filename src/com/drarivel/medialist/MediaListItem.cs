@@ -45,7 +45,11 @@ namespace com.drarivel.medialist {
         /// </summary>
         private void onBinaryResult(int callid, int err, byte[] data) {
             OnVideoBinaryResult onResult;
-            if (m_callDic.TryGetValue(callid, out onResult)) {
+            bool found;
+            lock (m_callDic) {
+                found = m_callDic.TryGetValue(callid, out onResult);
+            }
+            if (found) {
                 onResult(this, err, data);
                 lock (m_callDic) {
                     m_callDic.Remove(callid);
@@ -93,7 +97,11 @@ namespace com.drarivel.medialist {
 
         private void onBinaryResult(int callid, int err, byte[] data) {
             OnAudioBinaryResult onResult;
-            if (m_callDic.TryGetValue(callid, out onResult)) {
+            bool found;
+            lock (m_callDic) {
+                found = m_callDic.TryGetValue(callid, out onResult);
+            }
+            if (found) {
                 onResult(this, err, data);
                 lock (m_callDic) {
                     m_callDic.Remove(callid);
@@ -150,7 +158,11 @@ namespace com.drarivel.medialist {
 
         private void onBinaryResult(int callid, int err, byte[] data) {
             OnImageBinaryResult onResult;
-            if (m_callDic.TryGetValue(callid, out onResult)) {
+            bool found;
+            lock (m_callDic) {
+                found = m_callDic.TryGetValue(callid, out onResult);
+            }
+            if (found) {
                 onResult(this, err, data);
                 lock (m_callDic) {
                     m_callDic.Remove(callid);
