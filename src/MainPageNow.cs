@@ -194,6 +194,11 @@ public class MainPageNow : MonoBehaviour
 		{
 			// Scales the release velocity down, e.g. 1280 px/s becomes 10.
 			velocity = velocity / 128;
+			// Inside ±0.1 there is no fling for Update to end, so the snap starts here.
+			if (velocity > -0.1 && velocity < 0.1)
+			{
+				CanAutoMove = true;
+			}
 		}
 	}
 	private void AdjustPos()

@@ -181,6 +181,20 @@ public class MainPageTests : SceneTest
         Near(new Vector3(400, 400), two[1].transform);
     }
 
+    [Fact]
+    public void M5_ASlowDragStillSnapsTheTwoPlanetCarousel()
+    {
+        var now = Add<MainPageNow>("Now");
+        var two = Items(now, 2, 400, null);
+        Frame();
+        now.Press(true);
+        for (int i = 0; i < 300; i++) { Frame(); now.Drag(new Vector2(-0.3f, 0)); }
+        now.Press(false);
+        Frames(100);
+        Near(new Vector3(-400, -400), two[0].transform);
+        Near(Vector3.zero, two[1].transform);
+    }
+
     static GameObject Prefab(string path, Method method)
     {
         var prefab = Resources.NewPrefab(path);
