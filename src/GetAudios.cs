@@ -150,13 +150,10 @@ public class GetAudios : MonoBehaviour {
     void SetAudioList(Dictionary<AudioItem, Texture2D> tts)
     {
         List<AudioItem> temp = new List<AudioItem>(tts.Keys);
-        // The comparer returns only -1 or 0, so it never orders an earlier mtime ahead of a later
-        // one.
+        // Newest mtime first.
         temp.Sort(delegate(AudioItem item1, AudioItem item2)
         {
-            if (item1.mtime >= item2.mtime)
-                return -1;
-            return 0 ;
+            return item2.mtime.CompareTo(item1.mtime);
         });
     }
     void SetAudioList(AudioItem Audio, Texture2D tts)

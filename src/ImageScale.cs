@@ -49,8 +49,7 @@ public class ImageScale : MonoBehaviour
 
       if(posn&&transform.parent.transform.localPosition!=Vector3.zero) 
       {
-          // Lerps from this transform's own position, not the parent's, toward zero.
-          transform.parent.transform.localPosition = Vector3.Lerp(transform.localPosition, Vector3.zero, Time.deltaTime * 20);
+          transform.parent.transform.localPosition = Vector3.Lerp(transform.parent.transform.localPosition, Vector3.zero, Time.deltaTime * 20);
       }
 
 

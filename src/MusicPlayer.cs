@@ -70,7 +70,8 @@ public class MusicPlayer : MonoBehaviour
         {
             // Looked up until found, so the controller can arrive either here or through
             // SetPlayer.
-            mPlayerCtrl = GameObject.Find("KVideoManager").GetComponent<KplayerCtrl>();
+            GameObject videoManager = GameObject.Find("KVideoManager");
+            if (videoManager != null) mPlayerCtrl = videoManager.GetComponent<KplayerCtrl>();
         }
         if (mPlayerCtrl != null && isPlaying() == true && StarProgress == false)
         {
@@ -198,7 +199,7 @@ public class MusicPlayer : MonoBehaviour
     {
         // Gives the grid time to lay out its children before visibility is checked.
         yield return new WaitForSeconds(0.1f);
-        if (grid.transform.parent.GetComponent<UIPanel>().IsVisible(grid.GetChild(0).Find("BG").GetComponent<UIWidget>())==false)
+        if (grid.transform.childCount > 0 && grid.transform.parent.GetComponent<UIPanel>().IsVisible(grid.GetChild(0).Find("BG").GetComponent<UIWidget>())==false)
         {
             // Scrolls the grid into view when the first row's BG falls outside the panel.
             grid.transform.localPosition = new Vector3(0,-300,0);
