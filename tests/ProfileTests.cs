@@ -172,6 +172,23 @@ public class ProfileTests : SceneTest
         Assert.Empty(PlayerLoop.Exceptions);
     }
 
+    [Fact]
+    public void M9_AnImageThatCannotBeReadIsAnsweredAsAnError()
+    {
+        var folder = Path.Combine(MediaListJson.MediaFolder, "DCIM");
+        Directory.CreateDirectory(folder);
+        File.WriteAllBytes(Path.Combine(folder, "p0.png"), Images[0]);
+        var list = Add<MediaList>(null, "MediaList");
+        PlayerLoop.Frame();
+        int err = 0;
+        using (new FileStream(Path.Combine(folder, "p0.png"), FileMode.Open, FileAccess.Read, FileShare.None)) // held by another app
+        {
+            list.getImageItemsAsync(null, folder, (o, e, items) => items[0].getThumbnailAsync((item, e2, data) => err = e2));
+            Until(() => err != 0);
+        }
+        Assert.Equal(-1, err);
+    }
+
     /// <summary>The album dialog: a clipped scrolling panel with a 4-wide grid of 180 px cells, then the manager.</summary>
     static PhotoPageManager PhotoPage()
     {
@@ -269,6 +286,22 @@ public class ProfileTests : SceneTest
         clip.Clip();
         Until(() => Shown("chang head fail"));
         Assert.Equal(avatar, me.Avatar);
+    }
+
+    [Fact]
+    public void M10_TheClipIsReadFromTheDrawnFrame_AnUploadWithNoNetworkFails()
+    {
+        SignIn();
+        var clip = Clipper();
+        PlayerLoop.Frame();
+        clip.Clip();
+        Until(() => Shown("修改头像成功"));
+        Assert.Empty(PlayerLoop.Exceptions);
+
+        string failed = null;
+        Manager<HttpPoster>.Instance.PostImage("POST", "http://127.0.0.1:9/", new WWWForm(), () => failed = "ok", m => failed = m);
+        Until(() => failed != null);
+        Assert.Equal("nowifi", failed);
     }
 
     static ClipImage Clipper()
