@@ -104,6 +104,7 @@ public class LiveListItem : MonoBehaviour
         this.mTitle = title;
         this.mUserId = userId;
         this.OnLvie = onLvie;
+        this.OnNontLvie = null;
 
         // Live mode turns every child back on, because an earlier preview or non-live setup may
         // have hidden them.
@@ -134,6 +135,8 @@ public class LiveListItem : MonoBehaviour
         else
         {
             SetTexture("MainPage/yugao");
+            uibox.gameObject.SetActive(true);
+            tBoxText.gameObject.SetActive(true);
             this.uibox.color = new Color(0.7176471f, 0.67058825f, 0.003921569f);
             this.uibox.width = 120;
             this.uibox.height = 60;
@@ -166,6 +169,7 @@ public class LiveListItem : MonoBehaviour
     {
         uiTexture.mainTexture = Resources.Load<Texture2D>("MainPage/qiangpindao");
         this.OnNontLvie = onNontLvie;
+        this.OnLvie = null;
 
         uibox.gameObject.SetActive(false);
         tBoxText.gameObject.SetActive(false);
@@ -274,13 +278,18 @@ public class LiveListItem : MonoBehaviour
 
         WWW www = new WWW(thumbnail);
         yield return www;
-        if (string.IsNullOrEmpty(www.error) && www.texture != null)
+        Texture2D texture = string.IsNullOrEmpty(www.error) ? www.texture : null;
+        if (texture != null)
         {
             Debug.LogError("www.text: " + www.error);
-            uiTexture.mainTexture = www.texture;
+            // A tile set up again for another cover while this one downloaded keeps the new one.
+            if (thumbnail == mThumbnail)
+            {
+                uiTexture.mainTexture = texture;
+            }
             // The cache is filled only on success, so a failed url is requested again on the next
             // setup.
-            mThumbnailDic[thumbnail] = www.texture;
+            mThumbnailDic[thumbnail] = texture;
         }
         else
         {

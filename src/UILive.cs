@@ -269,7 +269,7 @@ public class UILive : SceneMain
 		dialogmanager.Instance.CloseDialog();
 
         // At least 6 list slots are kept filled, with empty items as padding; slots past the reply
-        // that were created earlier keep their old content.
+        // that were created earlier are removed.
         for(int i= 0; i<infos.Count; i++)
         {
             CreatedVideoInfo(i+1, infos[i]);
@@ -278,6 +278,7 @@ public class UILive : SceneMain
         {
             CreatedVideoInfo(i+1, null);
         }
+        RoMoveVideoInfo(Mathf.Max(infos.Count, 6) + 1);
         uiGrid.repositionNow = true;
 	}
     private void CreatedVideoInfo(int index,VideoInfo info,bool isTrailer=false)
