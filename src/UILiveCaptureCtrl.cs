@@ -104,7 +104,10 @@ public class UILiveCaptureCtrl : ICaptureCtrl
                     dialogmanager.Instance.OpenCommonBox("与网络连接失败，请重试", delegate()
                     {
                         dialogmanager.Instance.CloseDialog("UILiveCaptureCtrlPlayBox", false);
-                        OnBack(false);
+                        if (OnBack != null)
+                        {
+                            OnBack(false);
+                        }
                     }, ()=>{
                         dialogmanager.Instance.CloseDialog("UILiveCaptureCtrlPlayBox", false);
                         Play();
@@ -162,9 +165,10 @@ public class UILiveCaptureCtrl : ICaptureCtrl
 
 	public void Cloce()
 	{
-		// With OnBack cleared, a later ErrorHandle dialog can no longer call back into the closed
-		// screen.
+		// With OnBack cleared, a later ErrorHandle or timeout dialog can no longer call back into
+		// the closed screen.
 		OnBack = null;
+		Object.Destroy(mTex.mainTexture);
 		mTex.gameObject.SetActive(false);
 	}
 

@@ -72,7 +72,10 @@ public class UIPlayerCaptureCtrl : ICaptureCtrl
                 dialogmanager.Instance.CloseDialog(str, false);
                 dialogmanager.Instance.OpenCommonBox("网络连接失败，请重试", () =>
                 {
-                    this.OnBack(true);
+                    if (this.OnBack != null)
+                    {
+                        this.OnBack(true);
+                    }
                     dialogmanager.Instance.CloseDialog("mKplayerCtrlPlayBox", false);
                 }, () =>
                 {
