@@ -67,14 +67,14 @@ public class LiveCaptureDemo: MonoBehaviour {
         mUri = GUI.TextField(new Rect(60, 50, Screen.width - 70, 30), mUri);
 
         GUI.Label(new Rect(10, 100, 50, 30), "Width:");
-        // int.Parse throws while the field is empty or non-numeric, for example while the user is
-        // clearing it to type a new value.
-        mWidth = int.Parse(GUI.TextField(new Rect(60, 100, 100, 30), System.Convert.ToString(mWidth)));
+        // An empty or non-numeric field reads as 0, for example while the user is clearing it to
+        // type a new value.
+        int.TryParse(GUI.TextField(new Rect(60, 100, 100, 30), System.Convert.ToString(mWidth)), out mWidth);
         GUI.Label(new Rect(200, 100, 50, 30), "Height:");
-        mHeight = int.Parse(GUI.TextField(new Rect(250, 100, 100, 30), System.Convert.ToString(mHeight)));
+        int.TryParse(GUI.TextField(new Rect(250, 100, 100, 30), System.Convert.ToString(mHeight)), out mHeight);
 
         GUI.Label(new Rect(10, 150, 50, 30), "Bitrate:");
-        mVideoBitrate = int.Parse(GUI.TextField(new Rect(60, 150, 100, 30), System.Convert.ToString(mVideoBitrate)));
+        int.TryParse(GUI.TextField(new Rect(60, 150, 100, 30), System.Convert.ToString(mVideoBitrate)), out mVideoBitrate);
 
 
         if (mTex != null) {

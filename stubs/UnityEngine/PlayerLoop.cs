@@ -112,6 +112,7 @@ namespace UnityEngine
             Exceptions.Clear();
             Resources.assets.Clear();
             GUI.pressed.Clear();
+            GUI.typed.Clear();
             AssetBundle.registered.Clear();
             pendingLevel = null;
             Time.time = 0f;
