@@ -25,8 +25,7 @@ public class LiveTests : SceneTest
         KplayerCtrl.Stalling.Clear();
         ServerState.Channels.Clear();
         ServerState.MaxChannels = 20;
-        ServerState.Banner.Url = "rtmp://media.example/vod/vod1";
-        ServerState.Banner.Thumbnail = "";
+        ServerState.Banner = new Server.Channel { Id = "vod1", UserId = "", Url = "rtmp://media.example/vod/vod1", Title = "往期精彩回放" };
     }
 
     static T A<T>(GameObject parent, string name) where T : Component { return Child(parent, name).AddComponent<T>(); }
@@ -177,6 +176,43 @@ public class LiveTests : SceneTest
         PlayerLoop.Frame(60f);
         Until(() => Faded("token无效，请重新登录"));
         Assert.Empty(PlayerLoop.Exceptions);
+    }
+
+    [Fact]
+    public void V1_EndedStreamsLeaveTheListAndOpenNothing()
+    {
+        Enter();
+        Listed();
+        for (int i = 0; i < 7; i++)
+            ServerState.Channels.Add(new Server.Channel { Id = "live" + i, UserId = other.UserID, Url = "rtmp://media.example/live/live" + i, Title = "晚安" });
+        PlayerLoop.Frame(60f);
+        Until(() => grid.transform.childCount == 8);
+        ServerState.Channels.Clear();
+        PlayerLoop.Frame(60f);
+        Listed();
+        Tile(1).OnSetUrl();
+        Assert.False(live.kplayerCtrl.gameObject.activeSelf);
+        Assert.True(Shown("StartLive"));
+    }
+
+    [Fact]
+    public void V1_TrailerBadgeShowsOnATileTheListHadWhenTheFirstTrailerCallFailed()
+    {
+        var banner = ServerState.Banner;
+        ServerState.Banner = null;
+        Enter();
+        Until(() => live.gameObject.activeSelf);
+        PlayerLoop.Frame(60f);
+        Until(() => grid.transform.childCount == 6);
+        ServerState.Banner = banner;
+        OtherGoesLive();
+        PlayerLoop.Frame(60f);
+        Listed();
+        Tile(1).OnSetUrl();
+        Until(() => live.kplayerCtrl.getState() == KState.Playing);
+        live.BtnBack();
+        Until(() => Tile(0).tBoxText.text == "重播");
+        Assert.True(Tile(0).uibox.gameObject.activeSelf && Tile(0).tBoxText.gameObject.activeSelf);
     }
 
     [Fact]
@@ -352,18 +388,24 @@ public class LiveTests : SceneTest
         Assert.Null(Box("直播结束，继续抢枪抢"));
     }
 
-    [Fact]
-    public void V3_RecorderTimeoutAndErrorsShowTheirBoxes()
+    /// <summary>A broadcast whose push never connects: the badge says it is connecting.</summary>
+    void Connecting()
     {
         Enter();
         Listed();
         LiveRecorder.ConnectAnswer = 10;
         live.BtnReqLiveChannel();
         Press(WaitBox("本次直播时长3分钟，请把握好时间"), "BtnOk");
-        var ch = ServerState.Channels.Single();
         live.oninput.value = "晚安";
         live.BtnStartLive();
         Until(() => badge.text == "正在连接");
+    }
+
+    [Fact]
+    public void V3_RecorderTimeoutAndErrorsShowTheirBoxes()
+    {
+        Connecting();
+        var ch = ServerState.Channels.Single();
         var box = WaitBox("与网络连接失败，请重试", 15f);
         Assert.False(LiveRecorder.Recording);
         LiveRecorder.ConnectAnswer = 1;
@@ -381,6 +423,18 @@ public class LiveTests : SceneTest
         Press(WaitBox("直播异常，请退出后重试"), "BtnOk");
         Until(() => !ServerState.Channels.Contains(ch));
         Assert.False(LiveRecorder.Recording || LiveRecorder.Previewing);
+        Assert.True(Shown("StartLive"));
+    }
+
+    [Fact]
+    public void V3_LeavingWhileConnectingThenTheTimeoutBoxQuitsQuietly()
+    {
+        Connecting();
+        live.BtnBack();
+        Press(WaitBox("是否退出直播"), "BtnOk");
+        Press(WaitBox("与网络连接失败，请重试", 15f), "BtnCancel");
+        PlayerLoop.Frame();
+        Assert.Empty(PlayerLoop.Exceptions);
         Assert.True(Shown("StartLive"));
     }
 
@@ -410,6 +464,12 @@ public class LiveTests : SceneTest
         GUI.Press("StopPreview");
         PlayerLoop.Frame();
         Assert.False(LiveRecorder.Previewing);
+        GUI.Type("800", "");
+        PlayerLoop.Frame();
+        GUI.Type("0", "720");
+        GUI.Press("StartPreview");
+        PlayerLoop.Frame();
+        Assert.Equal(720, LiveRecorder.Height);
         Assert.Empty(PlayerLoop.Exceptions);
     }
 }
