@@ -458,6 +458,10 @@ public class LoginManager : MonoBehaviour
 
 	private void ResetPwdFail(string msg)
 	{
+        if (dialogmanager.Instance.QueueCount() > 0)
+        {
+            dialogmanager.Instance.CloseDialog(true);
+        }
         Debug.Log(msg);
         dialogmanager.Instance.PopupFadeOutMessage(msg, 0, 2f);
 	}
@@ -507,13 +511,17 @@ public class LoginManager : MonoBehaviour
         else
         {
             // The field is cleared before the post, so a second tap with no new input is stopped
-            // by the empty check.
+            // by the empty check. A failed post puts the number back and shows the server's message.
             string x = MyQQnum.value;
             MyQQnum.value = string.Empty;
             Manager<HttpPoster>.Instance.Post<bool>(Manager<JsonGenerator>.Instance.GenParamsSaveQQRequest(x), ServerURL.LiveURL, (bool obj) =>
             {
                 dialogmanager.Instance.PopupFadeOutMessage("您已提交，请等待我们的客服联系您", 0, 2f);
-            }, Debug.Log, HttpPoster.CheckSuccess);
+            }, (string msg) =>
+            {
+                MyQQnum.value = x;
+                dialogmanager.Instance.PopupFadeOutMessage(msg, 0, 2f);
+            }, HttpPoster.CheckSuccess);
         }
     }
     #endregion

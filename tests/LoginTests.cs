@@ -217,6 +217,10 @@ public class LoginTests : SceneTest
         CheckCode(phone);
         Assert.Equal("确 认", lm.PasswdAni.GetComponentInChildren<PassWordPageManager>().SubmitLabel.text);
         Assert.False(lm.PasswdAni.GetComponentInChildren<PassWordPageManager>().PromptAndDeal.activeSelf);
+        lm.Passwd.value = lm.RePasswd.value = "newpass2newpass2newpass2";
+        back.CheckPassword();
+        Until(() => Faded("密码应在6-20位"));
+        Assert.Equal(0, dialogmanager.Instance.QueueCount());
         lm.Passwd.value = lm.RePasswd.value = "newpass2";
         back.CheckPassword();
         Until(() => Faded("重置密码成功！"));
