@@ -43,7 +43,10 @@ public class UserDao : Manager<UserDao>
     public void CleanUserMeta()
     {
         var mitem = this.GetAutoUser();
-        Dao.Instance.Box.Delete(BoxTableNames.UserMetas,new object[]{mitem.ID});
+        if (mitem != null)
+        {
+            Dao.Instance.Box.Delete(BoxTableNames.UserMetas,new object[]{mitem.ID});
+        }
         AutoUserMeta = null;
     }
 

@@ -290,8 +290,11 @@ public class LoginTests : SceneTest
         Login(meta);
         Relaunch();
         Until(() => Application.loadedLevelName == "MainPage");
-        new GameObject("Logout").AddComponent<LoginOut>().SendMessage("OnClick");
+        var logout = new GameObject("Logout").AddComponent<LoginOut>();
+        logout.SendMessage("OnClick");
+        logout.SendMessage("OnClick"); // a double tap: the second finds no stored user
         Until(() => Application.loadedLevelName == "Login");
+        Assert.Empty(PlayerLoop.Exceptions);
         Relaunch();
         Until(() => Application.loadedLevelName == "Login");
         Assert.Null(StoredUser());
