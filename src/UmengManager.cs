@@ -6,7 +6,8 @@ using UnityEngine;
 public class UmengManager : MonoBehaviour {
 
     /// <summary>
-    /// Starts true because Start already resumed, so the first pause callback calls onPause.
+    /// True while running. Starts true because Start already resumed, so the first paused callback
+    /// calls onPause.
     /// </summary>
     bool isPause = true;
 	// Use this for initialization
@@ -15,10 +16,15 @@ public class UmengManager : MonoBehaviour {
         Umeng.Analytics.onResume(Umeng.Analytics.AppKey, Umeng.Analytics.ChannelId);
 	}
 	/// <summary>
-	/// Ignores Unity's pause flag and alternates on each call.
+	/// Follows Unity's pause flag: a call that would not change the state (e.g. not-paused at
+	/// startup) reports nothing, so pause and resume still alternate.
 	/// </summary>
-	void OnApplicationPause()
+	void OnApplicationPause(bool pauseStatus)
 	{
+		if (pauseStatus != isPause)
+		{
+			return;
+		}
 		if (isPause)
 		{
 			Umeng.Analytics.onPause();

@@ -33,4 +33,16 @@ public class BootTests : SceneTest
         Relaunch();
         Until(() => Application.loadedLevelName == "Login");
     }
+
+    [Fact]
+    public void UmengPauseFollowsThePauseFlag()
+    {
+        Launch();
+        var events = Umeng.Analytics.Events;
+        events.Clear();
+        PlayerLoop.SetPause(false);
+        PlayerLoop.SetPause(true);
+        PlayerLoop.SetPause(false);
+        Assert.Equal(new[] { "onPause ", "onResume UMENG_APP_KEY " + ServerURL.UmengChanel }, events);
+    }
 }
