@@ -119,9 +119,10 @@ public class PageAnimation : MonoBehaviour
 	IEnumerator LoginShow(){
 
 		yield return new WaitForSeconds(LoginShowDelay);
-		// Anchors are held at OnStart so NGUI does not pull anchored widgets back while they
-		// tween. They return to OnUpdate when the tween ends.
-		UIRect[] rects = gameObject.GetComponentsInChildren<UIRect>();
+		// Anchors are held at OnStart, those of the still hidden children too, so NGUI does not pull
+		// anchored widgets back while they tween. They return to OnUpdate when the last child's
+		// tween ends.
+		UIRect[] rects = gameObject.GetComponentsInChildren<UIRect>(true);
 		foreach(UIRect rect in rects)
 		{
 			rect.updateAnchors=UIRect.AnchorUpdate.OnStart;
@@ -147,6 +148,8 @@ public class PageAnimation : MonoBehaviour
 			tp.from = startPos;
 			tp.delay = i * 0.2f;
 			tp.method = UITweener.Method.EaseIn;
+			// Only the last child, which has the largest delay and so ends last, gets the cleanup.
+			if(i ==transform.childCount-1)
 			tp.AddOnFinished(new EventDelegate(() => {
 				UIRect[] rect = gameObject.GetComponentsInChildren<UIRect>();
 				
@@ -155,7 +158,8 @@ public class PageAnimation : MonoBehaviour
 					nrect.updateAnchors=UIRect.AnchorUpdate.OnUpdate;
 					
 				}
-				Destroy(gameObject.GetComponent<TweenPosition>());
+				for(int j=0;j<transform.childCount;j++)
+					Destroy(transform.GetChild(j).GetComponent<TweenPosition>());
 			}));
 		}
  

@@ -238,6 +238,9 @@ public class LoginTests : SceneTest
         Until(() => lm.User.value == "");
         Until(() => am.Star.transform.localPosition.y == -500);
         back.InputPhoneBack();
+        // The first child's tween has ended while the second's still runs: anchors stay held.
+        Until(() => { var t = lm.User.GetComponent<TweenPosition>(); return t && !t.enabled; });
+        Assert.Equal(UIRect.AnchorUpdate.OnStart, lm.Password.GetComponent<UISprite>().updateAnchors);
         Until(() => Shown(lm.LoginAni) && !Shown(lm.InputPhoneAni) && !am.ShadePage.activeSelf && am.Star.transform.localPosition.y == 0);
         var panel = am.ThirdPages[0].GetComponent<UIWidget>();
         am.OpenThirdPage();
