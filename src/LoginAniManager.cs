@@ -49,6 +49,8 @@ public class LoginAniManager : MonoBehaviour
 	public GameObject[] UpDownBtns;
 	//自身打开和关闭状态判断
 	bool isopen = true;
+	//等待中的阴影展示
+	Coroutine showShade;
 	void  Awake ()
 	{
 		Instance = this;
@@ -86,7 +88,7 @@ public class LoginAniManager : MonoBehaviour
     //展示阴影
 	public void ShowShadePage ()
 	{
-		StartCoroutine (Show ());
+		showShade = StartCoroutine (Show ());
 	}
 	IEnumerator Show ()
 	{
@@ -97,9 +99,14 @@ public class LoginAniManager : MonoBehaviour
 	//关闭阴影
 	public void HideShadePage ()
 	{
-		// Each call adds another TweenAlpha. When the fade finishes, the sprite's alpha is
-		// restored to 1 before hiding, so the next show starts opaque.
-		TweenAlpha hidetweener = GameObject.Find ("ShadePage").AddComponent<TweenAlpha> ();
+		// A show still waiting is dropped, and a shade not shown has nothing to fade. Otherwise each
+		// call adds another TweenAlpha. When the fade finishes, the sprite's alpha is restored to 1
+		// before hiding, so the next show starts opaque.
+		if (showShade != null)
+			StopCoroutine (showShade);
+		if (!ShadePage.activeSelf)
+			return;
+		TweenAlpha hidetweener = ShadePage.AddComponent<TweenAlpha> ();
 		hidetweener.from = 1;
 		hidetweener.to = 0;
 		hidetweener.duration = HideShadePageTime;

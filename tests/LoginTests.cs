@@ -262,6 +262,10 @@ public class LoginTests : SceneTest
         Assert.True(am.DealPage.activeSelf && !Shown(lm.PasswdAni));
         back.DealBack();
         Until(() => Shown(lm.PasswdAni) && !am.DealPage.activeSelf);
+        // Back before the shade's delayed show: it never shows.
+        back.Reigster();
+        back.InputPhoneBack();
+        Assert.False(PlayerLoop.RunUntil(() => am.ShadePage.activeSelf, 2));
         Assert.Empty(PlayerLoop.Exceptions);
     }
 

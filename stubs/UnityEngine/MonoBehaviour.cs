@@ -7,6 +7,8 @@ namespace UnityEngine
     {
         public Coroutine StartCoroutine(IEnumerator routine) { return PlayerLoop.StartCoroutine(this, routine); }
 
+        public void StopCoroutine(Coroutine routine) { PlayerLoop.StopCoroutine(routine); }
+
         public static void print(object message) { Debug.Log(message); }
     }
 }

@@ -283,6 +283,8 @@ namespace UnityEngine
             return c;
         }
 
+        internal static void StopCoroutine(Coroutine c) { c.done = true; running.Remove(c); }
+
         static void StopCoroutines(MonoBehaviour owner)
         {
             foreach (var c in running.Where(c => c.owner == owner).ToArray()) { c.done = true; running.Remove(c); }
