@@ -217,6 +217,10 @@ public class LoginTests : SceneTest
         CheckCode(phone);
         Assert.Equal("确 认", lm.PasswdAni.GetComponentInChildren<PassWordPageManager>().SubmitLabel.text);
         Assert.False(lm.PasswdAni.GetComponentInChildren<PassWordPageManager>().PromptAndDeal.activeSelf);
+        lm.Passwd.value = lm.RePasswd.value = "newpass2newpass2newpass2";
+        back.CheckPassword();
+        Until(() => Faded("密码应在6-20位"));
+        Assert.Equal(0, dialogmanager.Instance.QueueCount());
         lm.Passwd.value = lm.RePasswd.value = "newpass2";
         back.CheckPassword();
         Until(() => Faded("重置密码成功！"));
@@ -234,6 +238,9 @@ public class LoginTests : SceneTest
         Until(() => lm.User.value == "");
         Until(() => am.Star.transform.localPosition.y == -500);
         back.InputPhoneBack();
+        // The first child's tween has ended while the second's still runs: anchors stay held.
+        Until(() => { var t = lm.User.GetComponent<TweenPosition>(); return t && !t.enabled; });
+        Assert.Equal(UIRect.AnchorUpdate.OnStart, lm.Password.GetComponent<UISprite>().updateAnchors);
         Until(() => Shown(lm.LoginAni) && !Shown(lm.InputPhoneAni) && !am.ShadePage.activeSelf && am.Star.transform.localPosition.y == 0);
         var panel = am.ThirdPages[0].GetComponent<UIWidget>();
         am.OpenThirdPage();
@@ -255,6 +262,10 @@ public class LoginTests : SceneTest
         Assert.True(am.DealPage.activeSelf && !Shown(lm.PasswdAni));
         back.DealBack();
         Until(() => Shown(lm.PasswdAni) && !am.DealPage.activeSelf);
+        // Back before the shade's delayed show: it never shows.
+        back.Reigster();
+        back.InputPhoneBack();
+        Assert.False(PlayerLoop.RunUntil(() => am.ShadePage.activeSelf, 2));
         Assert.Empty(PlayerLoop.Exceptions);
     }
 
@@ -286,8 +297,11 @@ public class LoginTests : SceneTest
         Login(meta);
         Relaunch();
         Until(() => Application.loadedLevelName == "MainPage");
-        new GameObject("Logout").AddComponent<LoginOut>().SendMessage("OnClick");
+        var logout = new GameObject("Logout").AddComponent<LoginOut>();
+        logout.SendMessage("OnClick");
+        logout.SendMessage("OnClick"); // a double tap: the second finds no stored user
         Until(() => Application.loadedLevelName == "Login");
+        Assert.Empty(PlayerLoop.Exceptions);
         Relaunch();
         Until(() => Application.loadedLevelName == "Login");
         Assert.Null(StoredUser());
