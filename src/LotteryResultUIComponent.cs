@@ -74,6 +74,11 @@ public class LotteryResultUIComponent : MonoBehaviour
     /// </summary>
     public void ShowNextResult()
     {
+        // While a reveal still animates the next one is refused, so the rows and panel stay as they are.
+        if (!LotteryUIController.Instance.EnablNextResult)
+        {
+            return;
+        }
         TweenScale ts = gameObject.GetComponent<TweenScale>();
         ts.PlayReverse();
 

@@ -39,7 +39,7 @@ public class LotteryUIController : MonoBehaviour
 
     public static LotteryUIController Instance = null;
 
-    private bool EnablNextResult = true;
+    internal bool EnablNextResult = true;
     public int uiCount=1;
 
     void Awake()

@@ -224,7 +224,7 @@ public class LotteryTests : SceneTest
     }
 
     [Fact]
-    public void T4_EndedDrawRevealsTheTiersOneAfterAnother_ThenTheOverBox()
+    public void T4_EndedDrawRevealsTheTiersOneAfterAnother_ATapWhileOneScalesInIsIgnored_ThenTheOverBox()
     {
         Build(0, true);
         Directory.CreateDirectory(Path.Combine(ServerState.DataDir, "img"));
@@ -244,6 +244,10 @@ public class LotteryTests : SceneTest
         var row = Rows().Single();
         Assert.Equal(new[] { "ResultItem0", "一号", "138****5678" }, new[] { row.name, row.Name.text, row.Mobile.text });
         // The panel shows 3 s in, once the box has opened; the next tier waits for its 0.3 s tween too.
+        Until(() => L.ResultUIComponent.GetComponent<TweenScale>().enabled);
+        L.ResultUIComponent.ShowNextResult();
+        PlayerLoop.Frame();
+        Assert.Same(row, Rows().Single());
         Until(Ready);
         Assert.InRange(Time.time - start, 3.2f, 3.4f);
         Until(() => row.avatar.mainTexture != null);
