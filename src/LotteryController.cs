@@ -44,11 +44,9 @@ public class LotteryController : MonoBehaviour
             {
                 Manager<HutHttpComp>.Instance.GetLotteryUserList(GlobalConst.HouseID, (lotteryList) =>
                 {
-                    // lotteryList is dereferenced here before the null check below, so a null list
-                    // throws in this log line.
-                    Debug.Log("//我要测试 --- LotteryResults --- " + lotteryList.FirstPriseUsers.Count);
                     if (lotteryList != null)
                     {
+                        Debug.Log("//我要测试 --- LotteryResults --- " + lotteryList.FirstPriseUsers.Count);
                         LotteryUIController.Instance.FirstPriseUsers = lotteryList.FirstPriseUsers;
                         LotteryUIController.Instance.SecondPriseUsers = lotteryList.SecondPriseUsers;
                         LotteryUIController.Instance.ThirdPriseUsers = lotteryList.ThirdPriseUsers;
@@ -94,9 +92,9 @@ public class LotteryController : MonoBehaviour
             {
                 Manager<HutHttpComp>.Instance.GetLotteryUserList(GlobalConst.HouseID, (lotteryList) =>
                 {
-                    Debug.Log("//我要测试 --- LotteryResults --- " + lotteryList.FirstPriseUsers.Count);
                     if (lotteryList != null)
                     {
+                        Debug.Log("//我要测试 --- LotteryResults --- " + lotteryList.FirstPriseUsers.Count);
                         LotteryUIController.Instance.FirstPriseUsers = lotteryList.FirstPriseUsers;
                         LotteryUIController.Instance.SecondPriseUsers = lotteryList.SecondPriseUsers;
                         LotteryUIController.Instance.ThirdPriseUsers = lotteryList.ThirdPriseUsers;
@@ -299,7 +297,15 @@ public class LotteryController : MonoBehaviour
             string name = string.Empty;
             string mobile = string.Empty;
 
-            LotteryUIController.Instance.ShowJoinedUI(name, mobile);
+            // JoinedLottery reads the stored status once the form is sent.
+            Manager<HutHttpComp>.Instance.GetLotteryStatus(GlobalConst.HouseID, (lStatus) =>
+            {
+                lotteryStatus = lStatus;
+                LotteryUIController.Instance.ShowJoinedUI(name, mobile);
+            }, (error) =>
+            {
+                dialogmanager.Instance.PopupFadeOutMessage(error);
+            });
         }
     }
 
@@ -321,14 +327,13 @@ public class LotteryController : MonoBehaviour
                 // away on success as well.
                 LotteryUIController.Instance.uiCount--;
 
-                // Needs lotteryStatus set by an earlier status call; a null status throws here
-                // after a successful join.
+                // Needs lotteryStatus set by an earlier status call.
                 if (lotteryStatus.Status == ((int)LotteryStatusEnum.SHOWRESULT))
                 {
                     // The second CloseDialog here closes the dialog under the loading one, the
-                    // join form, as well.
+                    // join form, as well. The winner lists are fetched, as ShowLottery has not.
                     dialogmanager.Instance.CloseDialog(true);
-                    LotteryUIController.Instance.ShowLotteryResult();
+                    LotteryResults();
                 }
                 else
                 {
@@ -355,6 +360,11 @@ public class LotteryController : MonoBehaviour
                     });
                 }
             }
+            else
+            {
+                dialogmanager.Instance.CloseDialog(true);
+                dialogmanager.Instance.PopupFadeOutMessage("报名失败");
+            }
         }, (error) =>
         {
             dialogmanager.Instance.CloseDialog(true);
@@ -369,6 +379,7 @@ public class LotteryController : MonoBehaviour
     private void GetLotteryStatusSuccess(LotteryStatus lStatus)
     {
         Debug.Log("//我要测试 --- GetLotteryStatusSuccess --- " + lStatus.Status);
+        lotteryStatus = lStatus;
         switch (lStatus.Status)
         {
             case ((int)LotteryStatusEnum.NOSTART):
@@ -411,9 +422,9 @@ public class LotteryController : MonoBehaviour
     {
         Manager<HutHttpComp>.Instance.GetLotteryUserList(GlobalConst.HouseID, (lotteryList) =>
         {
-            Debug.Log("//我要测试 --- LotteryResults --- " + lotteryList.FirstPriseUsers.Count);
             if (lotteryList != null)
             {
+                Debug.Log("//我要测试 --- LotteryResults --- " + lotteryList.FirstPriseUsers.Count);
                 LotteryUIController.Instance.FirstPriseUsers = lotteryList.FirstPriseUsers;
                 LotteryUIController.Instance.SecondPriseUsers = lotteryList.SecondPriseUsers;
                 LotteryUIController.Instance.ThirdPriseUsers = lotteryList.ThirdPriseUsers;

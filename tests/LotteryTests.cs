@@ -413,6 +413,57 @@ public class LotteryTests : SceneTest
         Assert.Equal(2, L.uiCount);
     }
 
+    /// <summary>The lottery dialog opened and its user's cards shown by ShowLottery alone.</summary>
+    void OpenByShowLottery()
+    {
+        dialogmanager.Instance.OpenDialog(template.gameObject);
+        LotteryController.Instance.ShowLottery();
+    }
+
+    void JoinByTheForm()
+    {
+        Until(() => Top().name == "Join(Clone)");
+        var form = Top().GetComponent<LotteryJoinedUIComponent>();
+        form.UserNameLabel.GetComponent<UIInput>().value = "张三";
+        form.UserMobileLabel.GetComponent<UIInput>().value = "13812345678";
+        form.Submit();
+    }
+
+    [Fact]
+    public void ShowLottery_KeepsTheStatus_SoAJoinedUsersCodeAndANewUsersFormAreSent()
+    {
+        Build(1, true, 1);
+        var inviter = Winner("邀请人", "13812345678");
+        OpenByShowLottery();
+        Until(() => L.Mp.activeSelf);
+        L.Getcode();
+        Top().GetComponent<LotteryUIInvitationcode>().inputvalue.value = inviter.InviteCode;
+        Top().GetComponent<LotteryUIInvitationcode>().BtnClick();
+        Until(() => Queue().Length == 1);
+        Assert.Equal(2, Entry(me.UserID).Boards);
+
+        dialogmanager.Instance.CloseDialog(false);
+        Entry(me.UserID).Joined = false;
+        OpenByShowLottery();
+        JoinByTheForm();
+        Until(() => Box() == GlobalConst.LotteryJointedSuccessMsg);
+        Assert.Equal(new[] { "Lottery(Clone)", "CommonBox" }, Queue());
+        Assert.Equal("Mp Box", Shown());
+        Assert.Empty(PlayerLoop.Exceptions);
+    }
+
+    [Fact]
+    public void ShowLottery_NewUserJoiningAnEndedDrawGetsTheResults()
+    {
+        Build(0);
+        OpenByShowLottery();
+        JoinByTheForm();
+        Until(() => Rows().Length == 1);
+        Assert.Equal("一等奖", L.ResultUIComponent.ResultTitle.text);
+        Assert.Equal("张三", Rows()[0].Name.text);
+        Assert.Empty(PlayerLoop.Exceptions);
+    }
+
     [Fact]
     public void ArtistCalls_WaitingArtistThenItsOpenPercentage_UnknownArtistFails()
     {
