@@ -224,7 +224,7 @@ public class LotteryTests : SceneTest
     }
 
     [Fact]
-    public void T4_EndedDrawRevealsTheTiersOneAfterAnother_ThenTheOverBox()
+    public void T4_EndedDrawRevealsTheTiersOneAfterAnother_ATapWhileOneScalesInIsIgnored_ThenTheOverBox()
     {
         Build(0, true);
         Directory.CreateDirectory(Path.Combine(ServerState.DataDir, "img"));
@@ -244,6 +244,10 @@ public class LotteryTests : SceneTest
         var row = Rows().Single();
         Assert.Equal(new[] { "ResultItem0", "一号", "138****5678" }, new[] { row.name, row.Name.text, row.Mobile.text });
         // The panel shows 3 s in, once the box has opened; the next tier waits for its 0.3 s tween too.
+        Until(() => L.ResultUIComponent.GetComponent<TweenScale>().enabled);
+        L.ResultUIComponent.ShowNextResult();
+        PlayerLoop.Frame();
+        Assert.Same(row, Rows().Single());
         Until(Ready);
         Assert.InRange(Time.time - start, 3.2f, 3.4f);
         Until(() => row.avatar.mainTexture != null);
@@ -407,6 +411,57 @@ public class LotteryTests : SceneTest
         Until(() => Top().name == "Join(Clone)");
         Assert.Equal("", Top().GetComponent<LotteryJoinedUIComponent>().UserNameLabel.text);
         Assert.Equal(2, L.uiCount);
+    }
+
+    /// <summary>The lottery dialog opened and its user's cards shown by ShowLottery alone.</summary>
+    void OpenByShowLottery()
+    {
+        dialogmanager.Instance.OpenDialog(template.gameObject);
+        LotteryController.Instance.ShowLottery();
+    }
+
+    void JoinByTheForm()
+    {
+        Until(() => Top().name == "Join(Clone)");
+        var form = Top().GetComponent<LotteryJoinedUIComponent>();
+        form.UserNameLabel.GetComponent<UIInput>().value = "张三";
+        form.UserMobileLabel.GetComponent<UIInput>().value = "13812345678";
+        form.Submit();
+    }
+
+    [Fact]
+    public void ShowLottery_KeepsTheStatus_SoAJoinedUsersCodeAndANewUsersFormAreSent()
+    {
+        Build(1, true, 1);
+        var inviter = Winner("邀请人", "13812345678");
+        OpenByShowLottery();
+        Until(() => L.Mp.activeSelf);
+        L.Getcode();
+        Top().GetComponent<LotteryUIInvitationcode>().inputvalue.value = inviter.InviteCode;
+        Top().GetComponent<LotteryUIInvitationcode>().BtnClick();
+        Until(() => Queue().Length == 1);
+        Assert.Equal(2, Entry(me.UserID).Boards);
+
+        dialogmanager.Instance.CloseDialog(false);
+        Entry(me.UserID).Joined = false;
+        OpenByShowLottery();
+        JoinByTheForm();
+        Until(() => Box() == GlobalConst.LotteryJointedSuccessMsg);
+        Assert.Equal(new[] { "Lottery(Clone)", "CommonBox" }, Queue());
+        Assert.Equal("Mp Box", Shown());
+        Assert.Empty(PlayerLoop.Exceptions);
+    }
+
+    [Fact]
+    public void ShowLottery_NewUserJoiningAnEndedDrawGetsTheResults()
+    {
+        Build(0);
+        OpenByShowLottery();
+        JoinByTheForm();
+        Until(() => Rows().Length == 1);
+        Assert.Equal("一等奖", L.ResultUIComponent.ResultTitle.text);
+        Assert.Equal("张三", Rows()[0].Name.text);
+        Assert.Empty(PlayerLoop.Exceptions);
     }
 
     [Fact]
