@@ -6,9 +6,9 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public class RequireComponent : Attribute
     {
-        public Type m_Type0;
+        public Type Required;
 
-        public RequireComponent(Type type) { m_Type0 = type; }
+        public RequireComponent(Type type) { Required = type; }
     }
 
     [AttributeUsage(AttributeTargets.Field)]

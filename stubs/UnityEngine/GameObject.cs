@@ -71,7 +71,7 @@ namespace UnityEngine
             if (typeof(Transform).IsAssignableFrom(type)) return ReplaceTransform(type);
             // As in Unity, the components a RequireComponent names are added first when missing.
             foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-                if (GetComponent(r.m_Type0) == null) AddComponent(r.m_Type0);
+                if (GetComponent(r.Required) == null) AddComponent(r.Required);
             var c = (Component)Activator.CreateInstance(type, true);
             Attach(c);
             PlayerLoop.Added(c);

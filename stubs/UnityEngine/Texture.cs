@@ -41,7 +41,7 @@ namespace UnityEngine
         public void ReadPixels(Rect source, int destX, int destY)
         {
             if (PlayerLoop.Drawn) return;
-            var error = new System.InvalidOperationException("ReadPixels was called to read pixels from system frame buffer, while not inside drawing frame.");
+            var error = new System.InvalidOperationException("ReadPixels: the screen is read before this frame is drawn");
             Debug.LogError(error.Message);
             PlayerLoop.Exceptions.Add(error);
         }
