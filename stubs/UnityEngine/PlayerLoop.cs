@@ -293,7 +293,7 @@ namespace UnityEngine
 
         static void StopCoroutines(MonoBehaviour owner)
         {
-            foreach (var c in running.Where(c => c.owner == owner).ToArray()) { c.done = true; running.Remove(c); }
+            foreach (var c in running.Where(c => c.owner == owner).ToArray()) StopCoroutine(c);
         }
 
         static bool Ready(Coroutine c)
