@@ -14,7 +14,7 @@ public abstract class Manager<T> : ManagerBase where T : Manager<T> {
 	}
 
 	public override void Deserialize () {
-		instance = (T)(object)this;
+		instance = (T)this;
 		Universe.SetCreateComplete (this.name);
 	}
 }
