@@ -27,11 +27,10 @@ public class UserMeta : IJsonClass
 
 	public static UserMeta ParseJson (IDictionary result)
 	{
-		UserMeta userMeta = new UserMeta () {
+		return new UserMeta () {
 			UserID = (result ["user_meta"] as Hashtable) ["user_id"] as string,
             UserToken = (result["user_meta"] as Hashtable)["token"] as string
 		};
-		return userMeta;
 	}
 
     /// <summary>
