@@ -53,7 +53,7 @@ public class UIStartLoading : MonoBehaviour
         Instance = this;
     }
 
-    private bool mian = false;
+    private bool fadingBack = false;
     // Use this for initialization
     public void OnEnable()
     {
@@ -120,24 +120,24 @@ public class UIStartLoading : MonoBehaviour
     /// <summary>
     /// 设置场景切换透明度
     /// </summary>
-    /// <param name="One">小于0时执行</param>
-    /// <param name="tou">大于1是执行</param>
-    public void SetTou(onOtu One, onOtu tou)
+    /// <param name="onBlack">小于0时执行</param>
+    /// <param name="onClear">大于1是执行</param>
+    public void SetTou(onOtu onBlack, onOtu onClear)
     {
         if (OnOut.color.a >= 1)
         {
-            mian = true;
-            One();
+            fadingBack = true;
+            onBlack();
         }
-        if (mian)
+        if (fadingBack)
         {
             if (OnOut.color.a <= 0)
             {
-                tou();
-                mian = false;
+                onClear();
+                fadingBack = false;
             }
         }
-        if (!mian)
+        if (!fadingBack)
         {
             OnOut.color = new Color(0, 0, 0, OnOut.color.a + Time.deltaTime);
         }
@@ -162,7 +162,7 @@ public class UIStartLoading : MonoBehaviour
             image.mainTexture = homeSprites[0];
         else
             image.mainTexture = homeSprites[1];
-        mian = false;
+        fadingBack = false;
 
         startOut = false;
         downOver = false;
