@@ -128,11 +128,11 @@ namespace Server
                     break;
                 case IEnumerable l:
                     sb.Append('[');
-                    bool f1 = true;
+                    bool firstItem = true;
                     foreach (object x in l)
                     {
-                        if (!f1) sb.Append(',');
-                        f1 = false;
+                        if (!firstItem) sb.Append(',');
+                        firstItem = false;
                         W(sb, x);
                     }
                     sb.Append(']');
