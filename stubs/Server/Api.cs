@@ -494,10 +494,10 @@ namespace Server
         {
             lock (this)
             {
-                Func<string, string> T = k => f.ContainsKey(k) ? Encoding.UTF8.GetString(f[k]) : null;
-                Console.WriteLine("[server] upload avatar of " + T("userId"));
-                var u = UserById(T("userId"));
-                if (u == null || !u.Tokens.Contains(T("token") ?? "")) return "上传失败: token无效";
+                Func<string, string> fieldText = k => f.ContainsKey(k) ? Encoding.UTF8.GetString(f[k]) : null;
+                Console.WriteLine("[server] upload avatar of " + fieldText("userId"));
+                var u = UserById(fieldText("userId"));
+                if (u == null || !u.Tokens.Contains(fieldText("token") ?? "")) return "上传失败: token无效";
                 if (!f.ContainsKey("avatar") || f["avatar"].Length == 0) return "上传失败: 没有图片";
                 Directory.CreateDirectory(Path.Combine(DataDir, "img"));
                 File.WriteAllBytes(Path.Combine(DataDir, "img", u.Id + ".jpg"), f["avatar"]);
