@@ -98,10 +98,10 @@ public static class UIUtils
     /// 设置按钮能否按
     /// </summary>
     /// <param name="btn">Button</param>
-    /// <param name="flag">flag</param>
-    public static void SetBtnEnabled(Transform btn,bool flag)
+    /// <param name="enabled">enabled</param>
+    public static void SetBtnEnabled(Transform btn,bool enabled)
     {
-        if (flag)
+        if (enabled)
         {
             btn.gameObject.GetComponent<UIButton>().SetState(UIButtonColor.State.Normal, true);
         }

@@ -19,13 +19,13 @@ public class UserRegisterInputForm : IInputForm
     /// </summary>
     public bool IsInputValid()
     {
-        bool flag = true;
-        flag = (UIUtils.IsNickNameValid(NickName)) && flag;
-        flag = (UIUtils.IsPhoneValid(Phone)) && flag;
-        flag = (UIUtils.IsPasswdValid(Password)) && flag;
-        flag = (UIUtils.IsPassRepeatedSame(Password, RepeatPassword)) && flag;
-        flag = (UIUtils.IsCaptchaVaild(Captch)) && flag;
-        return flag;
+        bool valid = true;
+        valid = (UIUtils.IsNickNameValid(NickName)) && valid;
+        valid = (UIUtils.IsPhoneValid(Phone)) && valid;
+        valid = (UIUtils.IsPasswdValid(Password)) && valid;
+        valid = (UIUtils.IsPassRepeatedSame(Password, RepeatPassword)) && valid;
+        valid = (UIUtils.IsCaptchaVaild(Captch)) && valid;
+        return valid;
     }
 }
 }
