@@ -124,7 +124,7 @@ public class LoginManager : MonoBehaviour
     {
         string screen_nick = string.Empty;
         string headImageURL = string.Empty;
-        string part4 = string.Empty;
+        string thirdId = string.Empty;
         string[] split = new string[1000];
         string location = string.Empty;
         string city = string.Empty;
@@ -145,9 +145,9 @@ public class LoginManager : MonoBehaviour
                     // end. With "a/b/ID/x/y/z", split yields ID. A URL with fewer than four
                     // segments throws.
                     split = headImageURL.Split('/');
-                    part4 = split[split.Length - 4];
+                    thirdId = split[split.Length - 4];
                     thirdType = 3;
-					Debug.Log("SINA"+screen_nick+location+headImageURL+part4);
+					Debug.Log("SINA"+screen_nick+location+headImageURL+thirdId);
                     break;
 				
                 case PlatformType.QQ:
@@ -158,9 +158,9 @@ public class LoginManager : MonoBehaviour
                     // For QQ the id is the second-to-last URL segment. With ".../ID/100" it gives
                     // ID.
                     split = headImageURL.Split('/');
-                    part4 = split[split.Length - 2];
+                    thirdId = split[split.Length - 2];
                     thirdType = 1;
-					Debug.Log("QQ"+screen_nick+headImageURL+province+city+part4);
+					Debug.Log("QQ"+screen_nick+headImageURL+province+city+thirdId);
 					break;
 				
                 case PlatformType.WeChat:
@@ -168,17 +168,17 @@ public class LoginManager : MonoBehaviour
                     // directly as the id.
                     screen_nick = user["nickname"].ToString();
 					headImageURL = user["headimgurl"].ToString();
-                    part4 = user["openid"].ToString();
+                    thirdId = user["openid"].ToString();
                     province = user["province"].ToString();
                     city = user["city"].ToString();
                     thirdType = 2;
-					Debug.Log("WeChat" + screen_nick + "fff" + headImageURL + " FF" + part4 + province + city);
+					Debug.Log("WeChat" + screen_nick + "fff" + headImageURL + " FF" + thirdId + province + city);
                     break;
 
             }
 			dialogmanager.Instance.OpenLoading(8, null, null);
             //调用自己后台接口进行第三方登陆
-            Manager<LoginHttpComp>.Instance.ThirdPartyLogin(thirdType, part4, screen_nick, headImageURL, LoginSuccess, LoginFail);
+            Manager<LoginHttpComp>.Instance.ThirdPartyLogin(thirdType, thirdId, screen_nick, headImageURL, LoginSuccess, LoginFail);
 
         }
 
@@ -512,14 +512,14 @@ public class LoginManager : MonoBehaviour
         {
             // The field is cleared before the post, so a second tap with no new input is stopped
             // by the empty check. A failed post puts the number back and shows the server's message.
-            string x = MyQQnum.value;
+            string qqNum = MyQQnum.value;
             MyQQnum.value = string.Empty;
-            Manager<HttpPoster>.Instance.Post<bool>(Manager<JsonGenerator>.Instance.GenParamsSaveQQRequest(x), ServerURL.LiveURL, (bool obj) =>
+            Manager<HttpPoster>.Instance.Post<bool>(Manager<JsonGenerator>.Instance.GenParamsSaveQQRequest(qqNum), ServerURL.LiveURL, (bool obj) =>
             {
                 dialogmanager.Instance.PopupFadeOutMessage("您已提交，请等待我们的客服联系您", 0, 2f);
             }, (string msg) =>
             {
-                MyQQnum.value = x;
+                MyQQnum.value = qqNum;
                 dialogmanager.Instance.PopupFadeOutMessage(msg, 0, 2f);
             }, HttpPoster.CheckSuccess);
         }
