@@ -270,11 +270,11 @@ public class LoginAniManager : MonoBehaviour
 			BtnMove (up);   
 			if (up) {
 				ThirdPages [1].SetActive (true);
-				var pageheitght = ThirdPages [0].AddComponent<TweenHeight> ();
-				pageheitght.from = 80;
-				pageheitght.to = 238;
-				pageheitght.duration = 0.8f;
-				pageheitght.method = UITweener.Method.BounceIn;
+				var pageHeight = ThirdPages [0].AddComponent<TweenHeight> ();
+				pageHeight.from = 80;
+				pageHeight.to = 238;
+				pageHeight.duration = 0.8f;
+				pageHeight.method = UITweener.Method.BounceIn;
 
 				var end = PageObj.transform.localPosition;
 				end.y = 0;
@@ -288,11 +288,11 @@ public class LoginAniManager : MonoBehaviour
 				tw.duration = 0.3f;
 				tw.method = UITweener.Method.EaseIn;
 			} else if (!up) {
-				var pageheitght = ThirdPages [0].AddComponent<TweenHeight> ();
-				pageheitght.from = 238;
-				pageheitght.to = 80;
-				pageheitght.duration = 0.6f;
-				pageheitght.method = UITweener.Method.BounceIn;
+				var pageHeight = ThirdPages [0].AddComponent<TweenHeight> ();
+				pageHeight.from = 238;
+				pageHeight.to = 80;
+				pageHeight.duration = 0.6f;
+				pageHeight.method = UITweener.Method.BounceIn;
 
 				var end = PageObj.transform.localPosition;
 				end.y -= 50;
