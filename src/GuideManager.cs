@@ -13,8 +13,6 @@ public class GuideManager : MonoBehaviour {
     }
     IEnumerator GuideAnimation()
     {
-        Hashtable hs = new Hashtable();
-        System.Text.Encoding.UTF8.GetHashCode();
         // 24 frames at 0.08 s each take 1.92 s, the same as the two tweens (1.44 s + 0.48 s), so
         // the texture sequence and the star movement end together.
         for (int i = 0; i < 24; i++)
