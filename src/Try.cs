@@ -141,10 +141,10 @@ public class Try : MonoBehaviour {
 	public void Drag(Vector2 delta)
 	{
 		CanAutoMove =false;
-		float num = RealTime.time - lastmovetime;
+		float TimeOffset = RealTime.time - lastmovetime;
 		// Speed in units per second since the previous drag event. Press(false) later divides it
 		// by 128 before gliding.
-		velocity = delta.x / num;
+		velocity = delta.x / TimeOffset;
 		lastmovetime = RealTime.time;
 				if (delta.x < 0) {
 						DragLeft (delta);
