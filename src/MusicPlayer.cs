@@ -111,7 +111,7 @@ public class MusicPlayer : MonoBehaviour
         mAudioList = audioList;
         mAudio = audio;
         StartCoroutine(UpdatePlayerIcon());
-        // issshart is true here, so only the labels are filled and playback is not restarted.
+        // isStart is true here, so only the labels are filled and playback is not restarted.
         if (audio != null) SelectMusic(audio, true);
     }
 
@@ -236,7 +236,7 @@ public class MusicPlayer : MonoBehaviour
     /// 设置歌曲 
     /// </summary>
     /// <param name="audio">Audio.</param>
-    private void SelectMusic(AudioItem Audio, bool issshart = false)
+    private void SelectMusic(AudioItem Audio, bool isStart = false)
     {
         mAudio = Audio;
         if (string.IsNullOrEmpty(mAudio.title))
@@ -247,7 +247,7 @@ public class MusicPlayer : MonoBehaviour
         tName.text = mAudio.title;
         tTime.text = GetTimeString(mPlayerCtrl.getTime());
         tOverTime.text = GetTimeString(mPlayerCtrl.getDuration());
-        if (!issshart)
+        if (!isStart)
         {
             // The song already saved as "AudioId" only closes the list and does not restart.
             if (mAudio.id == PlayerPrefs.GetString("AudioId"))
