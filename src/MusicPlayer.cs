@@ -93,7 +93,7 @@ public class MusicPlayer : MonoBehaviour
     /// <summary>
     /// 是否在停止/停止/暂停状态
     /// </summary>
-    private bool isNotPlay() { return mPlayerCtrl.getState() == 0 || mPlayerCtrl.getState() == KplayerCtrl.PlayerState.Stopped || mPlayerCtrl.getState() == KplayerCtrl.PlayerState.Paused; }
+    private bool isNotPlay() { return mPlayerCtrl.getState() == KplayerCtrl.PlayerState.Uninited || mPlayerCtrl.getState() == KplayerCtrl.PlayerState.Stopped || mPlayerCtrl.getState() == KplayerCtrl.PlayerState.Paused; }
 
 
     /// <summary>
