@@ -48,14 +48,14 @@ public class ArtistJsonGenerator : Manager<ArtistJsonGenerator>
             null, null);
     }
 
-    public Hashtable GenWaitingArtist(string artisrName)
+    public Hashtable GenWaitingArtist(string artistName)
     {
         return Manager<JsonGenerator>.Instance.GenJsonRPC(
             "waitingArtist",
             new Hashtable
             {
                 {"user_meta", Manager<UserDao>.Instance.GetAutoUser().GenJson()},
-                {"artist_name",artisrName}
+                {"artist_name",artistName}
             },
             null, null);
     }
