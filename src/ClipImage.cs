@@ -60,7 +60,7 @@ public class ClipImage : MonoBehaviour {
     private Texture2D CaptureScreenshot2(Rect rect)  //rect截取的矩形 ,false不需要创建mipmap
     {  
         //用Texture2D接受矩形内容
-        Texture2D Screenshot = new Texture2D((int)Screen.width-6, (int)Screen.width-6, TextureFormat.RGB24, false);  
+        Texture2D Screenshot = new Texture2D(Screen.width-6, Screen.width-6, TextureFormat.RGB24, false);  
         //按像素遍历矩形  
         Screenshot.ReadPixels(rect, 0, 0);  
         //执行更改  
