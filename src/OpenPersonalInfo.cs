@@ -16,7 +16,7 @@ public class OpenPersonalInfo : MonoBehaviour
 	{
         Instance=this;
         // A remembered automatic login reads the id from UserDao, otherwise from the login screen.
-        if ((int)Manager<GameData>.Instance.Auto==(int)Login.Auto)
+        if (Manager<GameData>.Instance.Auto==Login.Auto)
         {
           userID=Manager<UserDao>.Instance.GetAutoUser().UserID;
         }
