@@ -135,17 +135,17 @@ public class HutObjLikeCount : IJsonClass
     /// </summary>
     public static System.Collections.Generic.List<HutObjLikeCount> ParseJsonRanks(Hashtable result)
     {
-        System.Collections.Generic.List<HutObjLikeCount> iii = new System.Collections.Generic.List<HutObjLikeCount>();
-        ArrayList amm = (result["ranks"] as ArrayList);
-        foreach (object obj in amm)
+        System.Collections.Generic.List<HutObjLikeCount> counts = new System.Collections.Generic.List<HutObjLikeCount>();
+        ArrayList ranks = (result["ranks"] as ArrayList);
+        foreach (object obj in ranks)
         {
-            HutObjLikeCount ii = new HutObjLikeCount();
-            Hashtable htii = (obj as Hashtable)["house_object_like_count"] as Hashtable;
-            ii.LikeCount = (int)htii["like_count"];
-            ii.ShowLikeCount = (int)htii["show_like_count"];
-            ii.ObjectCode = htii["object_code"] as string;
-            iii.Add(ii);
+            HutObjLikeCount count = new HutObjLikeCount();
+            Hashtable htcount = (obj as Hashtable)["house_object_like_count"] as Hashtable;
+            count.LikeCount = (int)htcount["like_count"];
+            count.ShowLikeCount = (int)htcount["show_like_count"];
+            count.ObjectCode = htcount["object_code"] as string;
+            counts.Add(count);
         }
-        return iii;
+        return counts;
     }
 }
