@@ -201,14 +201,14 @@ public class GoodsPanel : MonoBehaviour {
                 Manager<HutHttpComp>.Instance.GetArtistItemRank(GlobalConst.HouseID,(rangeList) => {
 					if(rangeList!=null){
 						Debug.Log("物品数量==="+rangeList.Count);
-						foreach(HutObjLikeCount xHolic in rangeList){
+						foreach(HutObjLikeCount rank in rangeList){
 							// A ShowLikeCount of zero falls back to the raw LikeCount.
-							if(xHolic.ShowLikeCount==0){
-								ExclusiveGoodsController.Instance.SetShowCount(xHolic.ObjectCode,xHolic.LikeCount);
+							if(rank.ShowLikeCount==0){
+								ExclusiveGoodsController.Instance.SetShowCount(rank.ObjectCode,rank.LikeCount);
 							}else{
-								ExclusiveGoodsController.Instance.SetShowCount(xHolic.ObjectCode,xHolic.ShowLikeCount);
+								ExclusiveGoodsController.Instance.SetShowCount(rank.ObjectCode,rank.ShowLikeCount);
 							}
-							if(xHolic.ObjectCode==ExclusiveGoodsController.Instance.curEGM.ObjectName){
+							if(rank.ObjectCode==ExclusiveGoodsController.Instance.curEGM.ObjectName){
 								curLikeCountLable.text = ExclusiveGoodsController.Instance.curEGM.Count.ToString();
 							}
 						}
@@ -240,7 +240,7 @@ public class GoodsPanel : MonoBehaviour {
     }
 
     public void CloseRangUI() {
-        ExclusiveGoodsRangeComponent ageoutComp = gameObject.GetComponentInChildren<ExclusiveGoodsRangeComponent>();
-        ageoutComp.CloseRangUI();
+        ExclusiveGoodsRangeComponent rangeComp = gameObject.GetComponentInChildren<ExclusiveGoodsRangeComponent>();
+        rangeComp.CloseRangUI();
     }
 }
