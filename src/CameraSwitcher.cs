@@ -33,7 +33,7 @@ public class CameraSwitcher : Singleton<CameraSwitcher>
     public TextAsset Json;
     public static CameraSwitcher Instance
     {
-        get { return (CameraSwitcher)MInstance; }
+        get { return MInstance; }
         set { MInstance = value; }
     }
     //List 1 obj points , 

@@ -4,7 +4,7 @@ public class OneTouchOffsetter : Singleton<OneTouchOffsetter>
 {
     public static new OneTouchOffsetter Instance
     {
-        get { return (OneTouchOffsetter)MInstance; }
+        get { return MInstance; }
         set { MInstance = value; }
     }
     public float YSpeed = 250.0f;
