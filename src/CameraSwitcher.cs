@@ -46,9 +46,9 @@ public class CameraSwitcher : Singleton<CameraSwitcher>
     public TextAsset JsonManual;
     private void DebugLog()
     {
-        foreach (List<CamPosRat> camposRats1 in CamPosRats)
+        foreach (List<CamPosRat> camposRats in CamPosRats)
         {
-            foreach (CamPosRat camposRat in camposRats1)
+            foreach (CamPosRat camposRat in camposRats)
             {
                 camposRat.DebugLog();
             }
@@ -65,15 +65,15 @@ public class CameraSwitcher : Singleton<CameraSwitcher>
 
         foreach (var obj in jsonList)
         {
-            var tmp = obj as System.Collections.ArrayList;
+            var group = obj as System.Collections.ArrayList;
             List<CamPosRat> campoints = new List<CamPosRat>();
-            foreach (var i in tmp)
+            foreach (var item in group)
             {
                 CamPosRat oneCampoint = new CamPosRat();
-                var key = i as System.Collections.Hashtable;
-                var t = key["pos"] as System.Collections.Hashtable;
-                var r = key["rot"] as System.Collections.Hashtable;
-                var v = key["view"] as System.Collections.Hashtable;
+                var point = item as System.Collections.Hashtable;
+                var t = point["pos"] as System.Collections.Hashtable;
+                var r = point["rot"] as System.Collections.Hashtable;
+                var v = point["view"] as System.Collections.Hashtable;
 
                 // The casts expect the decoder to give boxed floats; any other numeric type throws
                 // here.
