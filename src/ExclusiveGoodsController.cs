@@ -100,15 +100,15 @@ public class ExclusiveGoodsController : MonoBehaviour {
                 int status = obj.Status;
                 bool unlockFlag = false;
                 // Only status 1 counts as unlocked; any other value shows the item as locked.
-                if (status == 1)
+                if (status == HutObjInfoStatus.UNLOCKED)
                 {
                     unlockFlag = true;
                 }
                 SetUnlockFlag(objName, unlockFlag);
             }
-        }, (obj) =>
+        }, (error) =>
         {
-            dialogmanager.Instance.PopupFadeOutMessage(obj);
+            dialogmanager.Instance.PopupFadeOutMessage(error);
         });
     }
 
@@ -134,22 +134,14 @@ public class ExclusiveGoodsController : MonoBehaviour {
             foreach (var item in EGoodsSonList)
             {
                 ExclusiveGoodsModel egm = new ExclusiveGoodsModel();
-                string objectName = (item as Hashtable)["ObjectName"] as string;
-                egm.ObjectName = objectName;
-                string goodsName = (item as Hashtable)["GoodsName"] as string;
-                egm.GoodsName = goodsName;
-                string personName = (item as Hashtable)["PersonName"] as string;
-                egm.PersonName = personName;
-                string description = (item as Hashtable)["Description"] as string;
-                egm.Description = description;
-                string takedDes = (item as Hashtable)["TakedDes"] as string;
-                egm.TakedDes = takedDes;
-                string picPath = (item as Hashtable)["PicPath"] as string;
-                egm.PicPath = picPath;
-                string takedPicPath = (item as Hashtable)["TakedPicPath"] as string;
-                egm.TakedPicPath = takedPicPath;
-                string goodsSpriteName = (item as Hashtable)["GoodsSpriteName"] as string;
-                egm.GoodsSpriteName = goodsSpriteName;
+                egm.ObjectName = (item as Hashtable)["ObjectName"] as string;
+                egm.GoodsName = (item as Hashtable)["GoodsName"] as string;
+                egm.PersonName = (item as Hashtable)["PersonName"] as string;
+                egm.Description = (item as Hashtable)["Description"] as string;
+                egm.TakedDes = (item as Hashtable)["TakedDes"] as string;
+                egm.PicPath = (item as Hashtable)["PicPath"] as string;
+                egm.TakedPicPath = (item as Hashtable)["TakedPicPath"] as string;
+                egm.GoodsSpriteName = (item as Hashtable)["GoodsSpriteName"] as string;
 
 
                 EGoodsTempList.Add(egm);
@@ -196,8 +188,8 @@ public class ExclusiveGoodsController : MonoBehaviour {
 
         // The second object's name is the item name up to its last 'A', plus "B"; "Bag_A" gives
         // "Bag_B". A name without 'A' throws.
-        string temp = egm.ObjectName.Remove(egm.ObjectName.LastIndexOf('A')) + "B";
-        var goTargetTaked = GameObject.Find(TargetTakedGoodsDefaultPath + temp);
+        string takedName = egm.ObjectName.Remove(egm.ObjectName.LastIndexOf('A')) + "B";
+        var goTargetTaked = GameObject.Find(TargetTakedGoodsDefaultPath + takedName);
 
 
 
