@@ -94,17 +94,17 @@ public class HomeSceneMain : SceneMain
                 abWWW = null;
                 SetProgress(70);
                 GameObject room = Instantiate(sceneAb.mainAsset) as GameObject;
-                var tempComponent = room.GetComponent<DetectObjComponent>();
+                var detectComponent = room.GetComponent<DetectObjComponent>();
                 Debug.Log("room Instantiate");
                 SetInfo(GlobalConst.EstablishSceneHint);
                 room.name = "Room";
-                if (null == tempComponent)
+                if (null == detectComponent)
                 {
-                    tempComponent = room.AddComponent<DetectObjComponent>();
+                    detectComponent = room.AddComponent<DetectObjComponent>();
                 }
                 // The room calls OnEstablished once it is built; the bundle size is passed
                 // through.
-                tempComponent.SetEstablished(OnEstablished, abSize);
+                detectComponent.SetEstablished(OnEstablished, abSize);
                 // Unload(false) frees the bundle but keeps the instantiated room and the assets it
                 // uses.
                 sceneAb.Unload(false);

@@ -88,11 +88,11 @@ public class OneTouchOffsetter : Singleton<OneTouchOffsetter>
         bool isless = false;
         if (null != CameraSwitcher.Instance)
         {
-            Vector4 f = CameraSwitcher.Instance.GetCurView();
-            if (f.x != 0
-                || f.y != 0
-                || f.z != 0
-                || f.w != 0)
+            Vector4 view = CameraSwitcher.Instance.GetCurView();
+            if (view.x != 0
+                || view.y != 0
+                || view.z != 0
+                || view.w != 0)
             {
                 isless = true;
             }

@@ -22,8 +22,8 @@ public class SignTotal : MonoBehaviour {
         if (allday == null)
         {
             //获取havesigndaytxt
-            UILabel[] mulabel = gameObject.GetComponentsInChildren<UILabel>();//获取当前预制体下的所有UILabel
-            foreach (UILabel item in mulabel)//遍历
+            UILabel[] labels = gameObject.GetComponentsInChildren<UILabel>();//获取当前预制体下的所有UILabel
+            foreach (UILabel item in labels)//遍历
             {
                 if (item.gameObject.name == "day")
                 {
