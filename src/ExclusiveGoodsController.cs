@@ -166,13 +166,13 @@ public class ExclusiveGoodsController : MonoBehaviour {
             foreach (var item in sonList)
             {
                 string objectName = (item as Hashtable)["ObjectName"] as string;
-                string unlockFlag = (item as Hashtable)["UnlockFlag"] as string;
-                bool UnlockFlag = false;
-                if (unlockFlag == "true")
+                string unlockText = (item as Hashtable)["UnlockFlag"] as string;
+                bool unlockFlag = false;
+                if (unlockText == "true")
                 {
-                    UnlockFlag = true;
+                    unlockFlag = true;
                 }
-                SetUnlockFlag(objectName, UnlockFlag);
+                SetUnlockFlag(objectName, unlockFlag);
             }
         }
 
