@@ -514,10 +514,10 @@ public class LotteryController : MonoBehaviour
                 LotteryUIController.Instance.NOcard.SetActive(false);
                 LotteryUIController.Instance.ShowBoardMenu();
             }
-        }, (fa) =>
+        }, (error) =>
         {
             dialogmanager.Instance.CloseDialog(true);
-            dialogmanager.Instance.PopupFadeOutMessage(fa);
+            dialogmanager.Instance.PopupFadeOutMessage(error);
         });
 
     }
