@@ -399,17 +399,17 @@ public class LotteryUIController : MonoBehaviour
     //有关邀请码的代码 返回的
     public void Getcode()
     {
-        GameObject login = dialogmanager.Instance.OpenDialog(this.CodeObj);
-        LotteryUIInvitationcode utility = login.GetComponent<LotteryUIInvitationcode>();
-        utility.InitInfo(true);
+        GameObject codeDialog = dialogmanager.Instance.OpenDialog(this.CodeObj);
+        LotteryUIInvitationcode invitationCode = codeDialog.GetComponent<LotteryUIInvitationcode>();
+        invitationCode.InitInfo(true);
     }
 
     //填写了返回的
     public void Setcode()
     {
-        GameObject login = dialogmanager.Instance.OpenDialog(this.CodeObj);
-        LotteryUIInvitationcode utility = login.GetComponent<LotteryUIInvitationcode>();
-        utility.InitInfo(false);
+        GameObject codeDialog = dialogmanager.Instance.OpenDialog(this.CodeObj);
+        LotteryUIInvitationcode invitationCode = codeDialog.GetComponent<LotteryUIInvitationcode>();
+        invitationCode.InitInfo(false);
     }
 
     public void OpenRoleUI()
