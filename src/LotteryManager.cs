@@ -96,13 +96,13 @@ public class LotteryUserList : IJsonClass
         List<LotteryUser>[] values = new List<LotteryUser>[] { FirstPriseUsers, SecondPriseUsers, ThirdPriseUsers };
         for (int k = 0; k < keys.Length; k++)
         {
-            ArrayList aa = new ArrayList();
+            ArrayList users = new ArrayList();
             List<LotteryUser> value = values[k];
             foreach (LotteryUser lu in value)
             {
-                aa.Add(new Hashtable() { { "user_info", lu.UserInfo.GenJson() }, { "mobile", lu.Mobile }, { "name", lu.Name } });
+                users.Add(new Hashtable() { { "user_info", lu.UserInfo.GenJson() }, { "mobile", lu.Mobile }, { "name", lu.Name } });
             }
-            jo.Add(keys[k], aa);
+            jo.Add(keys[k], users);
         }
         return jo;
     }
