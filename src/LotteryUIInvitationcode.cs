@@ -9,7 +9,7 @@ public class LotteryUIInvitationcode : MonoBehaviour
     public UILabel normallabel;
     public UIInput inputvalue;
     public UILabel btnname;
-    private bool isputthing = false;
+    private bool isInputMode = false;
     public GameObject my;
     public GameObject other;
     public UILabel mynumber;
@@ -18,7 +18,7 @@ public class LotteryUIInvitationcode : MonoBehaviour
     public void InitInfo(bool isinput = false)
     {
         // Stored so BtnClick knows which mode the dialog was opened in.
-        isputthing = isinput;
+        isInputMode = isinput;
         if (isinput == true)            //填写邀请码
         {
             my.SetActive(false);
@@ -39,7 +39,7 @@ public class LotteryUIInvitationcode : MonoBehaviour
 
     public void BtnClick()
     {
-        if (isputthing == true)
+        if (isInputMode == true)
         {
             // An empty code is refused with a message and never sent.
             if(string.IsNullOrEmpty(inputvalue.value))
