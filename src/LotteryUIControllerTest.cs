@@ -14,7 +14,7 @@ public class LotteryUIControllerTest : MonoBehaviour {
 
 	public void test(){
 		for(int i = 0;i < 8;i++){
-			LotteryResultItem item = (GameObject.Instantiate (ResultItem.gameObject) as GameObject).GetComponent<LotteryResultItem> ();
+			LotteryResultItem item = GameObject.Instantiate (ResultItem.gameObject).GetComponent<LotteryResultItem> ();
 			item.gameObject.name = "ResultItem";
 			item.transform.parent = ResultRoot.transform;
 			// Rows 2, 4, 6 and 8 show their background, giving alternating stripes.
