@@ -72,7 +72,7 @@ public class UILiveCaptureCtrl : ICaptureCtrl
 			Debug.LogError("mLiveCaptureCtrl开始采集");
 			// StartPreview returning 0 is read as success; any other value shows the camera error
 			// box and leaves through onBack(false).
-			if (mLiveCaptureCtrl.StartPreview((Texture2D)(mTex.mainTexture as Texture2D), mFacing, mWidth, mHeight,mFps) == 0)
+			if (mLiveCaptureCtrl.StartPreview(mTex.mainTexture as Texture2D, mFacing, mWidth, mHeight,mFps) == 0)
 			{
 				mLivePlayerStast = LivePlayerStast.Record;
 			}
@@ -142,7 +142,7 @@ public class UILiveCaptureCtrl : ICaptureCtrl
         {
             mFacing = facing;
             mLiveCaptureCtrl.StopPreview();
-            mLiveCaptureCtrl.StartPreview((Texture2D)(mTex.mainTexture as Texture2D), mFacing, mWidth, mHeight, mFps);
+            mLiveCaptureCtrl.StartPreview(mTex.mainTexture as Texture2D, mFacing, mWidth, mHeight, mFps);
         }
         else
         {
