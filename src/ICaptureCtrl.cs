@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public interface ICaptureCtrl
 {
-    void SetInfo(object obj, UITexture mTex, string vid, string url, Action<bool> onBack);
+    void SetInfo(object ctrl, UITexture tex, string vid, string url, Action<bool> onBack);
 
     void Play();
 

@@ -28,13 +28,13 @@ public class UILiveCaptureCtrl : ICaptureCtrl
 
 	private int mFacing;
 	private bool mPreviewStarted = false;
-    public void SetInfo(object obj,UITexture txl, string vid, string url, System.Action<bool> onBack)
+    public void SetInfo(object ctrl,UITexture tex, string vid, string url, System.Action<bool> onBack)
 	{
 		OnBack = onBack;
 		Url = url;
 		Vid = vid;
-		mTex = txl;
-        mLiveCaptureCtrl = obj as LiveCaptureCtrl;
+		mTex = tex;
+        mLiveCaptureCtrl = ctrl as LiveCaptureCtrl;
         if (mLiveCaptureCtrl == null)
         {
             Debug.LogError("类型传递错误");

@@ -31,16 +31,16 @@ public class UIPlayerCaptureCtrl : ICaptureCtrl
     }
 
     /// <summary>
-    /// obj must be a KplayerCtrl; otherwise the method logs and returns early, leaving the player
+    /// ctrl must be a KplayerCtrl; otherwise the method logs and returns early, leaving the player
     /// unset and the listeners unhooked.
     /// </summary>
-    public void SetInfo(object obj, UITexture txl, string vid, string url, Action<bool> onBack)
+    public void SetInfo(object ctrl, UITexture tex, string vid, string url, Action<bool> onBack)
     {
         this.OnBack = onBack;
         Url = url;
         Vid = vid;
-        mTex = txl;
-        mKplayerCtrl = obj as KplayerCtrl;
+        mTex = tex;
+        mKplayerCtrl = ctrl as KplayerCtrl;
 
         if (mKplayerCtrl == null)
         {
