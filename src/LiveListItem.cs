@@ -54,15 +54,15 @@ public class LiveListItem : MonoBehaviour
     private Dictionary<string, Texture2D> mThumbnailDic = new Dictionary<string,Texture2D>();
     private UIPanel uiPanel;
     private UIWidget uiWidget;
-    private UITexture uiSprite;
+    private UITexture uiCover;
     private float color = 0;
 
     void Start()
     {
         uiPanel = GetComponentInParent<UIPanel>();
         uiWidget = transform.Find("Texture").GetComponent<UIWidget>();
-        uiSprite = transform.Find("Texture").GetComponent<UITexture>();
-        this.uiSprite.color = new Color(color, color, color);
+        uiCover = transform.Find("Texture").GetComponent<UITexture>();
+        this.uiCover.color = new Color(color, color, color);
     }
 
     /// <summary>
@@ -83,7 +83,7 @@ public class LiveListItem : MonoBehaviour
         else {
             color = 0;
         }
-        this.uiSprite.color = new Color(color,color,color);
+        this.uiCover.color = new Color(color,color,color);
     }
 
     /// <summary>
