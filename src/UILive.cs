@@ -283,26 +283,26 @@ public class UILive : SceneMain
 	}
     private void CreatedVideoInfo(int index,VideoInfo info,bool isTrailer=false)
     {
-        LiveListItem go;
+        LiveListItem item;
 		// Items are reused by index and a new one is created only when the list is short; this
 		// assumes callers fill indexes in order, so Count equals index when one is added.
 		if (mLiveListItems.Count <= index)
         {
             GameObject obj = NGUITools.AddChild(uiGrid.gameObject, mLiveListItem.gameObject);
-            go = obj.GetComponent<LiveListItem>();
-            mLiveListItems.Add(go);
+            item = obj.GetComponent<LiveListItem>();
+            mLiveListItems.Add(item);
         }
         else
         {
-            go = mLiveListItems[index];
+            item = mLiveListItems[index];
         }
         if (info != null)
         {
-            go.SetInif(info.VideoId, info.Thumbnail, info.Url, info.Title, info.UserId,isTrailer, OnGetSelectLvieUrl);
+            item.SetInif(info.VideoId, info.Thumbnail, info.Url, info.Title, info.UserId,isTrailer, OnGetSelectLvieUrl);
         }
         else
         {
-            go.SetInif(null);
+            item.SetInif(null);
         }
     }
     private void RoMoveVideoInfo(int index)
