@@ -28,9 +28,9 @@ public class LiveHttpComp : Manager<LiveHttpComp>
         Manager<HttpPoster>.Instance.Post<LiveChannel>(
                 Manager<LiveJsonGenerator>.Instance.GenReqLiveChannel(passwd),
                 ServerURL.LiveURL,
-                (LiveChannel obj) =>
+                (LiveChannel channel) =>
                 {
-                    Manager<UmengStat>.Instance.GetLiveChannel(); sa(obj);
+                    Manager<UmengStat>.Instance.GetLiveChannel(); sa(channel);
                 },
                 fa,
                 LiveChannel.ParseJson);
