@@ -28,13 +28,13 @@ public class UILiveCaptureCtrl : ICaptureCtrl
 
 	private int mFacing;
 	private bool mPreviewStarted = false;
-    public void SetInfo(object obj,UITexture txl, string vid, string url, System.Action<bool> onBack)
+    public void SetInfo(object ctrl,UITexture tex, string vid, string url, System.Action<bool> onBack)
 	{
 		OnBack = onBack;
 		Url = url;
 		Vid = vid;
-		mTex = txl;
-        mLiveCaptureCtrl = obj as LiveCaptureCtrl;
+		mTex = tex;
+        mLiveCaptureCtrl = ctrl as LiveCaptureCtrl;
         if (mLiveCaptureCtrl == null)
         {
             Debug.LogError("类型传递错误");
@@ -72,7 +72,7 @@ public class UILiveCaptureCtrl : ICaptureCtrl
 			Debug.LogError("mLiveCaptureCtrl开始采集");
 			// StartPreview returning 0 is read as success; any other value shows the camera error
 			// box and leaves through onBack(false).
-			if (mLiveCaptureCtrl.StartPreview((Texture2D)(mTex.mainTexture as Texture2D), mFacing, mWidth, mHeight,mFps) == 0)
+			if (mLiveCaptureCtrl.StartPreview(mTex.mainTexture as Texture2D, mFacing, mWidth, mHeight,mFps) == 0)
 			{
 				mLivePlayerStast = LivePlayerStast.Record;
 			}
@@ -142,7 +142,7 @@ public class UILiveCaptureCtrl : ICaptureCtrl
         {
             mFacing = facing;
             mLiveCaptureCtrl.StopPreview();
-            mLiveCaptureCtrl.StartPreview((Texture2D)(mTex.mainTexture as Texture2D), mFacing, mWidth, mHeight, mFps);
+            mLiveCaptureCtrl.StartPreview(mTex.mainTexture as Texture2D, mFacing, mWidth, mHeight, mFps);
         }
         else
         {
