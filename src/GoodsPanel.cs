@@ -48,7 +48,7 @@ public class GoodsPanel : MonoBehaviour {
 
         // The top entry is the scale for every bar: each other bar is its count divided by this
         // one, so the list must arrive sorted by count, highest first.
-        float baseValue = (float)sortedEgMs[0].Count;
+        float baseValue = sortedEgMs[0].Count;
         RangingUIList[0].value = 1f;
 		// With no likes at all the top bar would be empty, so it is shown at the fixed zero
 		// percentage instead.
@@ -73,7 +73,7 @@ public class GoodsPanel : MonoBehaviour {
 			} else {
 				// Example: counts 40 and 4 give 4 / 40 = 0.1; a value under the minimum percentage
 				// is raised to it so small counts still show a visible bar.
-				RangingUIList[i].value = (float)sortedEgMs[i].Count / baseValue;
+				RangingUIList[i].value = sortedEgMs[i].Count / baseValue;
 				if (RangingUIList[i].value<GlobalConst.GoodsRangingMinShowPercent) {
 					RangingUIList[i].value = GlobalConst.GoodsRangingMinShowPercent;
 				}

@@ -49,13 +49,13 @@ public class RegisterController : MonoBehaviour
             {
                 return;
             }
-            float signCount = (float)GlobalConst.NowSignCount;
-            if (signCount == 0 && ((float)GlobalConst.NowSignCount > 0))
+            float signCount = GlobalConst.NowSignCount;
+            if (signCount == 0 && (GlobalConst.NowSignCount > 0))
             {
                 return;
             }
             // Fraction of the way to the midpoint, e.g. 3 of 7 days is about 0.43.
-            float percent = signCount / (float)GlobalConst.RepeatSignCount;
+            float percent = signCount / GlobalConst.RepeatSignCount;
             this.regComponent.BoyTarget.transform.position = MathTool.GetPointInTwoPoint(regComponent.BoyOrigin.transform.position, this.regComponent.MiddlePoit, percent);
             this.regComponent.GirlTarget.transform.position = MathTool.GetPointInTwoPoint(regComponent.GirlOrigin.transform.position, this.regComponent.MiddlePoit, percent);
             // Figures are placed straight on their targets so loading does not play the approach.
@@ -78,7 +78,7 @@ public class RegisterController : MonoBehaviour
         {
             return;
         }
-        float signCount = (float)GlobalConst.NowSignCount;
+        float signCount = GlobalConst.NowSignCount;
         Debug.Log(signCount);
         // A full cycle sends both figures straight to the midpoint.
         if (signCount == GlobalConst.RepeatSignCount)
@@ -89,7 +89,7 @@ public class RegisterController : MonoBehaviour
         }
         else
         {
-            float percent = signCount / (float)GlobalConst.RepeatSignCount;
+            float percent = signCount / GlobalConst.RepeatSignCount;
             this.regComponent.BoyTarget.transform.position = MathTool.GetPointInTwoPoint(regComponent.BoyOrigin.transform.position, this.regComponent.MiddlePoit, percent);
             this.regComponent.GirlTarget.transform.position = MathTool.GetPointInTwoPoint(regComponent.GirlOrigin.transform.position, this.regComponent.MiddlePoit, percent);
         }
