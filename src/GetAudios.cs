@@ -114,6 +114,7 @@ public class GetAudios : MonoBehaviour {
     /// </summary>
     void onAudioItemsResult(object opaque, int err, AudioItem[] items)
     {
+        lock (this) // the bucket results come back on several pool threads at once
         for (int i = 0; i < items.Length; i++ )
         {
             if (items[i].isBucket)

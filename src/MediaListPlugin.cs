@@ -78,6 +78,7 @@ public class MediaListPlugin : MonoBehaviour {
 
 	private void onImageItemsResult(object opaque, int err, ImageItem[] items)
 	{
+		lock (this) // the bucket results come back on several pool threads at once
 		for (int i = 0; i < items.Length; i++) {
 			if (items[i].isBucket) {
 				// A bucket is queried again with its own id as the opaque value, so its children
